@@ -1,0 +1,733 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using Com.LuisPedroFonseca.ProCamera2D;
+using DG.Tweening;
+using Spine;
+using Spine.Unity;
+using UnityEngine;
+
+// Token: 0x02000182 RID: 386
+public class Boss1_3 : ParentEnemy
+{
+	// Token: 0x0600121A RID: 4634 RVA: 0x00009CDE File Offset: 0x00007EDE
+	public override void OnEnable()
+	{
+		this.IsSkill3 = false;
+		this.IsBurn = false;
+		this.EffSkill3.Stop();
+	}
+
+	// Token: 0x0600121C RID: 4636 RVA: 0x000954F0 File Offset: 0x000936F0
+	public override void Init()
+	{
+		base.CancelInvoke();
+		base.StopAllCoroutines();
+		this.transform.DOKill(false);
+		this.TimeAtk = 3f;
+		this.IsDie = false;
+		this.Rigd = base.GetComponent<Rigidbody2D>();
+		BGController.Instance.Check.Add(base.transform);
+		int num = PlayerPrefs.GetInt("Mode", 1);
+		if (num == 1)
+		{
+			int num2 = PlayerPrefs.GetInt("Idmap", 0);
+			if (num2 == 0)
+			{
+				this.LvMin = DataController.Ins.LstLevelInfo[0].LvEMin;
+				this.LvMax = DataController.Ins.LstLevelInfo[0].LvEMax;
+			}
+			else
+			{
+				this.LvMin = DataController.Ins.LstLevelInfo[num2].LvEMin;
+				this.LvMax = DataController.Ins.LstLevelInfo[num2].LvEMax;
+			}
+			this.lve = UnityEngine.Random.Range(this.LvMin, this.LvMax + 1) - 1;
+			int @int = PlayerPrefs.GetInt("Difficult", 0);
+			if (@int == 1)
+			{
+				this.lve += 3;
+			}
+			else if (@int == 2)
+			{
+				this.lve += 6;
+			}
+		}
+		else if (num == 2)
+		{
+			this.lve = UnityEngine.Random.Range(7, 10);
+		}
+		this.MaxHp = DataController.Ins.LstDataB1_3[this.lve].HP;
+		this.Hp = this.MaxHp;
+		this.NoHit = false;
+		this.IsMove = false;
+		this.IsStopCam = false;
+		this.IsSound = false;
+		this.Dmg1 = DataController.Ins.LstDataB1_3[this.lve].Damage1;
+		this.Dmg2 = DataController.Ins.LstDataB1_3[this.lve].Damage2;
+		this.Dmg3 = DataController.Ins.LstDataB1_3[this.lve].Damage3;
+		this.Dmg4 = DataController.Ins.LstDataB1_3[this.lve].Damage4;
+		this.DmgE = DataController.Ins.LstDataB1_3[this.lve].Damage1;
+		this.Speed = DataController.Ins.LstDataB1_3[this.lve].Speed * 0.67f;
+		this.Cooldown = DataController.Ins.LstDataB1_3[this.lve].Cooldown;
+		this.Exp = DataController.Ins.LstDataB1_3[this.lve].Exp;
+		this.IsHited = false;
+		this.TimeHited = 0f;
+		this.IsTarget = false;
+		if (this.HpBarImg != null)
+		{
+			this.HpBarImg.DOKill(false);
+			this.HpImg.DOKill(false);
+			this.HpBarImg.color = Color.clear;
+			this.HpImg.color = Color.clear;
+			this.HpImg.transform.localScale = Vector3.one;
+		}
+		base.StartCoroutine(this.WaitSke());
+	}
+
+	// Token: 0x0600121D RID: 4637 RVA: 0x00009CF8 File Offset: 0x00007EF8
+	public override void InitBoss()
+	{
+		base.CancelInvoke();
+		base.StopAllCoroutines();
+		this.transform.DOKill(false);
+		this.transform.position = this.OldPos;
+		this.Rigd = base.GetComponent<Rigidbody2D>();
+		this.NoHit = false;
+		this.IsMove = false;
+		this.IsStopCam = false;
+		this.IsSound = false;
+		this.IsHited = false;
+		this.TimeHited = 0f;
+		this.IsTarget = false;
+		this.Ani.skeleton.SetToSetupPose();
+		this.Ani.ClearState();
+	}
+
+	// Token: 0x0600121E RID: 4638 RVA: 0x00009D83 File Offset: 0x00007F83
+	private IEnumerator WaitSke()
+	{
+		yield return new WaitUntil(() => this.Ani);
+		this.Ani.skeleton.SetToSetupPose();
+		this.Ani.ClearState();
+		this.Ani.AnimationState.Event -= this.EventSkill;
+		this.Ani.AnimationState.Event += this.EventSkill;
+		yield break;
+	}
+
+	// Token: 0x0600121F RID: 4639 RVA: 0x000095A4 File Offset: 0x000077A4
+	private void EventSkill(TrackEntry trackEntry, Spine.Event e)
+	{
+		string name = e.Data.Name;
+		if (name == "atk")
+		{
+			if (trackEntry.Animation.name == "crosshare1-atk-mix")
+			{
+				this.SpawnBullSkill2(0);
+				if (this.IsSound)
+				{
+					SoundController.Ins.PlaySound(SoundController.Ins.b1skill1, 1f);
+				}
+			}
+			else if (trackEntry.Animation.name == "crosshare2-atk-mix")
+			{
+				this.SpawnBullSkill2(1);
+				if (this.IsSound)
+				{
+					SoundController.Ins.PlaySound(SoundController.Ins.b1skill1, 1f);
+				}
+			}
+			else if (trackEntry.Animation.name == "crosshare3-atk-mix")
+			{
+				this.SpawnBullSkill2(2);
+				if (this.IsSound)
+				{
+					SoundController.Ins.PlaySound(SoundController.Ins.b1skill1, 1f);
+				}
+			}
+			else if (trackEntry.Animation.name == "crosshare4-atk-mix")
+			{
+				this.SpawnBullSkill2(3);
+				if (this.IsSound)
+				{
+					SoundController.Ins.PlaySound(SoundController.Ins.b1skill1, 1f);
+				}
+			}
+			else if (trackEntry.Animation.name == "skill3")
+			{
+				this.SpawnBullSkill3();
+				if (this.IsSound)
+				{
+					SoundController.Ins.PlaySound(SoundController.Ins.b1skill1, 1f);
+				}
+			}
+		}
+		else if (name == "start")
+		{
+			if (trackEntry.Animation.name == "skill1-left-dev")
+			{
+				this.PunchRightSkill1(0);
+			}
+			else if (trackEntry.Animation.name == "skill1-right-dev")
+			{
+				this.PunchLeftSkill1(0);
+			}
+		}
+		else if (name == "drop")
+		{
+			if (trackEntry.Animation.name == "skill1-left-dev")
+			{
+				this.PunchRightSkill1(1);
+			}
+			else if (trackEntry.Animation.name == "skill1-right-dev")
+			{
+				this.PunchLeftSkill1(1);
+			}
+		}
+		else if (name == "end")
+		{
+			if (trackEntry.Animation.name == "skill1-left-dev")
+			{
+				this.PunchRightSkill1(2);
+			}
+			else if (trackEntry.Animation.name == "skill1-right-dev")
+			{
+				this.PunchLeftSkill1(2);
+			}
+		}
+	}
+
+	// Token: 0x06001220 RID: 4640 RVA: 0x000957CC File Offset: 0x000939CC
+	public override void Update()
+	{
+		if (this.IsDie)
+		{
+			return;
+		}
+		this.CheckBulletPlayer();
+		if (this.TimeHited > 0f)
+		{
+			this.TimeHited -= 0.02f;
+		}
+		else
+		{
+			this.IsHited = false;
+		}
+		RaycastHit2D raycastHit2D = Physics2D.BoxCast(this.PosRay.position, new Vector2(this.SizeX, this.SizeY), 1f, Vector2.zero, 1f, this.LayerStopCam);
+		if (raycastHit2D.collider != null && !this.IsStopCam)
+		{
+			this.OldPos = this.transform.position;
+			MapManager.Ins.Boss = this;
+			this.IsStopCam = true;
+			this.IsSound = true;
+			Camera.main.GetComponent<ProCamera2D>().enabled = false;
+			this.IsTarget = true;
+			this.HpPlayerCache = PlayerCrl.Ins.Hp;
+			CanvasController.Ins.ShowWarningBoss();
+			Camera.main.transform.DOMove(new Vector3(base.transform.position.x, base.transform.position.y + 0.5f, -10f), 1f, false).SetEase(Ease.Linear).OnComplete(delegate
+			{
+				base.StopAllCoroutines();
+				base.StartCoroutine(this.Skill1());
+			});
+		}
+		if (!this.IsStopCam)
+		{
+			return;
+		}
+		if (this.IsSkill3)
+		{
+			if (!this.IsBurn)
+			{
+				RaycastHit2D raycastHit2D2 = Physics2D.BoxCast(this.PosCheckSkill3.position, new Vector2(20f, 2.15f), 0f, Vector2.zero, 0f, this.LayerBullE);
+				if (raycastHit2D2.collider != null && raycastHit2D2.collider.GetComponent<BullB1_3Skill3>())
+				{
+					this.IsBurn = true;
+					this.EffSkill3.Play();
+					raycastHit2D2.collider.gameObject.SetActive(false);
+				}
+			}
+			else
+			{
+				this.TimeBurn += Time.deltaTime;
+				if (this.TimeBurn < 0.5f)
+				{
+					if (Physics2D.BoxCast(this.PosCheckSkill3.position, new Vector2(20f, 2.15f), 0f, Vector2.zero, 0f, this.PlayerMask).collider != null)
+					{
+						PlayerCrl.Ins.TrapHit(this.Dmg3);
+						return;
+					}
+				}
+				else
+				{
+					this.IsSkill3 = false;
+				}
+			}
+		}
+	}
+
+	// Token: 0x06001221 RID: 4641 RVA: 0x00095A70 File Offset: 0x00093C70
+	public float GetDeltaDmg()
+	{
+		float result;
+		if ((float)this.Hp > (float)this.MaxHp * 75f / 100f)
+		{
+			result = 1f;
+		}
+		else if ((float)this.Hp < (float)this.MaxHp * 75f / 100f && (float)this.Hp > (float)this.MaxHp * 50f / 100f)
+		{
+			result = 1.2f;
+		}
+		else
+		{
+			result = 1.5f;
+		}
+		return result;
+	}
+
+	// Token: 0x06001222 RID: 4642 RVA: 0x00095B0C File Offset: 0x00093D0C
+	public float GetDeltaTimeAtk()
+	{
+		float result;
+		if ((float)this.Hp > (float)this.MaxHp * 75f / 100f)
+		{
+			result = 1f;
+		}
+		else if ((float)this.Hp < (float)this.MaxHp * 75f / 100f && (float)this.Hp > (float)this.MaxHp * 50f / 100f)
+		{
+			result = 1.2f;
+		}
+		else
+		{
+			result = 1.35f;
+		}
+		return result;
+	}
+
+	// Token: 0x06001223 RID: 4643 RVA: 0x000095EE File Offset: 0x000077EE
+	private IEnumerator Skill1()
+	{
+		this.CountStep1++;
+		this.IsMove = false;
+		this.IsSkill = true;
+		if (PlayerCrl.Ins.transform.position.x > base.transform.position.x)
+		{
+			this.PlayAnimation("skill1-left-dev", false);
+		}
+		else
+		{
+			this.PlayAnimation("skill1-right-dev", false);
+		}
+		yield return new WaitForSeconds(1.3f);
+		this.IsSkill = false;
+		this.PlayAnimation("idle", true);
+		yield return new WaitForSeconds(this.TimeAtk);
+		if (this.HpPlayerCache - PlayerCrl.Ins.Hp < this.Dmg1 - PlayerCrl.Ins.Defend)
+		{
+			if (this.CountStep1 < 2)
+			{
+				base.StartCoroutine(this.Skill2());
+			}
+			else
+			{
+				this.HpPlayerCache = PlayerCrl.Ins.Hp;
+				base.StartCoroutine(this.Skill3());
+			}
+		}
+		else
+		{
+			this.HpPlayerCache = PlayerCrl.Ins.Hp;
+			base.StartCoroutine(this.Skill4());
+		}
+		yield break;
+	}
+
+	// Token: 0x06001224 RID: 4644 RVA: 0x00095B90 File Offset: 0x00093D90
+	public void PunchLeftSkill1(int id)
+	{
+		if (id == 0)
+		{
+			this.OldPosLeftHand = this.LeftHand.transform.position;
+			this.PlayerPos = PlayerCrl.Ins.transform.position;
+			return;
+		}
+		if (id == 1)
+		{
+			this.LeftHand.mode = SkeletonUtilityBone.Mode.Override;
+			float angle = Mathf.Atan2(this.PlayerPos.y - this.LeftHand.transform.position.y, this.PlayerPos.x - this.LeftHand.transform.position.x) * 180f / 3.1415927f + 120f;
+			this.LeftHand.transform.rotation = Quaternion.Euler(0f, 0f, angle);
+			this.LeftHand.transform.DOMove(this.PlayerPos, 0.3f, false).SetEase(Ease.Linear).OnComplete(delegate
+			{
+				if (Physics2D.CircleCast(this.PosCheckLeftHand.position, 1f, Vector2.zero, 0f, this.PlayerMask).collider != null)
+				{
+					PlayerCrl.Ins.TrapHit(this.Dmg1);
+				}
+				Camera.main.transform.DOShakePosition(0.2f, 1f, 10, 90f, false);
+			});
+			return;
+		}
+		if (id == 2)
+		{
+			this.LeftHand.transform.DOMove(this.OldPosLeftHand, 0.3f, false).SetEase(Ease.Linear).OnComplete(delegate
+			{
+				this.LeftHand.mode = SkeletonUtilityBone.Mode.Follow;
+			});
+		}
+	}
+
+	// Token: 0x06001225 RID: 4645 RVA: 0x00095D24 File Offset: 0x00093F24
+	public void PunchRightSkill1(int id)
+	{
+		if (id == 0)
+		{
+			this.OldPosRightHand = this.RightHand.transform.position;
+			this.PlayerPos = PlayerCrl.Ins.transform.position;
+			return;
+		}
+		if (id == 1)
+		{
+			this.RightHand.mode = SkeletonUtilityBone.Mode.Override;
+			float angle = Mathf.Atan2(this.PlayerPos.y - this.RightHand.transform.position.y, this.PlayerPos.x - this.RightHand.transform.position.x) * 180f / 3.1415927f + 60f;
+			this.RightHand.transform.rotation = Quaternion.Euler(0f, 0f, angle);
+			this.RightHand.transform.DOMove(this.PlayerPos, 0.3f, false).SetEase(Ease.Linear).OnComplete(delegate
+			{
+				if (Physics2D.CircleCast(this.PosCheckRightHand.position, 1f, Vector2.zero, 0f, this.PlayerMask).collider != null)
+				{
+					PlayerCrl.Ins.TrapHit(this.Dmg1);
+				}
+				Camera.main.transform.DOShakePosition(0.2f, 1f, 10, 90f, false);
+			});
+			return;
+		}
+		if (id == 2)
+		{
+			this.RightHand.transform.DOMove(this.OldPosRightHand, 0.3f, false).SetEase(Ease.Linear).OnComplete(delegate
+			{
+				this.RightHand.mode = SkeletonUtilityBone.Mode.Follow;
+			});
+		}
+	}
+
+	// Token: 0x06001226 RID: 4646 RVA: 0x00009601 File Offset: 0x00007801
+	public IEnumerator Skill2()
+	{
+		this.IsMove = false;
+
+		this.IsSkill = true;
+		for (int i = 0; i < 4; i++)
+		{
+			this.Ani.state.SetAnimation(2, "crosshare" + (i + 1) + "-atk-mix", false);
+			yield return new WaitForSeconds(1f);
+		}
+		this.IsSkill = false;
+		yield return new WaitForSeconds(this.TimeAtk);
+		if (this.HpPlayerCache - PlayerCrl.Ins.Hp < this.Dmg2 - PlayerCrl.Ins.Defend)
+		{
+			base.StartCoroutine(this.Skill3());
+		}
+		else
+		{
+			base.StartCoroutine(this.Skill4());
+		}
+		yield break;
+	}
+
+	// Token: 0x06001227 RID: 4647 RVA: 0x00095EBC File Offset: 0x000940BC
+	public void SpawnBullSkill2(int id)
+	{
+		PoolManager.Ins.CreatBullE(25, this.LstPosBullSkill2[id].position, BasicMethod.GetAngle(this.LstPosBullSkill2[id].gameObject, PlayerCrl.Ins.gameObject, 0f), this.Dmg2, 0, 0f, default(Vector3));
+	}
+
+	// Token: 0x06001228 RID: 4648 RVA: 0x00009610 File Offset: 0x00007810
+	public IEnumerator Skill3()
+	{
+		this.CountStep3++;
+		this.IsSkill = true;
+		this.IsSkill3 = true;
+		this.IsBurn = false;
+		this.TimeBurn = 0f;
+		this.PlayAnimation("skill3", false);
+		yield return new WaitForSeconds(2f);
+		this.IsSkill = false;
+		this.PlayAnimation("idle", true);
+		yield return new WaitForSeconds(this.TimeAtk);
+		if (this.HpPlayerCache - PlayerCrl.Ins.Hp < this.Dmg3 - PlayerCrl.Ins.Defend)
+		{
+			if (this.CountStep3 < 2)
+			{
+				base.StartCoroutine(this.Skill4());
+			}
+			else
+			{
+				this.HpPlayerCache = PlayerCrl.Ins.Hp;
+				if (UnityEngine.Random.Range(0, 2) == 0)
+				{
+					base.StartCoroutine(this.Skill1());
+				}
+				else
+				{
+					base.StartCoroutine(this.Skill2());
+				}
+			}
+		}
+		else
+		{
+			this.HpPlayerCache = PlayerCrl.Ins.Hp;
+			if (UnityEngine.Random.Range(0, 2) == 0)
+			{
+				base.StartCoroutine(this.Skill1());
+			}
+			else
+			{
+				base.StartCoroutine(this.Skill2());
+			}
+		}
+		yield break;
+	}
+
+	// Token: 0x06001229 RID: 4649 RVA: 0x00095F14 File Offset: 0x00094114
+	public void SpawnBullSkill3()
+	{
+		PoolManager.Ins.CreatBullE(26, this.transform.position, Quaternion.Euler(0f, 0f, 90f), this.Dmg3, 0, 0f, default(Vector3));
+	}
+
+	// Token: 0x0600122A RID: 4650 RVA: 0x0000961F File Offset: 0x0000781F
+	public IEnumerator Skill4()
+	{
+		this.CountStep1++;
+		this.IsMove = false;
+
+		this.IsSkill = true;
+		this.PlayAnimation("skill4", false);
+		yield return new WaitForSeconds(1.5f);
+		for (int i = 0; i < this.LstEffSkill4.Count; i++)
+		{
+			this.LstEffSkill4[i].Play();
+		}
+		yield return new WaitForSeconds(0.5f);
+		RaycastHit2D raycastHit2D = Physics2D.BoxCast(this.PosCheckSkill4.position, new Vector2(12f, 2.15f), 0f, Vector2.zero, 0f, this.PlayerMask);
+		if (raycastHit2D.collider != null)
+		{
+			PlayerCrl.Ins.TrapHit(this.Dmg4);
+		}
+		yield return new WaitForSeconds(2f);
+		this.IsSkill = false;
+		this.PlayAnimation("idle", true);
+		yield return new WaitForSeconds(this.TimeAtk);
+		yield return new WaitForSeconds((float)UnityEngine.Random.Range(0, 3));
+		if (this.HpPlayerCache - PlayerCrl.Ins.Hp < this.Dmg4 - PlayerCrl.Ins.Defend)
+		{
+			if (this.CountStep1 < 2)
+			{
+				base.StartCoroutine(this.Skill1());
+			}
+			else
+			{
+				this.HpPlayerCache = PlayerCrl.Ins.Hp;
+				base.StartCoroutine(this.Skill2());
+			}
+		}
+		else
+		{
+			this.HpPlayerCache = PlayerCrl.Ins.Hp;
+			base.StartCoroutine(this.Skill2());
+		}
+		yield break;
+	}
+
+	// Token: 0x0600122B RID: 4651 RVA: 0x00009637 File Offset: 0x00007837
+	public override IEnumerator StartNoHit()
+	{
+		if (!this.NoHit)
+		{
+			this.NoHit = true;
+			yield return new WaitForSeconds(0.1f);
+			yield return new WaitForSeconds(0.1f);
+			this.NoHit = false;
+		}
+		yield break;
+	}
+
+	// Token: 0x0600122C RID: 4652 RVA: 0x00095FB4 File Offset: 0x000941B4
+	public override void Die()
+	{
+		UnityEngine.Object.Instantiate<GameObject>(PoolManager.Ins.TxtExp, this.transform.position + new Vector3(0f, 1f), this.transform.rotation).GetComponent<TextMesh>().text = this.Exp.ToString();
+		MapManager.Ins.Boss = null;
+		this.IsDie = true;
+		int num = PlayerPrefs.GetInt("Mode", 1);
+		if (num == 1)
+		{
+			this.DropItem();
+			this.DropMaterial();
+		}
+		else if (num == 2)
+		{
+			int @int = PlayerPrefs.GetInt("Idmap", 0);
+			if (!DataController.Ins.LstLvBossPP[@int].IsPass)
+			{
+				PoolManager.Ins.CreatItemNew(7, Camera.main.transform.position);
+			}
+			else if (UnityEngine.Random.Range(0, 100) < 50)
+			{
+				PoolManager.Ins.CreatItemNew(7, Camera.main.transform.position);
+			}
+			else
+			{
+				base.Invoke("ShowWin", 1.6f);
+			}
+		}
+		base.CancelInvoke();
+		base.StopAllCoroutines();
+		this.PlayAnimation("die", false);
+		base.Invoke("CamOn", 1.6f);
+		this.CheckGunKill();
+		SoundController.Ins.PlaySound(SoundController.Ins.b1die, 1f);
+	}
+
+	// Token: 0x0600122D RID: 4653 RVA: 0x00009646 File Offset: 0x00007846
+	public void ShowWin()
+	{
+		CanvasController.Ins.ShowWin();
+	}
+
+	// Token: 0x0600122E RID: 4654 RVA: 0x00009652 File Offset: 0x00007852
+	public void CamOn()
+	{
+		Camera.main.GetComponent<ProCamera2D>().ResetMovement();
+		Camera.main.GetComponent<ProCamera2D>().enabled = true;
+		this.isCamOn = true;
+	}
+
+	// Token: 0x0600122F RID: 4655 RVA: 0x00096128 File Offset: 0x00094328
+	public override void OnDrawGizmosSelected()
+	{
+		if (!this.ShowGiz)
+		{
+			return;
+		}
+		Gizmos.color = Color.yellow;
+		Gizmos.DrawWireCube(this.PosRay.position, new Vector3(this.SizeX, this.SizeY));
+		Gizmos.color = new Color(0.5f, 0.5f, 0.5f, 0.5f);
+		Gizmos.DrawSphere(this.PosRay.position, this.Rad);
+	}
+
+	// Token: 0x06001230 RID: 4656 RVA: 0x00009CDE File Offset: 0x00007EDE
+	private void OnDisable()
+	{
+		this.Ani.skeleton.SetToSetupPose();
+		this.Ani.ClearState();
+	}
+
+	// Token: 0x04000F23 RID: 3875
+	public bool IsMove;
+
+	// Token: 0x04000F24 RID: 3876
+	public bool IsLeft;
+
+	// Token: 0x04000F25 RID: 3877
+	public bool IsFast;
+
+	// Token: 0x04000F26 RID: 3878
+	public LayerMask LayerStopCam;
+
+	// Token: 0x04000F27 RID: 3879
+	public LayerMask LayerBullE;
+
+	// Token: 0x04000F28 RID: 3880
+	public bool IsStopCam;
+
+	// Token: 0x04000F29 RID: 3881
+	public bool IsSound;
+
+	// Token: 0x04000F2A RID: 3882
+	public bool IsTarget;
+
+	// Token: 0x04000F2B RID: 3883
+	public float HpPlayerCache;
+
+	// Token: 0x04000F2C RID: 3884
+	public Vector3 OldPos;
+
+	// Token: 0x04000F2D RID: 3885
+	public float TimeAtk;
+
+	// Token: 0x04000F2E RID: 3886
+	public float Dmg1;
+
+	// Token: 0x04000F2F RID: 3887
+	public float Dmg2;
+
+	// Token: 0x04000F30 RID: 3888
+	public float Dmg3;
+
+	// Token: 0x04000F31 RID: 3889
+	public float Dmg4;
+
+	// Token: 0x04000F32 RID: 3890
+	public Transform PosSkill2;
+
+	// Token: 0x04000F33 RID: 3891
+	public Transform PosSkill3;
+
+	// Token: 0x04000F34 RID: 3892
+	public bool IsMoveFast;
+
+	// Token: 0x04000F35 RID: 3893
+	public bool IsJoinLeft;
+
+	// Token: 0x04000F36 RID: 3894
+	public bool IsSkill;
+
+	// Token: 0x04000F37 RID: 3895
+	public bool IsSkill3;
+
+	// Token: 0x04000F38 RID: 3896
+	public bool IsBurn;
+
+	// Token: 0x04000F39 RID: 3897
+	public float TimeBurn;
+
+	// Token: 0x04000F3A RID: 3898
+	public int CountStep1;
+
+	// Token: 0x04000F3B RID: 3899
+	public SkeletonUtilityBone RightHand;
+
+	// Token: 0x04000F3C RID: 3900
+	public SkeletonUtilityBone LeftHand;
+
+	// Token: 0x04000F3D RID: 3901
+	public Vector3 PlayerPos;
+
+	// Token: 0x04000F3E RID: 3902
+	public Vector3 OldPosLeftHand;
+
+	// Token: 0x04000F3F RID: 3903
+	public Vector3 OldPosRightHand;
+
+	// Token: 0x04000F40 RID: 3904
+	public Transform PosCheckRightHand;
+
+	// Token: 0x04000F41 RID: 3905
+	public Transform PosCheckLeftHand;
+
+	// Token: 0x04000F42 RID: 3906
+	public List<Transform> LstPosBullSkill2;
+
+	// Token: 0x04000F43 RID: 3907
+	public int CountStep3;
+
+	// Token: 0x04000F44 RID: 3908
+	public Transform PosCheckSkill3;
+
+	// Token: 0x04000F45 RID: 3909
+	public ParticleSystem EffSkill3;
+
+	// Token: 0x04000F46 RID: 3910
+	public Transform PosCheckSkill4;
+
+	// Token: 0x04000F47 RID: 3911
+	public List<ParticleSystem> LstEffSkill4;
+
+	// Token: 0x04000F48 RID: 3912
+	private bool isCamOn;
+}

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class BullB1_3Skill3 : BulletE
+{
+}

@@ -1,0 +1,5 @@
+using DG.Tweening;
+
+public class BullM3Skill1 : BulletE
+{
+}

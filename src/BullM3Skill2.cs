@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class BullM3Skill2 : BulletE
+{
+}

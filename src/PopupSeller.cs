@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class PopupSeller : MonoBehaviour
+{
+    public static PopupSeller Ins;
+}

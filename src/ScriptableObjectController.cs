@@ -1,0 +1,13 @@
+/*
+ * Creates and returns a new in-memory ScriptableObject instance of type T.
+ */
+using UnityEngine;
+
+public class ScriptableObjectController
+{
+    public static T Create<T>(string scriptableObjName) where T : ScriptableObject
+    {
+        T s =  ScriptableObject.CreateInstance<T>();
+        return s;
+    }
+}
