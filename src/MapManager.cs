@@ -1300,24 +1300,3 @@ public class MapManager : MapBase
         return g;
     }
 }
-
-/// <summary>
-/// One star's requirements for a stage and level. NumE, NumBoss, PercentE, HP and Bomb are
-/// minimums. Time is a maximum, with 0 meaning no limit. Revive is a maximum, with -1 meaning any
-/// count. Gun is 0 for no requirement, or the weapon id plus one.
-/// </summary>
-[Serializable]
-public class MissionData
-{
-    public int Stage;
-    public int Level;
-
-    public int NumE=0;
-    public int NumBoss = 0;
-    public int Time = 0;
-    public int PercentE = 0;
-    public int HP = 0;
-    public int Bomb = 0;
-    public int Revive = 0;
-    public int Gun = 0;
-}

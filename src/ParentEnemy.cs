@@ -841,6 +841,8 @@ public class ParentEnemy : MonoBehaviour
         var track = this.Ani.state.SetAnimation(1, nameAnimation, isloop);
     }
 
+    public void PlayAnimation(string nameAnimation) => PlayAnimation(nameAnimation, true);
+
     public IEnumerator PlayTwoAnimationLoop(string aniStart, string aniEnd, float time)
     {
         PlayAnimation(aniStart, false);

@@ -1,0 +1,63 @@
+// The start's stand-in for the game's three Unity scenes: each builder creates the game's own
+// scripts with the references and values the scene gives them (blank objects for art).
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public static class Scenes
+{
+    public static void Register()
+    {
+        SceneManager.Register(0, "Splash", Splash);
+        SceneManager.Register(1, "Home", Home);
+        SceneManager.Register(2, "Play", Play);
+    }
+
+    /// <summary>Scene 0: the singletons kept across scenes, and the loading screen that opens
+    /// the home.</summary>
+    static void Splash()
+    {
+        DataController data = Wire.Make<DataController>("DataController", null, ("MapView", 0), ("MapBossView", 0));
+        data.CountLevel = Counts.Level;
+        data.CountMissionCampaign = Counts.Level;
+        data.CountLevelBoss = Counts.LevelBoss;
+        data.CountGun = Counts.Gun;
+        data.CountPlayer = Counts.Player;
+        data.CountMat = Counts.Material;
+        data.CountOnlineGift = Counts.OnlineGift;
+        Wire.Make<SoundController>("SoundController");
+        Wire.Make<IAPData>("IAPData");
+        Wire.Make<DailyGift>("DailyGift");
+        Wire.Make<DailyQuest>("DailyQuest");
+        Wire.Make<Tutorial>("Tutorial");
+        Wire.Make<LeaderBoard>("LeaderBoard");
+        Wire.Make<AchievementCtrl>("AchievementCtrl");
+        Wire.Make<LoadingNewGame>("CanvasLoadingNewGame");
+    }
+
+    /// <summary>Scene 1: the home screen.</summary>
+    static void Home()
+    {
+        HomeCtrl home = Wire.Make<HomeCtrl>("CanvasHome", null, ("LstAvaPlayer", Counts.Player));
+        home.Intro.skeletonDataAsset = Skeleton("Intro");
+    }
+
+    /// <summary>Scene 2: a level.</summary>
+    static void Play()
+    {
+    }
+
+    /// <summary>A skeleton's data from Resources/Spine/NAME.json (animations, lengths, events).</summary>
+    public static Spine.Unity.SkeletonDataAsset Skeleton(string name)
+    {
+        Spine.Unity.SkeletonDataAsset asset = ScriptableObject.CreateInstance<Spine.Unity.SkeletonDataAsset>();
+        asset.name = name;
+        asset.skeletonJSON = Resources.Load<TextAsset>("Spine/" + name);
+        return asset;
+    }
+}
+
+/// <summary>The counts the scenes give the scripts, matching the tables in Resources/JsonData.</summary>
+public static class Counts
+{
+    public const int Level = 5, LevelBoss = 4, Gun = 6, Player = 2, Material = 12, OnlineGift = 4;
+}

@@ -1,0 +1,11 @@
+/*
+ * Indexes of items in PoolManager's LstItem and LstGItem lists.
+ */
+public enum ItemType
+{
+    /// <summary>
+    /// The reward item a boss drops when it dies in boss mode; the other bosses create index 7
+    /// directly.
+    /// </summary>
+    BossPass = 7
+}
