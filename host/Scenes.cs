@@ -1,6 +1,7 @@
 // The start's stand-in for the game's three Unity scenes: each builder creates the game's own
 // scripts with the references and values the scene gives them (blank objects for art).
 using UnityEngine;
+using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 
 public static class Scenes
@@ -39,6 +40,8 @@ public static class Scenes
     {
         HomeCtrl home = Wire.Make<HomeCtrl>("CanvasHome", null, ("LstAvaPlayer", Counts.Player));
         home.Intro.skeletonDataAsset = Skeleton("Intro");
+        home.BtnChest.gameObject.AddComponent<Button>();
+        home.ImgBtnDailyGift.gameObject.AddComponent<Button>();
     }
 
     /// <summary>Scene 2: a level.</summary>

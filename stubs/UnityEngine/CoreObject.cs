@@ -138,6 +138,7 @@ namespace UnityEngine
         public void SendMessage(string methodName, object value, SendMessageOptions options)
         {
             bool any = false;
+            if (m_asset || !activeInHierarchy) return;
             foreach (var c in m_components.ToArray())
                 if (c is MonoBehaviour mb && !mb.m_destroyed && Engine.Send(mb, methodName, value)) any = true;
             if (!any && options == SendMessageOptions.RequireReceiver) Debug.LogError($"SendMessage {methodName} has no receiver!");

@@ -18,6 +18,7 @@ namespace UnityEngine
         public static float unscaledDeltaTime => s_frame == 0 ? 0 : Engine.FrameTime;
         public static float realtimeSinceStartup => (float)s_unscaledTime;
         public static int frameCount => s_frame;
+        internal static void Reset() { s_time = s_unscaledTime = s_fixedTime = s_fixedAccum = 0; s_deltaTime = 0; s_inFixed = false; s_frame = 0; timeScale = 1; fixedDeltaTime = 0.02f; }
         internal static void Advance()
         {
             s_frame++;

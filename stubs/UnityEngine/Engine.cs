@@ -86,6 +86,16 @@ namespace UnityEngine
             PlayerPrefs.Save();
         }
 
+        // Drops every object, coroutine, timer and pending load without messages; time, input and loaded assets start afresh (for tests).
+        public static void Reset()
+        {
+            foreach (var go in s_objects) { go.m_destroyed = true; foreach (var c in go.m_components) c.m_destroyed = true; }
+            foreach (var mb in s_deferred) mb.m_destroyed = true;
+            s_objects.Clear(); s_components.Clear(); s_behaviours.Clear(); s_deferred.Clear(); s_coroutines.Clear(); s_invokes.Clear(); s_destroy.Clear(); s_live.Clear();
+            s_buildDepth = s_assetDepth = 0; s_version++;
+            Time.Reset(); Input.Reset(); Resources.Reset(); SceneManagement.SceneManager.Reset(); PlayerPrefs.FilePath = PlayerPrefs.FilePath;
+        }
+
         // Live (not destroyed, not asset) components of a type on active GameObjects, in creation order.
         public static IReadOnlyList<Component> FindLive(Type type)
         {

@@ -23,6 +23,7 @@ namespace UnityEngine
         public static void SetKey(KeyCode key, bool down) { if (down) s_held.Add(key); else s_held.Remove(key); }
         public static void SetMouseButton(int button, bool down) => SetKey(KeyCode.Mouse0 + button, down);
 
+        internal static void Reset() { s_held.Clear(); s_frame.Clear(); s_last.Clear(); mousePosition = Vector3.zero; }
         internal static void NextFrame()
         {
             s_last.Clear(); s_last.UnionWith(s_frame);

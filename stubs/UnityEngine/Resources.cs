@@ -22,6 +22,7 @@ namespace UnityEngine
         static readonly Dictionary<string, Func<GameObject>> s_prefabs = new Dictionary<string, Func<GameObject>>();
         static readonly Dictionary<(string, Type), Object> s_loaded = new Dictionary<(string, Type), Object>();
 
+        internal static void Reset() => s_loaded.Clear();
         public static void RegisterPrefab(string path, Func<GameObject> build) { s_prefabs[path] = build; s_loaded.Remove((path, typeof(GameObject))); }
 
         public static Object Load(string path) => Load(path, typeof(Object));

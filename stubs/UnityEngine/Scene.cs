@@ -17,6 +17,7 @@ namespace UnityEngine.SceneManagement
         static int s_pending = -1;
         static AsyncOperation s_op;
 
+        internal static void Reset() { s_active = new Scene { buildIndex = -1, name = "" }; s_pending = -1; s_op = null; }
         public static void Register(int buildIndex, string name, Action build) => s_scenes[buildIndex] = (name, build);
         public static Scene GetActiveScene() => s_active;
         public static void LoadScene(int sceneBuildIndex) { LoadSceneAsync(sceneBuildIndex); }

@@ -1,0 +1,46 @@
+// Runs the game in this process from its start (host's Program.Start, scenes and prefabs) on a
+// fresh PlayerPrefs file, and drives it with the device's commands.
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public sealed class Play : IDisposable
+{
+    public readonly string PrefsFile = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".json");
+    readonly StringWriter output = new StringWriter();
+    readonly Device device;
+
+    public Play()
+    {
+        Engine.Reset();
+        Program.Start(PrefsFile);
+        device = new Device(output);
+    }
+
+    /// <summary>Runs device commands and returns what they printed.</summary>
+    public string Run(params string[] lines)
+    {
+        int start = output.GetStringBuilder().Length;
+        foreach (string line in lines) device.Run(line);
+        return output.ToString().Substring(start);
+    }
+
+    /// <summary>From a fresh start to the home screen, the intro already seen.</summary>
+    public static Play AtHome()
+    {
+        PlayerPrefs.FilePath = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".json");
+        Play play = new Play();
+        PlayerPrefs.SetInt("Intro", 1);
+        play.Run("wait 3");
+        return play;
+    }
+
+    public void Dispose()
+    {
+        Engine.Quit();
+        File.Delete(PrefsFile);
+    }
+}
