@@ -4,13 +4,13 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 
-public static class Scenes
+public static partial class Scenes
 {
     public static void Register()
     {
         SceneManager.Register(0, "Splash", Splash);
         SceneManager.Register(1, "Home", Home);
-        SceneManager.Register(2, "Play", Play);
+        SceneManager.Register(2, "Play", () => Play());
     }
 
     /// <summary>Scene 0: the singletons kept across scenes, and the loading screen that opens
@@ -44,10 +44,8 @@ public static class Scenes
         home.ImgBtnDailyGift.gameObject.AddComponent<Button>();
     }
 
-    /// <summary>Scene 2: a level.</summary>
-    static void Play()
-    {
-    }
+    /// <summary>Scene 2: a level (Scenes.Play.cs).</summary>
+    static partial void Play();
 
     /// <summary>A skeleton's data from Resources/Spine/NAME.json (animations, lengths, events).</summary>
     public static Spine.Unity.SkeletonDataAsset Skeleton(string name)

@@ -139,10 +139,9 @@ public class SoundController : MonoBehaviour
         }
     }
     /// <summary>
-    /// The given volume is used only while Sound is on. Callers pass it explicitly, for example 1f
-    /// for UI clicks.
+    /// The given volume is used only while Sound is on; callers that pass none play at full volume.
     /// </summary>
-    public void PlaySound(AudioClip clip, float volume = 0)
+    public void PlaySound(AudioClip clip, float volume = 1)
     {
 
         foreach (AudioSource source in Sources)
@@ -186,7 +185,7 @@ public class SoundController : MonoBehaviour
     /// <summary>
     /// Loop defaults to true, so a background track repeats until it is paused or replaced.
     /// </summary>
-    public void PlayMusic(AudioClip clip, float volume = 0, bool loop = true)
+    public void PlayMusic(AudioClip clip, float volume = 1, bool loop = true)
     {
         if (PlayerPrefs.GetInt("Music", 1) == 1)
         {

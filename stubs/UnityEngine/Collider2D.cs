@@ -24,19 +24,22 @@ namespace UnityEngine
         // Per-step data set by Physics2D.Simulate.
         internal Rigidbody2D body;
         internal bool oneWay;
-        object owner; Vector3 lp, ls; Quaternion lq; Vector2 lo; Vector2[] lpts;
+        object owner; Vector3 lp, ls; Quaternion lq; Vector2 lo, lk; Vector2[] lpts;
 
         internal abstract void Shape(Vector3 p, Vector3 s, Quaternion q, bool rot);
         internal virtual Vector2[] Points => null;
+        internal virtual Vector2 Key => default;
 
         internal void Sync()
         {
-            Transform t = transform;
-            Vector3 p = t.position, s = t.lossyScale; Quaternion q = t.rotation;
-            Vector2[] pts = Points;
-            if (pts != null && ReferenceEquals(owner, this) && p.Equals(lp) && s.Equals(ls) && q.Equals(lq) && offset.Equals(lo) && ReferenceEquals(pts, lpts)) return;
+            Transform t = m_gameObject.m_transform;
+            Vector3 p, s; Quaternion q;
+            if (t.m_parent == null) { p = t.m_localPosition; s = t.m_localScale; q = t.m_localRotation; }
+            else { p = t.position; s = t.lossyScale; q = t.rotation; }
+            Vector2[] pts = Points; Vector2 k = Key;
+            if (ReferenceEquals(owner, this) && p.Equals(lp) && s.Equals(ls) && q.Equals(lq) && offset.Equals(lo) && k.Equals(lk) && ReferenceEquals(pts, lpts)) return;
             if (!ReferenceEquals(owner, this)) { owner = this; wp = new Vector2[0]; }
-            lp = p; ls = s; lq = q; lo = offset; lpts = pts;
+            lp = p; ls = s; lq = q; lo = offset; lk = k; lpts = pts;
             Shape(p, s, q, q.x != 0 || q.y != 0 || q.z != 0);
         }
 
@@ -184,6 +187,7 @@ namespace UnityEngine
     {
         [SerializeField] Vector2 m_Size = new Vector2(1, 1);
         public Vector2 size { get { return m_Size; } set { m_Size = value; } }
+        internal override Vector2 Key => m_Size;
         internal override void Shape(Vector3 p, Vector3 s, Quaternion q, bool rot) { SetBox(p, s, q, rot, m_Size); }
     }
 
@@ -192,6 +196,7 @@ namespace UnityEngine
     {
         [SerializeField] Vector2 m_Size = new Vector2(0.5f, 1);
         public Vector2 size { get { return m_Size; } set { m_Size = value; } }
+        internal override Vector2 Key => m_Size;
         internal override void Shape(Vector3 p, Vector3 s, Quaternion q, bool rot) { SetBox(p, s, q, rot, m_Size); }
     }
 
@@ -199,6 +204,7 @@ namespace UnityEngine
     {
         [SerializeField] float m_Radius = 0.5f;
         public float radius { get { return m_Radius; } set { m_Radius = value; } }
+        internal override Vector2 Key => new Vector2(m_Radius, 0);
         internal override void Shape(Vector3 p, Vector3 s, Quaternion q, bool rot)
         {
             kind = 1; c = W(p, s, q, rot, offset); r = m_Radius * Math.Max(Math.Abs(s.x), Math.Abs(s.y));

@@ -35,13 +35,16 @@ namespace UnityEngine
 
         static readonly List<Collider2D> s_Colliders = new List<Collider2D>();
         static readonly List<Rigidbody2D> s_Bodies = new List<Rigidbody2D>();
-        internal static void Register(Collider2D c) => s_Colliders.Add(c);
+        // Queries scan the colliders by layer; the buckets are rebuilt each step, newer colliders wait in s_New.
+        static readonly List<Collider2D>[] s_Layers = Enumerable.Range(0, 32).Select(_ => new List<Collider2D>()).ToArray();
+        static readonly List<Collider2D> s_New = new List<Collider2D>();
+        internal static void Register(Collider2D c) { s_Colliders.Add(c); s_New.Add(c); }
         internal static void Register(Rigidbody2D b) => s_Bodies.Add(b);
 
         static bool Live(Collider2D c, int mask)
         {
             GameObject g = c.m_gameObject;
-            return (object)g != null && ((mask >> g.layer) & 1) != 0 && c.isActiveAndEnabled;
+            return (object)g != null && ((mask >> g.layer) & 1) != 0 && c.m_enabled && !c.m_destroyed && !g.m_asset && g.activeInHierarchy;
         }
 
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
@@ -72,20 +75,25 @@ namespace UnityEngine
             Vector2 e = o + d * L, ext = new Vector2(Math.Abs(h.x), Math.Abs(h.y));
             Vector2 qmin = new Vector2(Math.Min(o.x, e.x), Math.Min(o.y, e.y)) - ext, qmax = new Vector2(Math.Max(o.x, e.x), Math.Max(o.y, e.y)) + ext;
             RaycastHit2D best = default; float bt = float.MaxValue;
-            for (int i = 0; i < s_Colliders.Count; i++)
+            for (int li = 0; li <= 32; li++)
             {
-                Collider2D c = s_Colliders[i];
-                if (!Live(c, mask)) continue;
-                c.Sync();
-                if (c.max.x < qmin.x || c.min.x > qmax.x || c.max.y < qmin.y || c.min.y > qmax.y) continue;
-                float t = 0; Vector2 n = -d;
-                if (shape == 0) { if (L == 0 ? !c.Inside(o) : !c.Ray(o, d, L, out t, out n)) continue; }
-                else if (!Sweep(c, shape, o, ext, d, L, out t)) continue;
-                Vector2 at = o + d * t;
-                Vector2 p = shape == 0 ? at : new Vector2(Math.Clamp(at.x, c.min.x, c.max.x), Math.Clamp(at.y, c.min.y, c.max.y));
-                var hit = new RaycastHit2D(c, p, n, t);
-                if (all != null) all.Add(hit);
-                else if (t < bt) { bt = t; best = hit; }
+                if (li < 32 && ((mask >> li) & 1) == 0) continue;
+                List<Collider2D> list = li < 32 ? s_Layers[li] : s_New;
+                for (int i = 0; i < list.Count; i++)
+                {
+                    Collider2D c = list[i];
+                    if (!Live(c, mask) || (li < 32 && c.m_gameObject.layer != li)) continue;
+                    c.Sync();
+                    if (c.max.x < qmin.x || c.min.x > qmax.x || c.max.y < qmin.y || c.min.y > qmax.y) continue;
+                    float t = 0; Vector2 n = -d;
+                    if (shape == 0) { if (L == 0 ? !c.Inside(o) : !c.Ray(o, d, L, out t, out n)) continue; }
+                    else if (!Sweep(c, shape, o, ext, d, L, out t)) continue;
+                    Vector2 at = o + d * t;
+                    Vector2 p = shape == 0 ? at : new Vector2(Math.Clamp(at.x, c.min.x, c.max.x), Math.Clamp(at.y, c.min.y, c.max.y));
+                    var hit = new RaycastHit2D(c, p, n, t);
+                    if (all != null) all.Add(hit);
+                    else if (t < bt) { bt = t; best = hit; }
+                }
             }
             return best;
         }

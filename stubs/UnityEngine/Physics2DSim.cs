@@ -29,6 +29,9 @@ namespace UnityEngine
             if (step <= 0) return false;
             s_Colliders.RemoveAll(c => c.m_destroyed);
             s_Bodies.RemoveAll(b => b.m_destroyed);
+            foreach (var l in s_Layers) l.Clear();
+            s_New.Clear();
+            foreach (var c in s_Colliders) if (c.m_gameObject != null && !c.m_gameObject.m_asset) s_Layers[c.m_gameObject.layer & 31].Add(c);
             s_Live.Clear(); s_Block.Clear();
             s_BodyCols.Clear();
             for (int i = 0; i < s_Colliders.Count; i++)
