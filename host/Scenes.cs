@@ -17,7 +17,7 @@ public static partial class Scenes
     /// the home.</summary>
     static void Splash()
     {
-        DataController data = Wire.Make<DataController>("DataController", null, ("MapView", 0), ("MapBossView", 0));
+        DataController data = Wire.Make<DataController>("DataController", null, ("MapView", Counts.Level), ("MapBossView", Counts.LevelBoss));
         data.CountLevel = Counts.Level;
         data.CountMissionCampaign = Counts.Level;
         data.CountLevelBoss = Counts.LevelBoss;
@@ -26,7 +26,8 @@ public static partial class Scenes
         data.CountMat = Counts.Material;
         data.CountOnlineGift = Counts.OnlineGift;
         Wire.Make<SoundController>("SoundController");
-        Wire.Make<IAPData>("IAPData");
+        Wire.Make<IAPData>("IAPData").CountPkg = 15; // the rows of JsonData/Shop
+        Wire.Make<IAPTest>("IAPTest");
         Wire.Make<DailyGift>("DailyGift");
         Wire.Make<DailyQuest>("DailyQuest");
         Wire.Make<Tutorial>("Tutorial");
@@ -42,7 +43,11 @@ public static partial class Scenes
         home.Intro.skeletonDataAsset = Skeleton("Intro");
         home.BtnChest.gameObject.AddComponent<Button>();
         home.ImgBtnDailyGift.gameObject.AddComponent<Button>();
+        HomeRewards(home);
     }
+
+    /// <summary>Scene 1's reward parts (Prefabs.HomeRewards.cs).</summary>
+    static partial void HomeRewards(HomeCtrl home);
 
     /// <summary>Scene 2: a level (Scenes.Play.cs).</summary>
     static partial void Play();

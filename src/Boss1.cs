@@ -587,6 +587,7 @@ public class Boss1 : ParentEnemy
         Instantiate(PoolManager.Ins.TxtExp, transform.position + new Vector3(0, 1), transform.rotation).GetComponent<TextMesh>().text = "" + Exp;
         MapManager.Ins.Boss = null;
         IsDie = true;
+        CancelInvoke();
         int mod = PlayerPrefs.GetInt("Mode", 1);
         if (mod == 1)
         {
@@ -613,7 +614,6 @@ public class Boss1 : ParentEnemy
             }
             
         }
-        CancelInvoke();
         StopAllCoroutines();
         PlayAnimation("die", false);
         Invoke("CamOn", 1.6f);

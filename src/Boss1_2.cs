@@ -837,6 +837,7 @@ public class Boss1_2 : ParentEnemy
 
         IsDie = true;
 
+        CancelInvoke();
         int gameMode = PlayerPrefs.GetInt("Mode", 1);
 
         if (gameMode == 1)
@@ -868,9 +869,8 @@ public class Boss1_2 : ParentEnemy
             }
         }
 
-        // Stops the attack coroutine chain and the RandomMove repeat. CamOn is scheduled after
-        // this line, so this cancel does not remove it.
-        CancelInvoke();
+        // Stops the attack coroutine chain. The RandomMove repeat was cancelled before the mode
+        // check, so the ShowWin and CamOn scheduled since then still run.
         StopAllCoroutines();
 
         PlayAnimation("die", false);

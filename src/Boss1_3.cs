@@ -553,6 +553,7 @@ public class Boss1_3 : ParentEnemy
 		UnityEngine.Object.Instantiate<GameObject>(PoolManager.Ins.TxtExp, this.transform.position + new Vector3(0f, 1f), this.transform.rotation).GetComponent<TextMesh>().text = this.Exp.ToString();
 		MapManager.Ins.Boss = null;
 		this.IsDie = true;
+		base.CancelInvoke();
 		int num = PlayerPrefs.GetInt("Mode", 1);
 		if (num == 1)
 		{
@@ -575,7 +576,6 @@ public class Boss1_3 : ParentEnemy
 				base.Invoke("ShowWin", 1.6f);
 			}
 		}
-		base.CancelInvoke();
 		base.StopAllCoroutines();
 		this.PlayAnimation("die", false);
 		base.Invoke("CamOn", 1.6f);

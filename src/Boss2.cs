@@ -488,6 +488,7 @@ public class Boss2 : ParentEnemy
 
 		IsDie = true;
 
+		CancelInvoke();
 		int mode = PlayerPrefs.GetInt("Mode", 1);
 
 		if (mode == 1)
@@ -515,7 +516,6 @@ public class Boss2 : ParentEnemy
 			}
 		}
 
-		CancelInvoke();
 		StopAllCoroutines();
 
 		Laser1.gameObject.SetActive(false);

@@ -221,6 +221,17 @@ public class HomeCtrl : MonoBehaviour
 
     public void CheckDailyQuestComplete()
     {
+        // The badge shows while some quest has reached its target and is not yet collected.
+        CanClaimDailyQuest = false;
+        for (int i = 0; i < DailyQuest.Ins.LstDailyQuest.Count; i++)
+        {
+            DailyQuestCollect quest = DailyQuest.Ins.LstDailyQuest[i];
+            if (!quest.IsCollected && (quest.IsComplete || DailyQuest.Ins.CheckValueCollect(quest.IdCollect, quest.ValueNeed) >= quest.ValueCollect))
+            {
+                CanClaimDailyQuest = true;
+            }
+        }
+        WarninDailyQuest.SetActive(CanClaimDailyQuest);
     }
 
     IEnumerator WaitTutorial()
@@ -266,6 +277,23 @@ public class HomeCtrl : MonoBehaviour
 
     public void CheckOnlineGift()
     {
+        // A gift becomes collectable once the time online reaches its Time. The badge shows while a
+        // collectable gift waits to be claimed, and the text counts down to the next gift to come.
+        bool canClaim = false;
+        int next = -1;
+        for (int i = 0; i < DataController.Ins.LstOnlineGiftPrefs.Count; i++)
+        {
+            OnlineGiftDataPrefs gift = DataController.Ins.LstOnlineGiftPrefs[i];
+            if (!gift.IsCollect && DataController.Ins.TimeOnline >= gift.Time)
+            {
+                gift.IsCollect = true;
+                DataController.Ins.SaveDataOnlineGiftPrefs();
+            }
+            if (gift.IsCollect && !gift.IsClaim) canClaim = true;
+            if (!gift.IsCollect && next == -1) next = gift.Time - DataController.Ins.TimeOnline;
+        }
+        WarningOnlineGift.SetActive(canClaim);
+        TxtTimeOnlineGift.text = next == -1 ? "" : string.Format("{0:00}:{1:00}", next / 60, next % 60);
     }
 
 

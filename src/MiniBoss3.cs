@@ -552,6 +552,7 @@ public class MiniBoss3 : ParentEnemy
         gameObject.GetComponent<TextMesh>().text = Exp.ToString();
         MapManager.Ins.Boss = null;
         IsDie = true;
+        CancelInvoke();
         int modE = PlayerPrefs.GetInt("Mode", 1);
         if (modE == 1)
         {
@@ -579,7 +580,6 @@ public class MiniBoss3 : ParentEnemy
             }
             
         }
-        CancelInvoke();
         StopAllCoroutines();
         PlayAnimation("die", false);
 

@@ -346,6 +346,7 @@ public class MiniBoss4 : ParentEnemy
         MapManager.Ins.Boss = null;
         IsDie = true;
         //VÀO GAME Ở CHẾ ĐỘ INFINITE
+        CancelInvoke();
         int currentModel = PlayerPrefs.GetInt("Mode", 1);
         if (currentModel == 1)
         {
@@ -374,7 +375,6 @@ public class MiniBoss4 : ParentEnemy
             }
 
         }
-        CancelInvoke();
         StopAllCoroutines();
         PlayAnimation("die", false);
         Invoke("CamOn", 1.6f);

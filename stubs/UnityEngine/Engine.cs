@@ -93,7 +93,7 @@ namespace UnityEngine
             foreach (var mb in s_deferred) mb.m_destroyed = true;
             s_objects.Clear(); s_components.Clear(); s_behaviours.Clear(); s_deferred.Clear(); s_coroutines.Clear(); s_invokes.Clear(); s_destroy.Clear(); s_live.Clear();
             s_buildDepth = s_assetDepth = 0; s_version++;
-            Time.Reset(); Input.Reset(); Resources.Reset(); SceneManagement.SceneManager.Reset(); PlayerPrefs.FilePath = PlayerPrefs.FilePath;
+            Time.Reset(); Input.Reset(); Resources.Reset(); SceneManagement.SceneManager.Reset(); Physics2D.Reset(); PlayerPrefs.FilePath = PlayerPrefs.FilePath;
         }
 
         // Live (not destroyed, not asset) components of a type on active GameObjects, in creation order.

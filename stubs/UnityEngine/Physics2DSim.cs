@@ -21,6 +21,15 @@ namespace UnityEngine
         static readonly Dictionary<Rigidbody2D, List<Collider2D>> s_BodyCols = new Dictionary<Rigidbody2D, List<Collider2D>>(ReferenceEqualityComparer.Instance);
         const float Skin = 0.02f, Friction = 0.4f;
 
+        // Forget every collider, body and contact (Engine.Reset, for tests).
+        internal static void Reset()
+        {
+            s_Colliders.Clear(); s_Bodies.Clear(); s_New.Clear(); s_BodyCols.Clear();
+            foreach (var l in s_Layers) l.Clear();
+            s_Trig.Clear(); s_TrigPrev.Clear(); s_Col.Clear(); s_ColPrev.Clear();
+            gravity = new Vector2(0, -9.81f);
+        }
+
         static bool LiveBody(Rigidbody2D b) => !b.m_destroyed && b.m_gameObject != null && !b.m_gameObject.m_asset && b.m_gameObject.activeInHierarchy;
 
         // One fixed step: move bodies, then raise trigger and collision messages. Engine calls this after FixedUpdate.
@@ -181,7 +190,7 @@ namespace UnityEngine
         {
             foreach (var kv in s_BodyCols)
             {
-                if (!LiveBody(kv.Key)) continue;
+                if (!LiveBody(kv.Key) || kv.Key.bodyType == RigidbodyType2D.Static) continue;
                 foreach (var a in kv.Value)
                     for (int i = 0; i < s_Live.Count; i++)
                     {

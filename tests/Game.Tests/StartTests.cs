@@ -32,6 +32,7 @@ public class StartTests
         using Play play = new Play();
         play.Run("wait 1", "tap HomeCtrl.BtnSkipOnClick", "wait 2");
         Assert.Equal(1, PlayerPrefs.GetInt("Intro"));
+        Assert.Equal(1f, SoundController.Ins.Backgound.volume);
         Assert.Equal(2, UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex);
     }
 }

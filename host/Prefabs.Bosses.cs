@@ -1,0 +1,120 @@
+// The start's stand-in for the enemy and boss prefabs under Resources/Enemy that the Level area
+// does not build, and for the boss reward box (PoolManager item 7): each is the game's script on a
+// body (dynamic Rigidbody2D and a box collider on the enemy layer, pivot at the feet) with its
+// skeleton data from Resources/Spine and the points, sizes and layer masks its script reads.
+using System;
+using UnityEngine;
+
+public static partial class Prefabs
+{
+    /// <summary>The Enemy/* prefabs registered here; the Level area registers the others.</summary>
+    public static readonly string[] BossAreaEnemies =
+    {
+        "E2", "E3", "E4", "E5", "E6", "E7", "E8", "E9", "E10", "E11", "E12", "E13", "E14", "E15", "E16", "E17", "E18",
+        "MiniBoss1", "MiniBoss2", "MiniBoss3", "MiniBoss4", "Boss1", "Boss1.2", "Boss1.3", "Boss2",
+    };
+
+    static partial void Bosses()
+    {
+        foreach (string name in BossAreaEnemies)
+        {
+            string n = name;
+            Resources.RegisterPrefab("Enemy/" + n, () => Enemy(n));
+        }
+    }
+
+    static int Mask(params string[] layers) => LayerMask.GetMask(layers);
+
+    /// <summary>Builds the prefab of Enemy/NAME (E1..E18, MiniBoss1..4, Boss1, Boss1.2, Boss1.3, Boss2).</summary>
+    public static GameObject Enemy(string name)
+    {
+        bool boss = name.StartsWith("Boss") || name.StartsWith("MiniBoss");
+        Type type = typeof(ParentEnemy).Assembly.GetType(name[0] == 'E' ? "Enemy" + name.Substring(1) : name.Replace('.', '_'));
+        GameObject go = new GameObject(name);
+        go.tag = "enemy";
+        go.layer = LayerMask.NameToLayer("enemy");
+        Rigidbody2D body = go.AddComponent<Rigidbody2D>();
+        Vector2 size = boss ? new Vector2(2.5f, 3.5f) : new Vector2(0.9f, 1.6f);
+        BoxCollider2D box = go.AddComponent<BoxCollider2D>();
+        box.size = size;
+        box.offset = new Vector2(0, size.y / 2);
+        ParentEnemy e = (ParentEnemy)go.AddComponent(type);
+        e.Rigd = body;
+        Wire.Fill(e, ("LstPosSkill1", 3), ("LstPosSkill2", 3), ("LstWarning1", 3), ("LstWarning2", 3), ("LstWarning3", 3),
+            ("LstPosBullSkill2", 5), ("LstEffSkill4", 3));
+        // A prefab's enemy belongs to no gate until EneGate.SpawnEne sets one.
+        e.Gate.gameObject.SetActive(false);
+        e.Gate = null;
+        e.Ani.skeletonDataAsset = Scenes.Skeleton(name.Replace('.', '_'));
+        e.IdEnemy = IdEnemy(name);
+        e.IsBoss = boss;
+        e.IsEFly = name == "E5" || name == "E6";
+        if (e.IsEFly) body.gravityScale = 0;
+        e.SizeX = size.x;
+        e.SizeY = size.y;
+        e.Rad = boss ? 8 : 6;
+        e.RayDistance = size.x / 2 + 0.1f;
+        e.GroundDistance = 0.5f;
+        e.PlayerMask = Mask("Player");
+        e.PlayerBullMask = Mask("PlayerBullet");
+        e.WallMask = Mask("ground");
+        e.GroundMask = Mask("ground");
+        e.LayerEnemy = Mask("enemy");
+        e.PosRay.localPosition = new Vector3(0, size.y / 2);
+        e.Top.localPosition = new Vector3(0, size.y * 0.9f);
+        e.Mid.localPosition = new Vector3(0, size.y / 2);
+        e.Bot.localPosition = new Vector3(0, 0.2f);
+        e.HpBarImg.transform.localPosition = new Vector3(0, size.y + 0.3f);
+        e.HpImg.transform.SetParent(e.HpBarImg.transform, false);
+        foreach (string f in new[] { "BullPos", "PosBull", "Pos", "EyePos", "PosLaser", "PosSkill1", "PosSkill2", "PosSkill3" })
+            if (type.GetField(f)?.GetValue(e) is Transform t) t.localPosition = new Vector3(-size.x / 2, size.y * 0.6f);
+        foreach (string f in new[] { "PosCheckPlayer", "PosCheckGround", "PosCheckSkill3", "PosCheckSkill4", "PosCheckLeftHand", "PosCheckRightHand" })
+            if (type.GetField(f)?.GetValue(e) is Transform t) t.localPosition = Vector3.zero;
+        foreach (string f in new[] { "LayerStopCam" }) type.GetField(f)?.SetValue(e, (LayerMask)Mask("StopCam"));
+        foreach (string f in new[] { "LayerPlayer", "LayerActive" }) type.GetField(f)?.SetValue(e, (LayerMask)Mask("Player"));
+        type.GetField("LayerBullE")?.SetValue(e, (LayerMask)Mask("BulletEnemy"));
+        if (e is Boss1 b1)
+        {
+            b1.Pos1.localPosition = new Vector3(-3, 6); b1.Pos2.localPosition = new Vector3(-5, 6); b1.Pos3.localPosition = new Vector3(-7, 6);
+        }
+        if (e is Boss2 b2)
+            foreach (LaserBoss2 l in new[] { b2.Laser1, b2.Laser2 })
+            {
+                l.PlayerMask = Mask("Player");
+                l.Pos.localPosition = new Vector3(-12, 0);
+                l.gameObject.SetActive(false);
+            }
+        if (e is Enemy14 e14)
+        {
+            e14.Laser.Pos.localPosition = new Vector3(-8, 0);
+            e14.Laser.gameObject.SetActive(false);
+        }
+        return go;
+    }
+
+    /// <summary>The row of the enemy tables each script reads (ParentEnemy.DropItem's cases).</summary>
+    static int IdEnemy(string name)
+    {
+        switch (name)
+        {
+            case "MiniBoss1": return 0;
+            case "MiniBoss2": return 1;
+            case "Boss1": return 2;
+            case "MiniBoss3": return 3;
+            case "MiniBoss4": return 3;
+            case "Boss1.2": return 5;
+            case "Boss1.3": return 6;
+            case "Boss2": return 7;
+            default: return int.Parse(name.Substring(1)) - 1;
+        }
+    }
+
+    /// <summary>PoolManager's item 7: the boss reward box, opened by a touch (BoxRewardBoss).</summary>
+    public static GameObject BoxRewardBoss()
+    {
+        BoxRewardBoss box = Wire.Make<BoxRewardBoss>("BoxRewardBoss");
+        box.SkeBox.skeletonDataAsset = Scenes.Skeleton("BoxReward");
+        box.gameObject.AddComponent<BoxCollider2D>().size = new Vector2(2, 2);
+        return box.gameObject;
+    }
+}

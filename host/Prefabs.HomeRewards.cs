@@ -1,0 +1,47 @@
+// The start's stand-in for the home screen's reward parts (issue 4): the settings canvas prefab, and
+// the part of scene 1 that holds the daily gift, material box, star chest, online gift and Facebook.
+using UnityEngine;
+using UnityEngine.UI;
+
+public static partial class Prefabs
+{
+    static partial void HomeRewards()
+    {
+        Resources.RegisterPrefab("Prefabs/CanvasSetting", () => Wire.Make<PopupSetting>("CanvasSetting").gameObject);
+    }
+}
+
+public static partial class Scenes
+{
+    /// <summary>Scene 1's reward popups (hidden until opened, each text inside its popup), the
+    /// skeletons holding the "uisucess" event, the clicks of the buttons that the code turns off, and the Facebook object.</summary>
+    static partial void HomeRewards(HomeCtrl home)
+    {
+        home.BoxMaterial.skeletonDataAsset = Skeleton("BoxMaterial");
+        home.AnimChest.skeletonDataAsset = home.SkeStarChest = Skeleton("StarChest");
+        In(home.RewardGift, home.ImgGiftDaily, home.TxtCountGiftDaily);
+        In(home.GroupRewardDaily, home.RewardGift);
+        In(home.GroupBoxMatReward, home.ImgBoxMat1, home.ImgBoxMat2, home.ImgBoxMat3, home.NumBoxMat1, home.NumBoxMat2, home.NumBoxMat3);
+        In(home.GroupBoxMaterial, home.BoxMaterial, home.GroupBoxMatReward);
+        In(home.GroupGiftOnline, home.ImgOnlineGift, home.TxtCountOnlineGift);
+        In(home.BtnOnlineGift.gameObject, home.TxtTimeOnlineGift, home.WarningOnlineGift);
+        In(home.ImgGiftChest.gameObject, home.TxtCountGift);
+        In(home.GroupChest, home.AnimChest, home.ImgGiftChest);
+        In(home.BtnChest.gameObject, home.TxtStarChest);
+        foreach (GameObject go in new[] { home.GroupRewardDaily, home.GroupBoxMaterial, home.GroupGiftOnline, home.WarningOnlineGift })
+            go.SetActive(false);
+        home.ImgBtnDailyGift.GetComponent<Button>().onClick.AddListener(home.BtnDailyGiftClick);
+        home.BtnChest.GetComponent<Button>().onClick.AddListener(home.BtnChestOnClick);
+        home.BtnOnlineGift.onClick.AddListener(home.BtnOnlineGiftOnclick);
+
+        // FacebookController: nothing in the scripts finds or calls it; its handlers are the home's
+        // Facebook buttons, and InviteFriend lists friends under an object named "Grid".
+        Wire.Make<FacebookController>("FacebookController").Package = Application.identifier;
+        new GameObject("Grid").transform.SetParent(home.transform, false);
+    }
+
+    static void In(GameObject parent, params Object[] children)
+    {
+        foreach (Object c in children) (c is GameObject go ? go.transform : ((Component)c).transform).SetParent(parent.transform, false);
+    }
+}
