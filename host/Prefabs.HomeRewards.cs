@@ -14,7 +14,8 @@ public static partial class Prefabs
 public static partial class Scenes
 {
     /// <summary>Scene 1's reward popups (hidden until opened, each text inside its popup), the
-    /// skeletons holding the "uisucess" event, the clicks of the buttons that the code turns off, and the Facebook object.</summary>
+    /// skeletons holding the "uisucess" event, the clicks of the buttons that the code turns off,
+    /// and the Facebook object.</summary>
     static partial void HomeRewards(HomeCtrl home)
     {
         home.BoxMaterial.skeletonDataAsset = Skeleton("BoxMaterial");

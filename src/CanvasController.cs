@@ -478,7 +478,7 @@ public class CanvasController : MonoBehaviour
 		int coin = PlayerPrefs.GetInt("Coin");
 		coin += num;
 		TxtCoinNum.text = coin.ToString();
-		PlayerPrefs.SetInt("Coin", 0);
+		PlayerPrefs.SetInt("Coin", coin);
 	}
 
 	public void ShowSeller()

@@ -45,9 +45,20 @@ public class PopupContinue : MonoBehaviour
 
     public void BtnVideoOnclick()
     {
+        if (Application.platform == RuntimePlatform.Android)
+        {
+            if (Advertisements.Instance.IsRewardVideoAvailable())
+            {
+                Advertisements.Instance.ShowRewardedVideo(CallBackVideo);
+            }
+        }
+        else
+        {
+            CallBackVideo(true);
+        }
         SoundController.Ins.PlaySound(SoundController.Ins.uiclickui, 1);
     }
-    public void CallBackVideo()
+    public void CallBackVideo(bool complete)
     {
         Time.timeScale = 1;
         PlayerPrefs.SetInt("X2DmgVideo", 0);

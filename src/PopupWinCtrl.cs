@@ -227,9 +227,9 @@ public class PopupWinCtrl : MonoBehaviour
                         DataController.Ins.LstMissionCampaign[idmap].CoinCrazy = MapManager.Ins.CoinCollect;
                     }
 
-                    if (MapManager.Ins.ExpCollect > DataController.Ins.LstMissionCampaign[idmap].ExpHard)
+                    if (MapManager.Ins.ExpCollect > DataController.Ins.LstMissionCampaign[idmap].ExpCrazy)
                     {
-                        DataController.Ins.LstMissionCampaign[idmap].ExpHard = MapManager.Ins.ExpCollect;
+                        DataController.Ins.LstMissionCampaign[idmap].ExpCrazy = MapManager.Ins.ExpCollect;
                     }
 
                     for (var i = 0; i < MapManager.Ins.LstMaterialCollect.Count; i++)

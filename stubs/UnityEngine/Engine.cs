@@ -334,7 +334,8 @@ namespace UnityEngine
                 }
                 object y = c.m_routine.Current;
                 c.m_frame = Time.frameCount;
-                if (y is IEnumerator ie) y = StartCoroutine(c.m_owner, ie, null);
+                // A CustomYieldInstruction (WaitUntil...) is first checked at the next resume point, as Unity does.
+                if (y is IEnumerator ie && !(y is CustomYieldInstruction)) y = StartCoroutine(c.m_owner, ie, null);
                 if (y is Coroutine ch) { if (ch.m_done) continue; ch.m_waiter = c; }
                 else if (y is WaitForSeconds w) c.m_until = Time.s_time + w.m_seconds;
                 c.m_wait = y;
@@ -353,6 +354,7 @@ namespace UnityEngine
                     Coroutine _ => false,
                     WaitForEndOfFrame _ => phase == 1,
                     AsyncOperation op => phase == 0 && op.isDone,
+                    CustomYieldInstruction y => phase == 0 && Time.frameCount > c.m_frame && !y.keepWaiting,
                     WaitForSeconds _ => phase == 0 && Time.frameCount > c.m_frame && Time.s_time + 1e-6 >= c.m_until,
                     _ => phase == 0 && Time.frameCount > c.m_frame,
                 };

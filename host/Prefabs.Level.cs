@@ -1,0 +1,103 @@
+// The start's stand-in for the level prefabs: Prefabs/CanvasSelectLv (level select), Prefabs/CanvasWin
+// (win popup) and the campaign enemies Enemy/E1 and Enemy/E2 that the maps place.
+using Spine.Unity;
+using UnityEngine;
+using UnityEngine.UI;
+
+public static partial class Prefabs
+{
+    static partial void Level()
+    {
+        Resources.RegisterPrefab("Prefabs/CanvasSelectLv", () =>
+        {
+            GameObject root = new GameObject("CanvasSelectLv");
+            root.AddComponent<Canvas>();
+            SelectLvCtrl s = new GameObject("SelectLv").AddComponent<SelectLvCtrl>();
+            s.transform.SetParent(root.transform, false);
+            s.ItemReceivedPrefab = Engine.MakeAsset(() => Wire.Make<ItemReceived>("ItemReceived").gameObject).GetComponent<ItemReceived>();
+            s.ItemSkipPrefab = ItemSkipAsset();
+            Wire.Fill(s, ("LstBtnDifficult", 3), ("LstMaterialImg", Counts.Material), ("LstItemReceived", 0), ("LstItemSkip", 0));
+            foreach (GameObject off in new[] { s.PopupX2Dmg, s.PopupSkip, s.PopupRate, s.BtnSkip, s.HandTutorial }) off.SetActive(false);
+            LevelGroup(s.ScrollViewCampaign, Counts.Level);
+            LevelGroup(s.ScrollViewBoss, Counts.LevelBoss);
+            s.ScrollViewBoss.SetActive(false);
+            return root;
+        });
+        Resources.RegisterPrefab("Prefabs/CanvasWin", () =>
+        {
+            GameObject root = new GameObject("CanvasWin");
+            root.AddComponent<Canvas>();
+            PopupWinCtrl win = new GameObject("PopupWin").AddComponent<PopupWinCtrl>();
+            win.transform.SetParent(root.transform, false);
+            win.ItemMaterialPrefab = ItemSkipAsset();
+            Wire.Fill(win, ("LstStar", 3), ("LstItemMaterial", 0));
+            win.HandTutorial.SetActive(false);
+            return root;
+        });
+        Resources.RegisterPrefab("Enemy/E1", () =>
+        {
+            Enemy1 e = Enemy<Enemy1>("E1", 0);
+            e.BullPos = Part(e.gameObject, "BullPos", -0.6f, 0.2f).transform;
+            return e.gameObject;
+        });
+        Resources.RegisterPrefab("Enemy/E2", () =>
+        {
+            Enemy2 e = Enemy<Enemy2>("E2", 1);
+            e.BullPos = Part(e.gameObject, "BullPos", -0.6f, 0.2f).transform;
+            return e.gameObject;
+        });
+    }
+
+    /// <summary>A level list (campaign or boss) of the level select: one item with a button per level.</summary>
+    static void LevelGroup(GameObject view, int count)
+    {
+        SelectLevelGroup group = view.AddComponent<SelectLevelGroup>();
+        Wire.Fill(group, ("LevelItem", count), ("LstTxtMission", 3));
+        foreach (LevelItemCs item in group.LevelItem)
+        {
+            item.Stage = 1;
+            item.gameObject.AddComponent<Button>();
+            // The item finds the sound controller itself when enabled.
+            Object.DestroyImmediate(item.SoundCrl.gameObject);
+            item.SoundCrl = null;
+        }
+    }
+
+    /// <summary>The material row shown by the win popup, the skip popup and the boss reward.</summary>
+    public static ItemSkip ItemSkipAsset() =>
+        Engine.MakeAsset(() => Wire.Make<ItemSkip>("ItemSkip", null, ("LstMaterialImg", Counts.Material)).gameObject).GetComponent<ItemSkip>();
+
+    /// <summary>A walking enemy on the enemy layer: body, Spine skeleton, the ray points its patrol
+    /// uses and its hp bar.</summary>
+    public static T Enemy<T>(string name, int id, string skeleton = "Enemy") where T : ParentEnemy
+    {
+        GameObject go = Scenes.Body(name, Layer.Enemy, 0.8f, 1.4f, false, true);
+        go.tag = "enemy";
+        T e = go.AddComponent<T>();
+        e.IdEnemy = id;
+        e.Rigd = go.GetComponent<Rigidbody2D>();
+        e.Ani = Part(go, "Ske", 0, 0).AddComponent<SkeletonAnimation>();
+        e.Ani.skeletonDataAsset = Scenes.Skeleton(skeleton);
+        e.PosRay = Part(go, "PosRay", 0, 0).transform;
+        e.Top = Part(go, "Top", 0, 0.5f).transform;
+        e.Mid = Part(go, "Mid", 0, 0).transform;
+        e.Bot = Part(go, "Bot", 0, -0.5f).transform;
+        e.TargetObj = Part(go, "Target", 0, 0);
+        e.HpBarImg = Part(go, "HpBar", 0, 1).AddComponent<SpriteRenderer>();
+        e.HpImg = Part(go, "Hp", 0, 1).AddComponent<SpriteRenderer>();
+        e.SizeX = 1; e.SizeY = 1.5f; e.Rad = 6; e.RayDistance = 0.6f; e.GroundDistance = 1.2f;
+        e.PlayerMask = Layer.Mask(Layer.Player);
+        e.PlayerBullMask = Layer.Mask(Layer.PlayerBullet);
+        e.WallMask = e.GroundMask = Layer.Mask(Layer.Ground, Layer.Box);
+        e.LayerEnemy = Layer.Mask(Layer.Enemy);
+        return e;
+    }
+
+    public static GameObject Part(GameObject parent, string name, float x, float y)
+    {
+        GameObject go = new GameObject(name);
+        go.transform.SetParent(parent.transform, false);
+        go.transform.localPosition = new Vector3(x, y);
+        return go;
+    }
+}
