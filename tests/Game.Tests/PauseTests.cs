@@ -59,7 +59,7 @@ public class PauseTests
         play.Run("tap CanvasController.BtnPauseOnClick", "wait 1", "tap PopupPauseCtrl.BtnSelectLvPauseOnClick", "wait 5");
         Assert.Equal(1, Time.timeScale);
         Assert.NotNull(HomeCtrl.Ins);
-        Assert.Null(MapManager.Ins);
+        Assert.True(MapManager.Ins == null);
     }
 
     [Fact]
