@@ -1,5 +1,5 @@
 // The start's stand-in for the level prefabs: Prefabs/CanvasSelectLv (level select), Prefabs/CanvasWin
-// (win popup) and the campaign enemies Enemy/E1 and Enemy/E2 that the maps place.
+// (win popup) and the campaign enemy Enemy/E1 (Prefabs.Bosses.cs builds Enemy/E2, the maps' other kind).
 using Spine.Unity;
 using UnityEngine;
 using UnityEngine.UI;
@@ -37,12 +37,6 @@ public static partial class Prefabs
         Resources.RegisterPrefab("Enemy/E1", () =>
         {
             Enemy1 e = Enemy<Enemy1>("E1", 0);
-            e.BullPos = Part(e.gameObject, "BullPos", -0.6f, 0.2f).transform;
-            return e.gameObject;
-        });
-        Resources.RegisterPrefab("Enemy/E2", () =>
-        {
-            Enemy2 e = Enemy<Enemy2>("E2", 1);
             e.BullPos = Part(e.gameObject, "BullPos", -0.6f, 0.2f).transform;
             return e.gameObject;
         });

@@ -110,10 +110,17 @@ public static partial class Scenes
             return b.gameObject;
         });
         pool.LstGBullP = Groups("GBullP", Counts.Gun, t);
-        // Index 0 is the rifle bullet of Enemy1 and Enemy2; the other kinds (ObjectType: 12 BulletE13,
-        // 13 BulletE15) are set by the bosses' part.
-        pool.LstBullE = Assets(14, i => EnemyBullet<BulletE1>("BulletE" + (i + 1)).gameObject);
-        pool.LstGBullE = Groups("GBullE", 14, t);
+        // Index 0 is the bullet of Enemy1 and Enemy2; the bosses' part appends the other kinds (ObjectType:
+        // 12 BulletE13, 13 BulletE15).
+        pool.LstBullE = Assets(1, i =>
+        {
+            BulletE1 b = Body("BulletE1", Layer.EnemyBullet, 0.3f, 0.15f, true).AddComponent<BulletE1>();
+            b.Speed = 6;
+            b.TimeOff = 2;
+            b.LayerHindrance = Layer.Mask(Layer.Ground);
+            return b.gameObject;
+        });
+        pool.LstGBullE = Groups("GBullE", 1, t);
         // 0 health, 1 ammo, 2-5 power-ups, 6 coin; group 7 holds the boss reward box.
         pool.LstItem = Assets(7, i =>
         {
@@ -153,16 +160,6 @@ public static partial class Scenes
         pool.BulletPlayerPrefab = new List<PlayerBullet>();
         pool.BulletPlayerPool = new List<PlayerBullet>();
         return pool;
-    }
-
-    /// <summary>An enemy bullet: flies left along its rotation, stopped by the ground.</summary>
-    public static T EnemyBullet<T>(string name, float speed = 6) where T : BulletE
-    {
-        T b = Body(name, Layer.EnemyBullet, 0.3f, 0.15f, true).AddComponent<T>();
-        b.Speed = speed;
-        b.TimeOff = 2;
-        b.LayerHindrance = Layer.Mask(Layer.Ground);
-        return b;
     }
 
     /// <summary>The play canvas with its buttons, the boss reward popup and the debug gun panel.</summary>

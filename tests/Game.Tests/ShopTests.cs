@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
@@ -57,5 +58,30 @@ public class ShopTests
         play.Run("wait 2");
         Assert.InRange(IAPData.Ins.SecondX2Coin, 24 * 3600 - 60, 24 * 3600);
         Assert.Equal(1, IAPData.Ins.LstCountBuyPkg[8]);
+    }
+
+    [Fact]
+    public void MiniShopInALevelSellsRefreshesAndHandsPowerUpsOnExit()
+    {
+        using Play play = new Play();
+        play.Run("wait 1", "tap HomeCtrl.BtnAddCoinGemOnClick", "tap HomeCtrl.BtnAddCoinGemOnClick", "tap HomeCtrl.BtnSkipOnClick",
+            "wait 5", "tap PlayerCrl.TrapHit 30", "wait 1", "tap CanvasController.BtnMiniShop", "wait 0.5");
+        Assert.Equal(0, Time.timeScale);
+        Assert.True(PlayerCrl.Ins.Hp < PlayerCrl.Ins.MaxHp);
+        int mats = DataController.Ins.LstNumMat.Sum();
+        // 20 gems: Damage +50% (5, once only), heal (2), ammo (2), material (2 or 4), grenades (2).
+        string shown = play.Run("tap ItemMiniShop#3.BtnGemBuyClick", "tap ItemMiniShop#3.BtnGemBuyClick", "tap ItemMiniShop#4.BtnGemBuyClick",
+            "tap ItemMiniShop#5.BtnGemBuyClick", "tap ItemMiniShop#6.BtnGemBuyClick", "tap ItemMiniShop#7.BtnGemBuyClick", "show");
+        int matPrice = MiniShopCtrl.Ins.LstMiniShopPrefs[6].IdMat < 6 ? 2 : 4;
+        Assert.Contains("TxtTotalGem: " + (20 - 11 - matPrice), shown);
+        Assert.Equal(mats + 3, DataController.Ins.LstNumMat.Sum());
+        Assert.Equal(2, PlayerPrefs.GetInt("Grenade"));
+        Assert.Equal(PlayerCrl.Ins.MaxHp, PlayerCrl.Ins.Hp);
+        Assert.Contains("\"IsBought\":true", PlayerPrefs.GetString("MiniShopPrefs"));
+        play.Run("tap MiniShopCtrl.BtnRefreshClick", "tap MiniShopCtrl.BtnExitClick", "wait 0.5", "tap CanvasController.ShowSeller", "wait 0.5");
+        Assert.DoesNotContain("\"IsBought\":true", PlayerPrefs.GetString("MiniShopPrefs"));
+        Assert.Equal(new[] { 50 }, PlayerCrl.Ins.LstPwParam);
+        Assert.Equal(1, Time.timeScale);
+        Assert.NotNull(Object.FindObjectOfType<PopupSeller>());
     }
 }
