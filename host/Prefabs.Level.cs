@@ -63,7 +63,7 @@ public static partial class Prefabs
 
     /// <summary>A walking enemy on the enemy layer: body, Spine skeleton, the ray points its patrol
     /// uses and its hp bar.</summary>
-    public static T Enemy<T>(string name, int id, string skeleton = "Enemy") where T : ParentEnemy
+    public static T Enemy<T>(string name, int id) where T : ParentEnemy
     {
         GameObject go = Scenes.Body(name, Layer.Enemy, 0.8f, 1.4f, false, true);
         go.tag = "enemy";
@@ -71,7 +71,7 @@ public static partial class Prefabs
         e.IdEnemy = id;
         e.Rigd = go.GetComponent<Rigidbody2D>();
         e.Ani = Part(go, "Ske", 0, 0).AddComponent<SkeletonAnimation>();
-        e.Ani.skeletonDataAsset = Scenes.Skeleton(skeleton);
+        e.Ani.skeletonDataAsset = Scenes.Skeleton(name);
         e.PosRay = Part(go, "PosRay", 0, 0).transform;
         e.Top = Part(go, "Top", 0, 0.5f).transform;
         e.Mid = Part(go, "Mid", 0, 0).transform;

@@ -199,7 +199,7 @@ public static partial class Scenes
         p.CheckLeft.localPosition = new Vector3(-0.4f, 0.1f);
         p.CheckRight.localPosition = new Vector3(0.4f, 0.1f);
         p.CheckGround.localPosition = new Vector3(0, -0.72f);
-        foreach (Transform muzzle in new[] { p.PosBull, p.PosBull1, p.PosBull2 }) muzzle.localPosition = new Vector3(0.6f, 0.2f);
+        foreach (Transform muzzle in new[] { p.PosBull, p.PosBull1, p.PosBull2 }) muzzle.localPosition = new Vector3(0.6f, 0);
         p.PosCheckNade1.localPosition = new Vector3(7.5f, 0);
         p.PosCheckNade2.localPosition = new Vector3(-7.5f, 0);
         p.LayerEnemy = Layer.Mask(Layer.Enemy);

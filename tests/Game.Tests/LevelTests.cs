@@ -87,6 +87,18 @@ public class LevelTests
     }
 
     [Fact]
+    public void BoxesBreakUnderFireAndDropAPowerUpAndAmmo()
+    {
+        using Play play = StartLevel();
+        play.Run("tap PlayerInput.ShootDown", "wait 0.8", "tap PlayerInput.ShootUp");
+        Assert.Equal(1, MapManager.Ins.NumBox);
+        Assert.True(PlayerCrl.Ins.NumArmor0 < PlayerCrl.Ins.MaxNumArmor0);
+        play.Run("down RightArrow", "wait 2.4", "up RightArrow");
+        Assert.True(PlayerCrl.Ins.IsPowerUp);
+        Assert.Equal(PlayerCrl.Ins.MaxNumArmor0, PlayerCrl.Ins.NumArmor0);
+    }
+
+    [Fact]
     public void WallStopsTheWalkAndAJumpClearsIt()
     {
         using Play play = StartLevel();
