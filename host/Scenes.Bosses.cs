@@ -42,5 +42,83 @@ public static partial class Scenes
         bg.CheckBoss.AddComponent<BoxCollider2D>().size = new Vector2(18, 10);
         bg.CheckBoss.GetComponent<BoxCollider2D>().isTrigger = true;
         bg.CheckBoss.transform.SetParent(Camera.main.transform, false);
+        Traps(map);
+    }
+
+    /// <summary>Layers of the enemy gates and of the zones that lock the camera between them.</summary>
+    public const int GateLayer = 20, GateZoneLayer = 21;
+
+    /// <summary>
+    /// MapManager.ObjsPrefab entries the maps place besides the box, thorn and checkpoint:
+    /// Colobject ids 1 EneGate, 2 Boxfly1, 3 DoubleSaw, 4 Boxfly3 (ObjsPrefab 1, 4, 11, 13); Object tiles
+    /// 19 ExBox1, 21 Container2, 22 Liquid, 32 Mine, 33 Saw, 35 CheckEnegate (ObjsPrefab 9, 14, 2, 7, 5, 10).
+    /// </summary>
+    static void Traps(MapManager map)
+    {
+        LayerMask.Names[GateLayer] = "enegate";
+        LayerMask.Names[GateZoneLayer] = "checkenegate";
+        LayerMask player = Layer.Mask(Layer.Player), bullets = Layer.Mask(Layer.PlayerBullet);
+        map.ObjsPrefab[1] = Engine.MakeAsset(() =>
+        {
+            GameObject go = Body("EneGate", GateLayer, 0.5f, 2.67f, true);
+            EneGate gate = go.AddComponent<EneGate>();
+            Wire.Fill(gate, ("LstSprites", 3));
+            gate.Pos.localPosition = new Vector3(-1, 0);
+            gate.LayerPlayBull = bullets;
+            gate.RayDistance = 12;
+            gate.LayerCheckEnegate = Layer.Mask(GateZoneLayer);
+            return go;
+        });
+        map.ObjsPrefab[10] = Engine.MakeAsset(() =>
+        {
+            CheckEnegate zone = Body("CheckEnegate", GateZoneLayer, 0.5f, 3.24f, true).AddComponent<CheckEnegate>();
+            zone.LayerPlayer = player;
+            zone.LayerEnegate = Layer.Mask(GateLayer);
+            zone.RayDistance = 12;
+            return zone.gameObject;
+        });
+        map.ObjsPrefab[4] = Engine.MakeAsset(() => Body("Boxfly1", Layer.BoxFly, 2, 0.5f, false).AddComponent<Boxfly1>().gameObject);
+        map.ObjsPrefab[13] = Engine.MakeAsset(() =>
+        {
+            Boxfly3 box = Body("Boxfly3", Layer.BoxFly, 1.42f, 0.5f, false).AddComponent<Boxfly3>();
+            box.LayerPlayer = player;
+            return box.gameObject;
+        });
+        map.ObjsPrefab[11] = Engine.MakeAsset(() =>
+        {
+            DoubleSaw saws = Wire.Make<DoubleSaw>("DoubleSaw");
+            foreach (GameObject s in new[] { saws.Saw1, saws.Saw2 }) Trap<Saw>(s, 20, 1, 1, player);
+            return saws.gameObject;
+        });
+        map.ObjsPrefab[5] = Engine.MakeAsset(() => Trap<Saw>(new GameObject("Saw"), 20, 1, 1, player));
+        map.ObjsPrefab[7] = Engine.MakeAsset(() => Trap<Mine>(new GameObject("Mine"), 30, 0.8f, 0.5f, player));
+        map.ObjsPrefab[2] = Engine.MakeAsset(() => Trap<Liquid>(new GameObject("Liquid"), 1, 2, 1, player));
+        map.ObjsPrefab[9] = Engine.MakeAsset(() =>
+        {
+            ExBox1 box = Body("ExBox1", Layer.Box, 1.47f, 2.52f, false).AddComponent<ExBox1>();
+            box.Rad = 3;
+            box.Durability = 30;
+            box.LayerPlayer = player;
+            box.LayerEnemy = Layer.Mask(Layer.Enemy);
+            box.LayerPlayBull = bullets;
+            return box.gameObject;
+        });
+        map.ObjsPrefab[14] = Engine.MakeAsset(() =>
+        {
+            Container2 c = new GameObject("Container2").AddComponent<Container2>();
+            c.MySprite = c.gameObject.AddComponent<SpriteRenderer>();
+            c.LayerPlayer = player;
+            return c.gameObject;
+        });
+    }
+
+    static GameObject Trap<T>(GameObject go, float dmg, float w, float h, LayerMask player) where T : TrapCs
+    {
+        T trap = go.AddComponent<T>();
+        trap.Dmg = dmg;
+        trap.SizeX = w;
+        trap.SizeY = h;
+        trap.PlayerLayerMask = player;
+        return go;
     }
 }

@@ -1,5 +1,6 @@
 // The start's stand-in for the game's three Unity scenes: each builder creates the game's own
 // scripts with the references and values the scene gives them (blank objects for art).
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
@@ -17,7 +18,9 @@ public static partial class Scenes
     /// the home.</summary>
     static void Splash()
     {
-        DataController data = Wire.Make<DataController>("DataController", null, ("MapView", Counts.Level), ("MapBossView", Counts.LevelBoss));
+        DataController data = Wire.Make<DataController>("DataController");
+        data.MapView = MapViews(Counts.Level, true);
+        data.MapBossView = MapViews(Counts.LevelBoss, false);
         data.CountLevel = Counts.Level;
         data.CountMissionCampaign = Counts.Level;
         data.CountLevelBoss = Counts.LevelBoss;
@@ -34,6 +37,25 @@ public static partial class Scenes
         Wire.Make<LeaderBoard>("LeaderBoard");
         Wire.Make<AchievementCtrl>("AchievementCtrl");
         Wire.Make<LoadingNewGame>("CanvasLoadingNewGame");
+    }
+
+    /// <summary>The levels' view prefabs: blank art; a campaign level's view holds the seller and
+    /// the mini shop stand, which open their canvases when touched.</summary>
+    static List<GameObject> MapViews(int count, bool shops)
+    {
+        List<GameObject> views = new List<GameObject>();
+        for (int i = 0; i < count; i++)
+            views.Add(Engine.MakeAsset(() =>
+            {
+                GameObject view = new GameObject("MapView" + i);
+                if (shops)
+                {
+                    Wire.Make<SellerCs>("Seller", view.transform, ("LstItem", 3));
+                    Wire.Make<MShopObj>("MiniShop", view.transform);
+                }
+                return view;
+            }));
+        return views;
     }
 
     /// <summary>Scene 1: the home screen.</summary>

@@ -21,16 +21,23 @@ public class BossTests
         return boss;
     }
 
-    [Fact]
-    public void BossLevelPlaysToRewardAndWinAndReplayWins()
+    /// <summary>From home: a pistol at level 10 (bought with the free coins), then boss level N from the boss select.</summary>
+    static Play BossLevel(int n)
     {
-        using Play play = Play.AtHome();
-        // A pistol at level 10, bought with the free coins, beats the boss before it beats a new hero.
+        Play play = Play.AtHome();
         for (int i = 0; i < 23; i++) play.Run("tap HomeCtrl.BtnAddCoinGemOnClick");
         play.Run("tap HomeCtrl.BtnWeaponOnClick", "wait 1");
         for (int i = 0; i < 9; i++) play.Run("tap CanvasWeapon.BtnUpgradeClick");
+        DC.LstLvBossPP[n].Unlock = true;
         play.Run("tap CanvasWeapon.BtnExitOnClick", "wait 1", "tap HomeCtrl.BtnBossOnClick", "wait 0.5",
-            "tap LevelItemCs#0.BtnLevelOnClick", "tap SelectLvCtrl.BtnStartOnClick", "tap SelectLvCtrl.BtnNoX2Dmg", "wait 2");
+            $"tap LevelItemCs#{n}.BtnLevelOnClick", "tap SelectLvCtrl.BtnStartOnClick", "tap SelectLvCtrl.BtnNoX2Dmg", "wait 2");
+        return play;
+    }
+
+    [Fact]
+    public void BossLevelPlaysToRewardAndWinAndReplayWins()
+    {
+        using Play play = BossLevel(0);
         Assert.Equal(2, PlayerPrefs.GetInt("Mode"));
         int coin = PlayerPrefs.GetInt("Coin"), gem = PlayerPrefs.GetInt("Gem");
 
@@ -54,5 +61,31 @@ public class BossTests
             Assert.NotNull(Object.FindObjectOfType<PopupWinCtrl>());
         }
         Assert.True(noBox);
+    }
+
+    [Fact]
+    public void GateZoneLocksTheCameraSpawnsWavesAndOpensWhenTheyDie()
+    {
+        // MapBoss1-2: a zone (CheckEnegate) between two gates that each send one E1.
+        using Play play = BossLevel(1);
+        CheckEnegate zone = Object.FindObjectOfType<CheckEnegate>();
+        EneGate[] gates = Object.FindObjectsOfType<EneGate>();
+        var cam = Camera.main.GetComponent<Com.LuisPedroFonseca.ProCamera2D.ProCamera2D>();
+        Assert.Equal(2, gates.Length);
+        play.Run("tap PlayerInput.ShootDown", "down RightArrow", "wait 2.8", "up RightArrow", "wait 1");
+        Assert.True(zone.IsPlayer);
+        Assert.False(cam.enabled);
+        Assert.All(gates, g => Assert.True(g.IsAtk && g.NumE == 0));
+        // Shooting right kills that gate's enemy, then breaks the gate; the zone holds while the left one lives.
+        play.Run("wait 2");
+        Assert.Equal(1, MapManager.Ins.NumEKill);
+        Assert.False(cam.enabled);
+        Assert.True(zone.gameObject.activeSelf);
+        play.Run("down LeftArrow", "wait 0.1", "up LeftArrow", "wait 3");
+        Assert.Equal(2, MapManager.Ins.NumEKill);
+        Assert.True(cam.enabled);
+        Assert.False(zone.gameObject.activeSelf);
+        Assert.All(gates, g => Assert.False(g.gameObject.activeSelf));
+        Assert.False(PlayerCrl.Ins.IsDie);
     }
 }

@@ -78,10 +78,12 @@ public class ShopTests
         Assert.Equal(2, PlayerPrefs.GetInt("Grenade"));
         Assert.Equal(PlayerCrl.Ins.MaxHp, PlayerCrl.Ins.Hp);
         Assert.Contains("\"IsBought\":true", PlayerPrefs.GetString("MiniShopPrefs"));
-        play.Run("tap MiniShopCtrl.BtnRefreshClick", "tap MiniShopCtrl.BtnExitClick", "wait 0.5", "tap CanvasController.ShowSeller", "wait 0.5");
+        play.Run("tap MiniShopCtrl.BtnRefreshClick", "tap MiniShopCtrl.BtnExitClick", "wait 0.5", "tap SellerCs.OnMouseDown", "wait 0.5");
         Assert.DoesNotContain("\"IsBought\":true", PlayerPrefs.GetString("MiniShopPrefs"));
         Assert.Equal(new[] { 50 }, PlayerCrl.Ins.LstPwParam);
         Assert.Equal(1, Time.timeScale);
         Assert.NotNull(Object.FindObjectOfType<PopupSeller>());
+        play.Run("tap MShopObj.OnMouseDown", "wait 0.5");
+        Assert.NotNull(Object.FindObjectOfType<MiniShopCtrl>());
     }
 }
