@@ -53,14 +53,18 @@ public class LevelTests
     }
 
     [Fact]
-    public void SkipPaysAThreeStarLevelForGemsAndBackCloses()
+    public void SkipOpensTheShopWhenGemsAreShortPaysAThreeStarLevelAndBackCloses()
     {
         using Play play = Play.AtHome();
         MissionCampaign done = DataController.Ins.LstMissionCampaign[0];
         done.Star1Normal = done.Star2Normal = done.Star3Normal = true;
         done.CoinNormal = 7;
-        play.Run("tap HomeCtrl.BtnAddCoinGemOnClick", "tap HomeCtrl.BtnCampaignOnClick", "wait 0.5", "tap LevelItemCs#0.BtnLevelOnClick");
+        play.Run("tap HomeCtrl.BtnCampaignOnClick", "wait 0.5", "tap LevelItemCs#0.BtnLevelOnClick");
         Assert.True(SelectLvCtrl.Ins.BtnSkip.activeSelf);
+        play.Run("tap SelectLvCtrl.BtnSkipClick", "wait 0.1");
+        Assert.NotNull(Object.FindObjectOfType<ShopCtrl>());
+        Assert.Equal(0, PlayerPrefs.GetInt("Gem"));
+        play.Run("tap HomeCtrl.BtnAddCoinGemOnClick");
         int gem = PlayerPrefs.GetInt("Gem"), coin = PlayerPrefs.GetInt("Coin");
         play.Run("tap SelectLvCtrl.BtnSkipClick");
         Assert.Equal((gem - 2, coin + 7), (PlayerPrefs.GetInt("Gem"), PlayerPrefs.GetInt("Coin")));
