@@ -35,9 +35,20 @@ public static partial class Prefabs
         go.layer = LayerMask.NameToLayer("enemy");
         Rigidbody2D body = go.AddComponent<Rigidbody2D>();
         Vector2 size = boss ? new Vector2(2.5f, 3.5f) : new Vector2(0.9f, 1.6f);
-        BoxCollider2D box = go.AddComponent<BoxCollider2D>();
-        box.size = size;
-        box.offset = new Vector2(0, size.y / 2);
+        // Enemy6 and MiniBoss4 switch their capsule off and on; MiniBoss2 hides its mesh while it hides.
+        if (name == "E6" || name == "MiniBoss4")
+        {
+            CapsuleCollider2D cap = go.AddComponent<CapsuleCollider2D>();
+            cap.size = size;
+            cap.offset = new Vector2(0, size.y / 2);
+        }
+        else
+        {
+            BoxCollider2D box = go.AddComponent<BoxCollider2D>();
+            box.size = size;
+            box.offset = new Vector2(0, size.y / 2);
+        }
+        if (name == "MiniBoss2") go.AddComponent<MeshRenderer>();
         ParentEnemy e = (ParentEnemy)go.AddComponent(type);
         e.Rigd = body;
         Wire.Fill(e, ("LstPosSkill1", 3), ("LstPosSkill2", 3), ("LstWarning1", 3), ("LstWarning2", 3), ("LstWarning3", 3),
@@ -48,7 +59,8 @@ public static partial class Prefabs
         e.Ani.skeletonDataAsset = Scenes.Skeleton(name.Replace('.', '_'));
         e.IdEnemy = IdEnemy(name);
         e.IsBoss = boss;
-        e.IsEFly = name == "E5" || name == "E6";
+        // The flyers: bombers (E5, E6), the path flyer (E7) and the drones that follow the player (E12, E13).
+        e.IsEFly = name == "E5" || name == "E6" || name == "E7" || name == "E12" || name == "E13";
         if (e.IsEFly) body.gravityScale = 0;
         e.SizeX = size.x;
         e.SizeY = size.y;
@@ -70,8 +82,18 @@ public static partial class Prefabs
             if (type.GetField(f)?.GetValue(e) is Transform t) t.localPosition = new Vector3(-size.x / 2, size.y * 0.6f);
         foreach (string f in new[] { "PosCheckPlayer", "PosCheckGround", "PosCheckSkill3", "PosCheckSkill4", "PosCheckLeftHand", "PosCheckRightHand" })
             if (type.GetField(f)?.GetValue(e) is Transform t) t.localPosition = Vector3.zero;
+        // What the flyers look for: E5 and E6 below them, E7 ahead; E5 and E6 wake on screen (the camera's StopCam box).
+        if (type.GetField("SzCheckPlayerX") != null)
+        {
+            bool ahead = name == "E7" || name == "E12";
+            type.GetField("SzCheckPlayerX").SetValue(e, ahead ? 10f : 1.5f);
+            type.GetField("SzCheckPlayerY").SetValue(e, ahead ? 3f : 10f);
+            ((Transform)type.GetField("PosCheckPlayer").GetValue(e)).localPosition = ahead ? new Vector3(-5, 0.5f) : new Vector3(0, -5);
+        }
+        if (name == "E5" || name == "E6") type.GetField("LayerActive").SetValue(e, (LayerMask)Mask("StopCam"));
+        if (name == "E12") e.TargetObj.transform.localPosition = new Vector3(-3, -2.5f);
         foreach (string f in new[] { "LayerStopCam" }) type.GetField(f)?.SetValue(e, (LayerMask)Mask("StopCam"));
-        foreach (string f in new[] { "LayerPlayer", "LayerActive" }) type.GetField(f)?.SetValue(e, (LayerMask)Mask("Player"));
+        foreach (string f in new[] { "LayerPlayer", "LayerActive" }) if (!(e is Enemy5 || e is Enemy6)) type.GetField(f)?.SetValue(e, (LayerMask)Mask("Player"));
         type.GetField("LayerBullE")?.SetValue(e, (LayerMask)Mask("BulletEnemy"));
         if (e is Boss1 b1)
         {
