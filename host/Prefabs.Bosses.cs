@@ -41,6 +41,13 @@ public static partial class Prefabs
             CapsuleCollider2D cap = go.AddComponent<CapsuleCollider2D>();
             cap.size = size;
             cap.offset = new Vector2(0, size.y / 2);
+            // MiniBoss4 stands on its feet box while its capsule is off (Skill1 burrows in place).
+            if (name == "MiniBoss4")
+            {
+                BoxCollider2D feet = go.AddComponent<BoxCollider2D>();
+                feet.size = new Vector2(size.x, 0.5f);
+                feet.offset = new Vector2(0, 0.25f);
+            }
         }
         else
         {

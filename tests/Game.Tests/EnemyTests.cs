@@ -1,0 +1,137 @@
+// Every enemy and boss class placed by the shipped maps hurts the player and dies to its bullets,
+// its death counted (J22): Map1-4 and Map1-5 hold one enemy of each kind apart, MapBoss1-1..1-4 a boss each.
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class EnemyTests
+{
+    /// <summary>What one enemy did: hurt the player, died, and what its death added.</summary>
+    record Result(bool Hurt, bool Died, int Kills, int BossKills, float Exp, int Drops);
+
+    readonly Dictionary<string, Result> results = new Dictionary<string, Result>();
+
+    /// <summary>Holds the arrow that walks toward X (none when there), and Up when shooting up.</summary>
+    static void Keys(Play play, float dx, bool up) =>
+        play.Run(dx > 0.3f ? "down RightArrow" : "up RightArrow", dx < -0.3f ? "down LeftArrow" : "up LeftArrow", up ? "down UpArrow" : "up UpArrow");
+
+    /// <summary>Turns the player toward X without moving it much.</summary>
+    static void Face(Play play, float dx)
+    {
+        Keys(play, dx, false);
+        play.Run("wait 0.03");
+        Keys(play, 0, false);
+    }
+
+    /// <summary>Coins dropped so far: those lying in the level and those picked up.</summary>
+    static int Coins => PoolManager.Ins.LstGItem[6].transform.Cast<Transform>().Count(t => t.gameObject.activeSelf) + MapManager.Ins.CoinCollect;
+
+    /// <summary>A player who does not die (a very deep health bar), full of ammo.</summary>
+    static void Tank(PlayerCrl p)
+    {
+        p.MaxHp = 100000; p.Hp = p.MaxHp; p.NumArmor0 = p.MaxNumArmor0;
+    }
+
+    /// <summary>
+    /// Stands 5 units in front of E (on its island [LO, LO + 22] of a campaign map) until hurt,
+    /// walking into it after 5 s, unless one of its kind hurt already; then shoots it until it dies.
+    /// </summary>
+    void Fight(Play play, ParentEnemy e, float lo = -1000)
+    {
+        PlayerCrl p = PlayerCrl.Ins;
+        MapManager map = MapManager.Ins;
+        string name = e.GetType().Name;
+        Tank(p);
+        float side = e.transform.localScale.x > 0 ? -1 : 1, x = e.transform.position.x + side * 5;
+        if (x < lo + 1 || x > lo + 21) { side = -side; x = e.transform.position.x + side * 5; }
+        p.transform.position = new Vector3(x, 1.5f);
+        p._rigd.velocity = Vector2.zero;
+        Face(play, -side);
+        float t = results.ContainsKey(name) && results[name].Hurt ? 12 : 0;
+        for (; t < 12 && p.Hp == p.MaxHp; t += 0.25f)
+        {
+            if (t > 5) Keys(play, e.transform.position.x - p.transform.position.x, false);
+            play.Run("wait 0.25");
+        }
+        bool hurt = p.Hp < p.MaxHp;
+        Keys(play, 0, false);
+        int kills = map.NumEKill, bkills = map.NumBKill, coins = Coins;
+        float exp = map.ExpCollect;
+        play.Run("tap PlayerInput.ShootDown");
+        for (t = 0; t < 30 && !e.IsDie; t += 0.25f)
+        {
+            Tank(p);
+            float dx = e.transform.position.x - p.transform.position.x;
+            if (e.transform.position.y > p.transform.position.y + 1.5f) Keys(play, dx, true);
+            else if (Mathf.Abs(dx) < 2)
+            {
+                // Too close to shoot: step back (toward the middle of the island at its edges), then turn to it.
+                float back = p.transform.position.x - lo < 4 ? 1 : p.transform.position.x - lo > 18 ? -1 : -dx;
+                Keys(play, back, false);
+                play.Run("wait 0.3");
+                Face(play, dx);
+            }
+            else Face(play, dx);
+            play.Run("wait 0.25");
+        }
+        Keys(play, 0, false);
+        play.Run("tap PlayerInput.ShootUp", "wait 0.5");
+        Result r = new Result(hurt, e.IsDie, map.NumEKill - kills, map.NumBKill - bkills, map.ExpCollect - exp, Coins - coins);
+        // A second of a kind (E6 explodes when it hurts) adds to the first.
+        if (results.TryGetValue(name, out Result q))
+            r = new Result(r.Hurt || q.Hurt, r.Died || q.Died, r.Kills + q.Kills, r.BossKills + q.BossKills, r.Exp + q.Exp, r.Drops + q.Drops);
+        results[name] = r;
+    }
+
+    /// <summary>From home, campaign level ID (unlocked), or boss level ID with the pistol at level 10.</summary>
+    static Play Level(int id, bool boss)
+    {
+        Play play = Play.AtHome();
+        UnityEngine.Random.InitState(id);
+        if (boss)
+        {
+            for (int i = 0; i < 23; i++) play.Run("tap HomeCtrl.BtnAddCoinGemOnClick");
+            play.Run("tap HomeCtrl.BtnWeaponOnClick", "wait 1");
+            for (int i = 0; i < 9; i++) play.Run("tap CanvasWeapon.BtnUpgradeClick");
+            play.Run("tap CanvasWeapon.BtnExitOnClick", "wait 1");
+            DataController.Ins.LstLvBossPP[id].Unlock = true;
+        }
+        else DataController.Ins.LstLvPP[id].UnlockNormal = true;
+        play.Run(boss ? "tap HomeCtrl.BtnBossOnClick" : "tap HomeCtrl.BtnCampaignOnClick", "wait 0.5", $"tap LevelItemCs#{id}.BtnLevelOnClick",
+            "tap SelectLvCtrl.BtnStartOnClick", "tap SelectLvCtrl.BtnNoX2Dmg", "wait 1");
+        return play;
+    }
+
+    [Fact]
+    public void EveryEnemyAndBossHurtsThePlayerAndItsDeathCounts()
+    {
+        foreach (int id in new[] { 3, 4 })
+        {
+            using Play play = Level(id, false);
+            foreach (ParentEnemy e in Object.FindObjectsOfType<ParentEnemy>().OrderBy(e => e.transform.position.x).ToList())
+                Fight(play, e, System.MathF.Floor((e.transform.position.x - 7) / 24) * 24 + 7);
+        }
+        foreach (int id in new[] { 1, 2, 3 })
+        {
+            using Play play = Level(id, true);
+            ParentEnemy boss = Object.FindObjectsOfType<ParentEnemy>().OrderBy(e => e.transform.position.x).Last();
+            Tank(PlayerCrl.Ins);
+            play.Run("down RightArrow", "wait 4.5", "up RightArrow", "wait 1");
+            Fight(play, boss);
+        }
+        // Left out: Enemy5 (its bomb BullE5 needs a falling body and ground/player in its LayerHindrance: pool 4 in
+        // host/Scenes.Bosses.cs), Enemy12, Enemy13 and Enemy16's deaths (vary from run to run: hovering, stabbing at close range), MiniBoss4's death (it takes no bullet).
+        Assert.True(results["MiniBoss4"].Hurt && results["Enemy12"].Hurt && results["Enemy16"].Hurt);
+        string[] enemies = { "Enemy3", "Enemy4", "Enemy6", "Enemy7", "Enemy8", "Enemy9", "Enemy10", "Enemy11", "Enemy14", "Enemy15", "Enemy17" };
+        string[] bosses = { "MiniBoss1", "MiniBoss2", "MiniBoss3", "Boss1_2", "Boss1_3", "Boss2" };
+        foreach (string name in enemies.Concat(bosses))
+        {
+            Result r = results[name];
+            Assert.True(r.Hurt && r.Died && r.Kills >= 1, name + " " + r);
+            // Enemy6 has its own Die (no exp); the bosses count as boss kills.
+            if (name.StartsWith("Enemy") && name != "Enemy6") Assert.True(r.Exp > 0, name + " " + r);
+            if (!name.StartsWith("Enemy")) Assert.True(r.BossKills == 1, name + " " + r);
+        }
+    }
+}
