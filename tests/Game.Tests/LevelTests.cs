@@ -180,6 +180,18 @@ public class LevelTests
     }
 
     [Fact]
+    public void CrazyWinKeepsItsBestExpApartFromHard()
+    {
+        using Play play = Play.AtHome();
+        play.Run("tap HomeCtrl.BtnCampaignOnClick", "wait 0.5", "tap SelectLvCtrl.ChangeMode 2", "tap LevelItemCs#0.BtnLevelOnClick",
+            "tap SelectLvCtrl.BtnStartOnClick", "tap SelectLvCtrl.BtnNoX2Dmg", "wait 2");
+        PlayToWin(play);
+        MissionCampaign done = DataController.Ins.LstMissionCampaign[0];
+        Assert.True(done.Star3Crazy);
+        Assert.Equal((MapManager.Ins.ExpCollect, 0f), (done.ExpCrazy, done.ExpHard));
+    }
+
+    [Fact]
     public void MissionCheckGivesAStarOnlyWhenEveryRequirementIsMet()
     {
         using Play play = StartLevel();
