@@ -35,18 +35,22 @@ public static partial class Prefabs
         go.layer = LayerMask.NameToLayer("enemy");
         Rigidbody2D body = go.AddComponent<Rigidbody2D>();
         Vector2 size = boss ? new Vector2(2.5f, 3.5f) : new Vector2(0.9f, 1.6f);
+        // MiniBoss4 stands at scale 1.5 (its script turns it with ±1.5): its colliders and points are laid out at that scale.
+        float k = name == "MiniBoss4" ? 1 / 1.5f : 1;
+        go.transform.localScale = Vector3.one / k;
+        Vector2 local = size * k;
         // Enemy6 and MiniBoss4 switch their capsule off and on; MiniBoss2 hides its mesh while it hides.
         if (name == "E6" || name == "MiniBoss4")
         {
             CapsuleCollider2D cap = go.AddComponent<CapsuleCollider2D>();
-            cap.size = size;
-            cap.offset = new Vector2(0, size.y / 2);
+            cap.size = local;
+            cap.offset = new Vector2(0, local.y / 2);
             // MiniBoss4 stands on its feet box while its capsule is off (Skill1 burrows in place).
             if (name == "MiniBoss4")
             {
                 BoxCollider2D feet = go.AddComponent<BoxCollider2D>();
-                feet.size = new Vector2(size.x, 0.5f);
-                feet.offset = new Vector2(0, 0.25f);
+                feet.size = new Vector2(local.x, 0.5f * k);
+                feet.offset = new Vector2(0, 0.25f * k);
             }
         }
         else
@@ -79,14 +83,14 @@ public static partial class Prefabs
         e.WallMask = Mask("ground");
         e.GroundMask = Mask("ground");
         e.LayerEnemy = Mask("enemy");
-        e.PosRay.localPosition = new Vector3(0, size.y / 2);
-        e.Top.localPosition = new Vector3(0, size.y * 0.9f);
-        e.Mid.localPosition = new Vector3(0, size.y / 2);
-        e.Bot.localPosition = new Vector3(0, 0.2f);
-        e.HpBarImg.transform.localPosition = new Vector3(0, size.y + 0.3f);
+        e.PosRay.localPosition = new Vector3(0, local.y / 2);
+        e.Top.localPosition = new Vector3(0, local.y * 0.9f);
+        e.Mid.localPosition = new Vector3(0, local.y / 2);
+        e.Bot.localPosition = new Vector3(0, 0.2f * k);
+        e.HpBarImg.transform.localPosition = new Vector3(0, local.y + 0.3f);
         e.HpImg.transform.SetParent(e.HpBarImg.transform, false);
         foreach (string f in new[] { "BullPos", "PosBull", "Pos", "EyePos", "PosLaser", "PosSkill1", "PosSkill2", "PosSkill3" })
-            if (type.GetField(f)?.GetValue(e) is Transform t) t.localPosition = new Vector3(-size.x / 2, size.y * 0.6f);
+            if (type.GetField(f)?.GetValue(e) is Transform t) t.localPosition = new Vector3(-local.x / 2, local.y * 0.6f);
         foreach (string f in new[] { "PosCheckPlayer", "PosCheckGround", "PosCheckSkill3", "PosCheckSkill4", "PosCheckLeftHand", "PosCheckRightHand" })
             if (type.GetField(f)?.GetValue(e) is Transform t) t.localPosition = Vector3.zero;
         // What the flyers look for: E5 and E6 below them, E7 ahead; E5 and E6 wake on screen (the camera's StopCam box).
@@ -98,6 +102,8 @@ public static partial class Prefabs
             ((Transform)type.GetField("PosCheckPlayer").GetValue(e)).localPosition = ahead ? new Vector3(-5, 0.5f) : new Vector3(0, -5);
         }
         if (name == "E5" || name == "E6") type.GetField("LayerActive").SetValue(e, (LayerMask)Mask("StopCam"));
+        // E5 drops its bomb from its belly once right over the player.
+        if (e is Enemy5 e5) { e5.SzCheckPlayerX = 0.5f; e5.PosBull.localPosition = Vector3.zero; }
         if (name == "E12") e.TargetObj.transform.localPosition = new Vector3(-3, -2.5f);
         foreach (string f in new[] { "LayerStopCam" }) type.GetField(f)?.SetValue(e, (LayerMask)Mask("StopCam"));
         foreach (string f in new[] { "LayerPlayer", "LayerActive" }) if (!(e is Enemy5 || e is Enemy6)) type.GetField(f)?.SetValue(e, (LayerMask)Mask("Player"));

@@ -10,11 +10,14 @@ public static partial class Scenes
     static readonly Type[] EnemyBullets =
     {
         typeof(BulletE1), typeof(BulletE2), typeof(BulletE3), typeof(BullM2Skill1), typeof(BullE5), typeof(BulletE1),
-        typeof(BulletE7), typeof(BullM1Skill2), typeof(BullM2Skill3), typeof(BulletE1), typeof(BulletE1), typeof(BullM1S3),
+        typeof(BulletE7), typeof(BullM1S3), typeof(BullM2Skill3), typeof(BulletE1), typeof(BulletE1), typeof(BullM1Skill2),
         typeof(BulletE13), typeof(BulletE15), typeof(BullM3Skill1), typeof(BullM3Skill2), typeof(BulletE1), typeof(BulletE1),
-        typeof(BulletE1), typeof(BullB2Skill1), typeof(BullB2Skill3), typeof(BulletE10), typeof(BullB1_2Skill1), typeof(BulletE1),
-        typeof(BullB1_2Skill3), typeof(BulletE1), typeof(BullB1_3Skill3),
+        typeof(BulletE1), typeof(BullB2Skill1), typeof(BullB2Skill3), typeof(BulletE10), typeof(BullB1_2Skill1), typeof(BullB1_2Skill3),
+        typeof(BulletE1), typeof(BulletE1), typeof(BullB1_3Skill3),
     };
+
+    /// <summary>The kinds their callers throw with AddForce (PoolManager.BullE): falling bodies that do not fly on their own.</summary>
+    static readonly int[] Lobbed = { 8, 11, 17, 23 };
 
     static partial void PlayBosses(MapManager map, PoolManager pool, CanvasController canvas, BGController bg)
     {
@@ -22,16 +25,21 @@ public static partial class Scenes
         {
             Type type = EnemyBullets[i];
             string name = "BulletE" + (i + 1);
+            bool lobbed = Array.IndexOf(Lobbed, i) >= 0;
             pool.LstBullE.Add(Engine.MakeAsset(() =>
             {
                 GameObject go = Body(name, Layer.EnemyBullet, 0.3f, 0.15f, true);
                 BulletE b = (BulletE)go.AddComponent(type);
-                if (b is BullB2Skill3) go.AddComponent<Rigidbody2D>();
-                b.Speed = 6;
+                if (b is BullB2Skill3 || b is BullE5 || lobbed) go.AddComponent<Rigidbody2D>();
+                b.Speed = lobbed ? 0 : 6;
                 b.TimeOff = 2;
                 b.LayerHindrance = Layer.Mask(Layer.Ground);
                 Wire.Fill(b);
                 if (b is BullM1S3 s3) s3.LayerPlayer = Layer.Mask(Layer.Player);
+                // E5's bomb falls until it meets the ground or the player, then blasts around it.
+                if (b is BullE5 bomb) { bomb.LayerHindrance = Layer.Mask(Layer.Ground, Layer.Player); bomb.Rad = 1.5f; }
+                // E13's missiles home in on the player for their first second.
+                if (b is BulletE13 m) { m.max_velocity = m.max_speed = 5; m.MaxTimeTarget = 1; }
                 return go;
             }));
             pool.LstGBullE.Add(Child("GBullE" + i, pool.transform).transform);

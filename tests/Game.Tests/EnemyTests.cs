@@ -45,6 +45,8 @@ public class EnemyTests
         Tank(p);
         float side = e.transform.localScale.x > 0 ? -1 : 1, x = e.transform.position.x + side * 5;
         if (x < lo + 1 || x > lo + 21) { side = -side; x = e.transform.position.x + side * 5; }
+        // The drones follow the player (keeping 3 to its side, 2 above): from the middle of the island it has room to get under them.
+        if ((e is Enemy12 || e is Enemy13) && lo > -1000) x = lo + 11;
         p.transform.position = new Vector3(x, 1.5f);
         p._rigd.velocity = Vector2.zero;
         Face(play, -side);
@@ -63,11 +65,25 @@ public class EnemyTests
         {
             Tank(p);
             float dx = e.transform.position.x - p.transform.position.x;
-            if (e.transform.position.y > p.transform.position.y + 1.5f) Keys(play, dx, true);
+            // Overhead: the muzzle (the start's player does not turn it) is 0.6 right of the player: stand that far left of it, shooting up.
+            if (e.transform.position.y > p.transform.position.y + 1.5f)
+            {
+                float walk = dx > 0.3f && dx < 0.9f ? 0 : dx - 0.6f;
+                // Not off the island after it: at its edge, back off toward the middle so that it follows over the island.
+                float px = p.transform.position.x;
+                if (lo > -1000 && (walk < 0 && px < lo + 1 || walk > 0 && px > lo + 21))
+                {
+                    Keys(play, -walk, false);
+                    play.Run("wait 1");
+                    Keys(play, 0, false);
+                    play.Run("wait 2");
+                }
+                else Keys(play, walk, true);
+            }
             else if (Mathf.Abs(dx) < 2)
             {
                 // Too close to shoot: step back (toward the middle of the island at its edges), then turn to it.
-                float back = p.transform.position.x - lo < 4 ? 1 : p.transform.position.x - lo > 18 ? -1 : -dx;
+                float back = p.transform.position.x - lo < 4 ? 1 : p.transform.position.x - lo > 18 ? -1 : dx > 0 ? -1 : 1;
                 Keys(play, back, false);
                 play.Run("wait 0.3");
                 Face(play, dx);
@@ -87,8 +103,10 @@ public class EnemyTests
     /// <summary>From home, campaign level ID (unlocked), or boss level ID with the pistol at level 10.</summary>
     static Play Level(int id, bool boss)
     {
-        Play play = Play.AtHome();
+        // Seeded before the start: the home's first Random draws (HomeCtrl's Invoke("MoveLightBtnShop", Random.Range(3, 5))
+        // and what follows from it) decide how many draws happen before the level, so a seed set later repeats nothing.
         UnityEngine.Random.InitState(id);
+        Play play = Play.AtHome();
         if (boss)
         {
             for (int i = 0; i < 23; i++) play.Run("tap HomeCtrl.BtnAddCoinGemOnClick");
@@ -120,11 +138,9 @@ public class EnemyTests
             play.Run("down RightArrow", "wait 4.5", "up RightArrow", "wait 1");
             Fight(play, boss);
         }
-        // Left out: Enemy5 (its bomb BullE5 needs a falling body and ground/player in its LayerHindrance: pool 4 in
-        // host/Scenes.Bosses.cs), Enemy12, Enemy13 and Enemy16's deaths (vary from run to run: hovering, stabbing at close range), MiniBoss4's death (it takes no bullet).
-        Assert.True(results["MiniBoss4"].Hurt && results["Enemy12"].Hurt && results["Enemy16"].Hurt);
-        string[] enemies = { "Enemy3", "Enemy4", "Enemy6", "Enemy7", "Enemy8", "Enemy9", "Enemy10", "Enemy11", "Enemy14", "Enemy15", "Enemy17" };
-        string[] bosses = { "MiniBoss1", "MiniBoss2", "MiniBoss3", "Boss1_2", "Boss1_3", "Boss2" };
+        string[] enemies = { "Enemy3", "Enemy4", "Enemy5", "Enemy6", "Enemy7", "Enemy8", "Enemy9", "Enemy10", "Enemy11", "Enemy12", "Enemy13",
+            "Enemy14", "Enemy15", "Enemy16", "Enemy17" };
+        string[] bosses = { "MiniBoss1", "MiniBoss2", "MiniBoss3", "MiniBoss4", "Boss1_2", "Boss1_3", "Boss2" };
         foreach (string name in enemies.Concat(bosses))
         {
             Result r = results[name];
