@@ -103,9 +103,6 @@ public class EnemyTests
     /// <summary>From home, campaign level ID (unlocked), or boss level ID with the pistol at level 10.</summary>
     static Play Level(int id, bool boss)
     {
-        // Seeded before the start: the home's first Random draws (HomeCtrl's Invoke("MoveLightBtnShop", Random.Range(3, 5))
-        // and what follows from it) decide how many draws happen before the level, so a seed set later repeats nothing.
-        UnityEngine.Random.InitState(id);
         Play play = Play.AtHome();
         if (boss)
         {

@@ -16,6 +16,8 @@ public sealed class Play : IDisposable
     public Play()
     {
         Engine.Reset();
+        // Seeded before the start, so that every run draws the same numbers from the first frame on.
+        UnityEngine.Random.InitState(1);
         Program.Start(PrefsFile);
         device = new Device(output);
     }
