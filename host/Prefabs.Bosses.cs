@@ -119,6 +119,14 @@ public static partial class Prefabs
                 l.Pos.localPosition = new Vector3(-12, 0);
                 l.gameObject.SetActive(false);
             }
+        // MiniBoss1 shows its bomb warning only while skill2 aims (FireSkill2 switches it on and off).
+        if (e is MiniBoss1 m1) m1.WarningSkill2.SetActive(false);
+        // Boss1_3 checks its punch around each fist: the check points ride on the hands it moves onto the player.
+        if (e is Boss1_3 b13)
+        {
+            b13.PosCheckLeftHand.SetParent(b13.LeftHand.transform, false);
+            b13.PosCheckRightHand.SetParent(b13.RightHand.transform, false);
+        }
         if (e is Enemy14 e14)
         {
             e14.Laser.Pos.localPosition = new Vector3(-8, 0);

@@ -59,7 +59,7 @@ public static partial class Scenes
     /// <summary>
     /// MapManager.ObjsPrefab entries the maps place besides the box, thorn and checkpoint:
     /// Colobject ids 1 EneGate, 2 Boxfly1, 3 DoubleSaw, 4 Boxfly3 (ObjsPrefab 1, 4, 11, 13); Object tiles
-    /// 19 ExBox1, 21 Container2, 22 Liquid, 32 Mine, 33 Saw, 35 CheckEnegate (ObjsPrefab 9, 14, 2, 7, 5, 10);
+    /// 19 ExBox1, 21 Container2, 22 Liquid, 32 Mine, 33 Saw, 34 ThornBoxFly, 35 CheckEnegate (ObjsPrefab 9, 14, 2, 7, 5, 8, 10);
     /// Colobject id 5 the tutorial marker (ObjsPrefab 16) and decor tile 67 (DecorPrefab 1).
     /// </summary>
     static void Traps(MapManager map)
@@ -99,6 +99,7 @@ public static partial class Scenes
             foreach (GameObject s in new[] { saws.Saw1, saws.Saw2 }) Trap<Saw>(s, 10, 1, 1, player);
             return saws.gameObject;
         });
+        map.ObjsPrefab[8] = Engine.MakeAsset(() => Trap<ThornBoxFly>(new GameObject("ThornBoxFly"), 15, 1, 1, player));
         map.ObjsPrefab[5] = Engine.MakeAsset(() => Trap<Saw>(new GameObject("Saw"), 10, 1, 1, player));
         map.ObjsPrefab[7] = Engine.MakeAsset(() => Trap<Mine>(new GameObject("Mine"), 20, 0.8f, 0.5f, player));
         map.ObjsPrefab[2] = Engine.MakeAsset(() => Trap<Liquid>(new GameObject("Liquid"), 5, 2, 1, player));

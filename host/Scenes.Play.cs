@@ -218,7 +218,17 @@ public static partial class Scenes
         MapManager m = new GameObject("MapManager").AddComponent<MapManager>();
         Transform t = m.transform;
         m.Player = player;
+        // The one laser eye (Object tile 23 moves it and switches it on): LaserEye turns its beam on
+        // for half a second every 3.5 s while on screen, a beam 5 units down that burns 20 a second.
         m.Laser = Child("Laser", t);
+        LaserBeam beam = m.Laser.AddComponent<LaserBeam>();
+        beam.enabled = false;
+        beam.Dmg = 20;
+        beam.Pos = Child("Pos", m.Laser.transform, 0, -5).transform;
+        beam.PlayerMask = Layer.Mask(Layer.Player);
+        beam.Beam = Child("Beam", m.Laser.transform);
+        beam.Beam.SetActive(false);
+        m.Laser.AddComponent<LaserEye>().Laser = beam;
         m.Laser.SetActive(false);
         m.TilePrefab = Engine.MakeAsset(() =>
         {

@@ -124,8 +124,31 @@ public class EnemyTests
         foreach (int id in new[] { 3, 4 })
         {
             using Play play = Level(id, false);
+            if (id == 4)
+            {
+                // Map1-5's laser eye over the start burns the player under it while its beam is on (0.5 s in 3.5 s, 20 a second).
+                Tank(PlayerCrl.Ins);
+                play.Run("wait 4");
+                Assert.InRange(PlayerCrl.Ins.MaxHp - PlayerCrl.Ins.Hp, 9, 11);
+            }
+            // Map1-4's gates, reached on the way (before E14, whose pool group 17 the gate's E18 shares): walked into
+            // the zone between them, they send their waves (one E18 on the right) and open once it is dead.
+            CheckEnegate zone = Object.FindObjectOfType<CheckEnegate>();
             foreach (ParentEnemy e in Object.FindObjectsOfType<ParentEnemy>().OrderBy(e => e.transform.position.x).ToList())
+            {
+                if (zone != null && e.transform.position.x > zone.transform.position.x)
+                {
+                    PlayerCrl.Ins.transform.position = new Vector3(zone.transform.position.x - 3, 1.5f);
+                    play.Run("down RightArrow");
+                    for (int i = 0; i < 20 && !zone.IsPlayer; i++) play.Run("wait 0.1");
+                    play.Run("up RightArrow", "wait 1.5");
+                    Fight(play, Object.FindObjectOfType<Enemy18>(), 295);
+                    play.Run("wait 0.5");
+                    Assert.False(zone.gameObject.activeSelf);
+                    zone = null;
+                }
                 Fight(play, e, System.MathF.Floor((e.transform.position.x - 7) / 24) * 24 + 7);
+            }
         }
         foreach (int id in new[] { 1, 2, 3 })
         {
@@ -136,7 +159,7 @@ public class EnemyTests
             Fight(play, boss);
         }
         string[] enemies = { "Enemy3", "Enemy4", "Enemy5", "Enemy6", "Enemy7", "Enemy8", "Enemy9", "Enemy10", "Enemy11", "Enemy12", "Enemy13",
-            "Enemy14", "Enemy15", "Enemy16", "Enemy17" };
+            "Enemy14", "Enemy15", "Enemy16", "Enemy17", "Enemy18" };
         string[] bosses = { "MiniBoss1", "MiniBoss2", "MiniBoss3", "MiniBoss4", "Boss1_2", "Boss1_3", "Boss2" };
         foreach (string name in enemies.Concat(bosses))
         {

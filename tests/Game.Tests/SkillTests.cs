@@ -121,9 +121,15 @@ public class SkillTests
         play.Run("up RightArrow");
         // Out of reach left of it: skill1 with its right hand; unhurt, skill2 (the four crosshairs)
         // while skill1 has run once, then skill3; skill4 while skill3 has run once; then skill2, skill3.
+        // The fist lands 0.63 s after it marks where the player stands ("start", 0.6 s in): stepping left meanwhile dodges it.
         float hp = PlayerCrl.Ins.Hp;
         string[] cross = { "crosshare1-atk-mix", "crosshare2-atk-mix", "crosshare3-atk-mix", "crosshare4-atk-mix" };
-        Assert.True(seq.Until(() => seq.Count(s => s == "skill3") == 2, 60));
+        void Dodge()
+        {
+            Spine.TrackEntry t = boss.Ani.AnimationState.GetCurrent(1);
+            play.Run(t != null && t.Animation.Name.StartsWith("skill1") && t.TrackTime > 0.5f && t.TrackTime < 1.3f ? "down LeftArrow" : "up LeftArrow");
+        }
+        Assert.True(seq.Until(() => seq.Count(s => s == "skill3") == 2, 60, Dodge));
         Assert.Equal(new[] { "skill1-right-dev" }.Concat(cross).Append("skill3").Append("skill4").Concat(cross).Append("skill3"), seq);
         Assert.Equal((2, 2), (boss.CountStep1, boss.CountStep3));
         Assert.Equal(hp, PlayerCrl.Ins.Hp);
@@ -156,8 +162,8 @@ public class SkillTests
     {
         using Play play = Level(4, false);
         MiniBoss1 boss = Mini<MiniBoss1>(play);
-        // Skill2 is noted as its warning goes off (the bombs fall).
-        Skills seq = new Skills(play, boss, () => boss.WarningSkill2.activeSelf ? null : "skill2");
+        // Skill2 is noted as its warning comes on (the bombs fall 3 s later).
+        Skills seq = new Skills(play, boss, () => boss.WarningSkill2.activeSelf ? "skill2" : null);
         Assert.True(seq.Until(() => boss.IsStopCam, 2));
         // At 80% and more: attack1 only, every 3 s.
         seq.Until(() => false, 10);

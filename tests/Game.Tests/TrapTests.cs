@@ -32,7 +32,7 @@ public class TrapTests
     public void TrapsOfTheBossMapDoWhatTheirScriptsSay()
     {
         // MapBoss1-3, left of the start: container, saw, liquid, mine, double saw, sinking box,
-        // two explosive boxes (the second by an E1 against the wall), a flying box overhead.
+        // two explosive boxes (the second by an E1 against the wall), a thorn box between them, a flying box overhead.
         using Play play = BossLevel(2);
         Assert.NotEqual(1, PlayerPrefs.GetInt("Tutorial", 1));
         PlayerCrl p = PlayerCrl.Ins;
@@ -82,6 +82,8 @@ public class TrapTests
         }
         Walk(-26);
         Assert.Equal(2, Blast(boxes[0], () => p.Hp));
+        // The thorn box hurts on every frame the player is on it, once a hit has worn off (1.067 s).
+        Assert.Equal(15, Walk(-30.5f));
         Walk(-33);
         Assert.Equal(3, Blast(boxes[1], () => enemy.Hp));
         // The flying box goes up and down its 3-unit path (1.5 s each way).
