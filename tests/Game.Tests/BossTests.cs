@@ -21,16 +21,11 @@ public class BossTests
         return boss;
     }
 
-    /// <summary>From home: a pistol at level 10 (bought with the free coins), then boss level N from the boss select.</summary>
+    /// <summary>Boss level N from the boss select, the pistol at level 10.</summary>
     static Play BossLevel(int n)
     {
-        Play play = Play.AtHome();
-        for (int i = 0; i < 23; i++) play.Run("tap HomeCtrl.BtnAddCoinGemOnClick");
-        play.Run("tap HomeCtrl.BtnWeaponOnClick", "wait 1");
-        for (int i = 0; i < 9; i++) play.Run("tap CanvasWeapon.BtnUpgradeClick");
-        DC.LstLvBossPP[n].Unlock = true;
-        play.Run("tap CanvasWeapon.BtnExitOnClick", "wait 1", "tap HomeCtrl.BtnBossOnClick", "wait 0.5",
-            $"tap LevelItemCs#{n}.BtnLevelOnClick", "tap SelectLvCtrl.BtnStartOnClick", "tap SelectLvCtrl.BtnNoX2Dmg", "wait 2");
+        Play play = Play.AtLevel(n, true);
+        play.Run("wait 1");
         return play;
     }
 

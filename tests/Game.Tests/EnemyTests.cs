@@ -100,30 +100,12 @@ public class EnemyTests
         results[name] = r;
     }
 
-    /// <summary>From home, campaign level ID (unlocked), or boss level ID with the pistol at level 10.</summary>
-    static Play Level(int id, bool boss)
-    {
-        Play play = Play.AtHome();
-        if (boss)
-        {
-            for (int i = 0; i < 23; i++) play.Run("tap HomeCtrl.BtnAddCoinGemOnClick");
-            play.Run("tap HomeCtrl.BtnWeaponOnClick", "wait 1");
-            for (int i = 0; i < 9; i++) play.Run("tap CanvasWeapon.BtnUpgradeClick");
-            play.Run("tap CanvasWeapon.BtnExitOnClick", "wait 1");
-            DataController.Ins.LstLvBossPP[id].Unlock = true;
-        }
-        else DataController.Ins.LstLvPP[id].UnlockNormal = true;
-        play.Run(boss ? "tap HomeCtrl.BtnBossOnClick" : "tap HomeCtrl.BtnCampaignOnClick", "wait 0.5", $"tap LevelItemCs#{id}.BtnLevelOnClick",
-            "tap SelectLvCtrl.BtnStartOnClick", "tap SelectLvCtrl.BtnNoX2Dmg", "wait 1");
-        return play;
-    }
-
     [Fact]
     public void EveryEnemyAndBossHurtsThePlayerAndItsDeathCounts()
     {
         foreach (int id in new[] { 3, 4 })
         {
-            using Play play = Level(id, false);
+            using Play play = Play.AtLevel(id, false);
             if (id == 4)
             {
                 // Map1-5's laser eye over the start burns the player under it while its beam is on (0.5 s in 3.5 s, 20 a second).
@@ -152,7 +134,7 @@ public class EnemyTests
         }
         foreach (int id in new[] { 1, 2, 3 })
         {
-            using Play play = Level(id, true);
+            using Play play = Play.AtLevel(id, true);
             ParentEnemy boss = Object.FindObjectsOfType<ParentEnemy>().OrderBy(e => e.transform.position.x).Last();
             Tank(PlayerCrl.Ins);
             play.Run("down RightArrow", "wait 4.5", "up RightArrow", "wait 1");

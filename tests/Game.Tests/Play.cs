@@ -40,6 +40,25 @@ public sealed class Play : IDisposable
         return play;
     }
 
+    /// <summary>From home, campaign level ID (unlocked), or boss level ID from the boss select with the
+    /// pistol at level 10 (bought with the free coins).</summary>
+    public static Play AtLevel(int id, bool boss)
+    {
+        Play play = AtHome();
+        if (boss)
+        {
+            for (int i = 0; i < 23; i++) play.Run("tap HomeCtrl.BtnAddCoinGemOnClick");
+            play.Run("tap HomeCtrl.BtnWeaponOnClick", "wait 1");
+            for (int i = 0; i < 9; i++) play.Run("tap CanvasWeapon.BtnUpgradeClick");
+            play.Run("tap CanvasWeapon.BtnExitOnClick", "wait 1");
+            DataController.Ins.LstLvBossPP[id].Unlock = true;
+        }
+        else DataController.Ins.LstLvPP[id].UnlockNormal = true;
+        play.Run(boss ? "tap HomeCtrl.BtnBossOnClick" : "tap HomeCtrl.BtnCampaignOnClick", "wait 0.5", $"tap LevelItemCs#{id}.BtnLevelOnClick",
+            "tap SelectLvCtrl.BtnStartOnClick", "tap SelectLvCtrl.BtnNoX2Dmg", "wait 1");
+        return play;
+    }
+
     public void Dispose()
     {
         Engine.Quit();

@@ -16,18 +16,7 @@ public class SkillTests
     /// <summary>A boss level N (pistol at level 10) or campaign level 5, from home; a tank of a player.</summary>
     static Play Level(int n, bool boss)
     {
-        Play play = Play.AtHome();
-        if (boss)
-        {
-            for (int i = 0; i < 23; i++) play.Run("tap HomeCtrl.BtnAddCoinGemOnClick");
-            play.Run("tap HomeCtrl.BtnWeaponOnClick", "wait 1");
-            for (int i = 0; i < 9; i++) play.Run("tap CanvasWeapon.BtnUpgradeClick");
-            play.Run("tap CanvasWeapon.BtnExitOnClick", "wait 1");
-            DataController.Ins.LstLvBossPP[n].Unlock = true;
-        }
-        else DataController.Ins.LstLvPP[n].UnlockNormal = true;
-        play.Run(boss ? "tap HomeCtrl.BtnBossOnClick" : "tap HomeCtrl.BtnCampaignOnClick", "wait 0.5", $"tap LevelItemCs#{n}.BtnLevelOnClick",
-            "tap SelectLvCtrl.BtnStartOnClick", "tap SelectLvCtrl.BtnNoX2Dmg", "wait 1");
+        Play play = Play.AtLevel(n, boss);
         PlayerCrl.Ins.MaxHp = PlayerCrl.Ins.Hp = 100000;
         return play;
     }
