@@ -225,6 +225,7 @@ public class LevelItemCs : MonoBehaviour
             IsUnlock = DataController.Ins.LstLvPP[Id].UnlockCrazy;
             break;
         }
+        if (PlayerPrefs.GetInt("Mode", 1) == 2) IsUnlock = DataController.Ins.LstLvBossPP[Id].Unlock;
         if (!IsUnlock) return;
 
         PlayerPrefs.SetInt("Stage", Stage);

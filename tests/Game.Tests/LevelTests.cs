@@ -35,7 +35,10 @@ public class LevelTests
     public void LevelSelectRefusesLockedLevelsAndStartsTheChosenOne()
     {
         using Play play = Play.AtHome();
-        string shown = play.Run("tap HomeCtrl.BtnCampaignOnClick", "wait 0.5", "show");
+        // The second boss level is locked until the first is beaten.
+        play.Run("tap HomeCtrl.BtnBossOnClick", "wait 0.5", "tap LevelItemCs#1.BtnLevelOnClick");
+        Assert.Equal((0, 1), (PlayerPrefs.GetInt("Idmap"), PlayerPrefs.GetInt("Level")));
+        string shown = play.Run("tap SelectLvCtrl.BtnBackOnClick", "wait 0.1", "tap HomeCtrl.BtnCampaignOnClick", "wait 0.5", "show");
         Assert.Contains("LstTxtMission0: Complete the level", shown);
         Assert.Equal(1, PlayerPrefs.GetInt("Idmap"));
         play.Run("tap LevelItemCs#2.BtnLevelOnClick");
