@@ -107,7 +107,7 @@ public static partial class Prefabs
         if (name == "E12") e.TargetObj.transform.localPosition = new Vector3(-3, -2.5f);
         foreach (string f in new[] { "LayerStopCam" }) type.GetField(f)?.SetValue(e, (LayerMask)Mask("StopCam"));
         foreach (string f in new[] { "LayerPlayer", "LayerActive" }) if (!(e is Enemy5 || e is Enemy6)) type.GetField(f)?.SetValue(e, (LayerMask)Mask("Player"));
-        type.GetField("LayerBullE")?.SetValue(e, (LayerMask)Mask("BulletEnemy"));
+        type.GetField("LayerBullE")?.SetValue(e, (LayerMask)Mask("EnemyBullet"));
         if (e is Boss1 b1)
         {
             b1.Pos1.localPosition = new Vector3(-3, 6); b1.Pos2.localPosition = new Vector3(-5, 6); b1.Pos3.localPosition = new Vector3(-7, 6);

@@ -39,8 +39,9 @@ public static partial class Scenes
         Wire.Make<LoadingNewGame>("CanvasLoadingNewGame");
     }
 
-    /// <summary>The levels' view prefabs: blank art; a campaign level's view holds the seller and
-    /// the mini shop stand, which open their canvases when touched.</summary>
+    /// <summary>The levels' view prefabs: blank art and the Die zone under the ground of every map,
+    /// which kills a player who falls into a pit; a campaign level's view holds the seller and the
+    /// mini shop stand, which open their canvases when touched.</summary>
     static List<GameObject> MapViews(int count, bool shops)
     {
         List<GameObject> views = new List<GameObject>();
@@ -48,6 +49,10 @@ public static partial class Scenes
             views.Add(Engine.MakeAsset(() =>
             {
                 GameObject view = new GameObject("MapView" + i);
+                GameObject die = Body("Die", Layer.Die, 420, 2, true);
+                die.tag = "Die";
+                die.transform.SetParent(view.transform, false);
+                die.transform.localPosition = new Vector3(160, -7);
                 if (shops)
                 {
                     Wire.Make<SellerCs>("Seller", view.transform, ("LstItem", 3));

@@ -163,6 +163,18 @@ public class LevelTests
     }
 
     [Fact]
+    public void ARevivePastTheCheckpointStandsThereAndPlaysOnToTheWin()
+    {
+        using Play play = StartLevel(1);
+        play.Run("tap CanvasController.BtnAutoFire", "down RightArrow", "wait 8", "up RightArrow", "tap PlayerCrl.TrapHit 100000", "wait 2.5",
+            "tap PopupContinue.BtnVideoOnclick", "wait 1");
+        Assert.True(PlayerCrl.Ins.CheckPointPos.x > 19);
+        Assert.Equal(PlayerCrl.Ins.CheckPointPos, PlayerCrl.Ins.transform.position);
+        PlayToWin(play);
+        Assert.True(PlayerCrl.Ins.IsWin);
+    }
+
+    [Fact]
     public void WinSavesStarsAndNextReplayHomeWork()
     {
         using Play play = StartLevel(1);

@@ -95,6 +95,17 @@ public class PauseTests
     }
 
     [Fact]
+    public void AFallIntoAPitOpensTheContinuePopup()
+    {
+        // Map1-4 has a gap at x 29-31: the player walks into it, unhurt by the fall itself.
+        using Play play = Play.AtLevel(3, false);
+        play.Run("tap CanvasController.BtnAutoFire", "down RightArrow", "wait 14");
+        Assert.True(Player.IsDie);
+        Assert.True(Player.Hp > 0);
+        Assert.NotNull(Object.FindObjectOfType<PopupContinue>());
+    }
+
+    [Fact]
     public void ContinueWithoutCoinsChangesNothingThenVideoRevivesAndNoLosesHome()
     {
         using Play play = InLevel2();

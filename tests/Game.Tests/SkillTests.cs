@@ -113,14 +113,18 @@ public class SkillTests
         // The fist lands 0.63 s after it marks where the player stands ("start", 0.6 s in): stepping left meanwhile dodges it.
         float hp = PlayerCrl.Ins.Hp;
         string[] cross = { "crosshare1-atk-mix", "crosshare2-atk-mix", "crosshare3-atk-mix", "crosshare4-atk-mix" };
+        // Skill3 burns once its bullet is found on the enemy bullet layer.
+        bool burnt = false;
         void Dodge()
         {
+            burnt |= boss.IsBurn;
             Spine.TrackEntry t = boss.Ani.AnimationState.GetCurrent(1);
             play.Run(t != null && t.Animation.Name.StartsWith("skill1") && t.TrackTime > 0.5f && t.TrackTime < 1.3f ? "down LeftArrow" : "up LeftArrow");
         }
         Assert.True(seq.Until(() => seq.Count(s => s == "skill3") == 2, 60, Dodge));
         Assert.Equal(new[] { "skill1-right-dev" }.Concat(cross).Append("skill3").Append("skill4").Concat(cross).Append("skill3"), seq);
         Assert.Equal((2, 2), (boss.CountStep1, boss.CountStep3));
+        Assert.True(burnt);
         Assert.Equal(hp, PlayerCrl.Ins.Hp);
     }
 
