@@ -1,6 +1,7 @@
 // The device the game runs on: it reads the player's commands, one a line, and does between
 // frames what a touch, a button or a key would do in Unity.
-//   tap Type[#n].Method [arg]  raise a handler on the n-th active instance of a script
+//   tap Type[#n].Method [arg]  raise a handler on the n-th active instance of a script, through the
+//                              button wired to it if it has one: a button that is off does nothing
 //   down KEY / up KEY          press / release a key (UnityEngine.KeyCode name)
 //   wait SECONDS               run that much time, a frame each 1/60 s
 //   show                       print the active texts on screen: object name and text
@@ -56,10 +57,17 @@ public class Device
         MethodInfo m = type.GetMethods(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance)
             .FirstOrDefault(x => x.Name == method && x.GetParameters().Length == (arg == null ? 0 : 1));
         if (m == null) { output.WriteLine("no handler " + typeName + "." + method); return; }
-        object[] args = arg == null ? new object[0] : new[] { Convert(arg, m.GetParameters()[0].ParameterType) };
+        object[] args;
+        try { args = arg == null ? new object[0] : new[] { Convert(arg, m.GetParameters()[0].ParameterType) }; }
+        catch (Exception e) { output.WriteLine("cannot take " + arg + " for " + typeName + "." + method + ": " + e.Message); return; }
+        // A handler that a button of the scene calls is reached only through that button, as a touch is.
+        Button[] buttons = UnityEngine.Object.FindObjectsOfType<Button>(true).Where(b => Calls(b, mb, method)).ToArray();
+        Button button = buttons.FirstOrDefault(b => b.isActiveAndEnabled && b.interactable);
+        if (buttons.Length > 0 && button == null) { output.WriteLine("button " + buttons[0].name + " is off: " + typeName + "." + method); return; }
         try
         {
-            if (m.Invoke(mb, args) is IEnumerator routine) mb.StartCoroutine(routine);
+            if (button != null && arg == null) button.onClick.Invoke();
+            else if (m.Invoke(mb, args) is IEnumerator routine) mb.StartCoroutine(routine);
         }
         catch (TargetInvocationException e)
         {
@@ -67,8 +75,16 @@ public class Device
         }
     }
 
+    static bool Calls(Button b, MonoBehaviour mb, string method)
+    {
+        for (int i = 0; i < b.onClick.GetPersistentEventCount(); i++)
+            if (b.onClick.GetPersistentTarget(i) == mb && b.onClick.GetPersistentMethodName(i) == method) return true;
+        return false;
+    }
+
     static object Convert(string arg, Type type) =>
-        type.IsEnum ? Enum.Parse(type, arg) : System.Convert.ChangeType(arg, type, CultureInfo.InvariantCulture);
+        type == typeof(GameObject) ? GameObject.Find(arg) ?? throw new ArgumentException("no active object of that name")
+        : type.IsEnum ? Enum.Parse(type, arg) : System.Convert.ChangeType(arg, type, CultureInfo.InvariantCulture);
 
     void Show()
     {

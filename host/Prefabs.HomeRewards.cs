@@ -1,7 +1,6 @@
 // The start's stand-in for the home screen's reward parts (issue 4): the settings canvas prefab, and
 // the part of scene 1 that holds the daily gift, material box, star chest, online gift and Facebook.
 using UnityEngine;
-using UnityEngine.UI;
 
 public static partial class Prefabs
 {
@@ -14,8 +13,7 @@ public static partial class Prefabs
 public static partial class Scenes
 {
     /// <summary>Scene 1's reward popups (hidden until opened, each text inside its popup), the
-    /// skeletons holding the "uisucess" event, the clicks of the buttons that the code turns off,
-    /// and the Facebook object.</summary>
+    /// skeletons holding the "uisucess" event, and the Facebook object.</summary>
     static partial void HomeRewards(HomeCtrl home)
     {
         home.BoxMaterial.skeletonDataAsset = Skeleton("BoxMaterial");
@@ -31,9 +29,6 @@ public static partial class Scenes
         In(home.BtnChest.gameObject, home.TxtStarChest);
         foreach (GameObject go in new[] { home.GroupRewardDaily, home.GroupBoxMaterial, home.GroupGiftOnline, home.WarningOnlineGift })
             go.SetActive(false);
-        home.ImgBtnDailyGift.GetComponent<Button>().onClick.AddListener(home.BtnDailyGiftClick);
-        home.BtnChest.GetComponent<Button>().onClick.AddListener(home.BtnChestOnClick);
-        home.BtnOnlineGift.onClick.AddListener(home.BtnOnlineGiftOnclick);
 
         // FacebookController: nothing in the scripts finds or calls it; its handlers are the home's
         // Facebook buttons, and InviteFriend lists friends under an object named "Grid".

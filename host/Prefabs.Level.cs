@@ -2,7 +2,6 @@
 // (win popup) and the campaign enemy Enemy/E1 (Prefabs.Bosses.cs builds Enemy/E2, the maps' other kind).
 using Spine.Unity;
 using UnityEngine;
-using UnityEngine.UI;
 
 public static partial class Prefabs
 {
@@ -18,6 +17,7 @@ public static partial class Prefabs
             s.ItemSkipPrefab = ItemSkipAsset();
             Wire.Fill(s, ("LstBtnDifficult", 3), ("LstMaterialImg", Counts.Material), ("LstItemReceived", 0), ("LstItemSkip", 0));
             foreach (GameObject off in new[] { s.PopupX2Dmg, s.PopupSkip, s.PopupRate, s.BtnSkip, s.HandTutorial }) off.SetActive(false);
+            Wire.Click(s.BtnSkip, s.BtnSkipClick);
             LevelGroup(s.ScrollViewCampaign, Counts.Level);
             LevelGroup(s.ScrollViewBoss, Counts.LevelBoss);
             s.ScrollViewBoss.SetActive(false);
@@ -32,6 +32,7 @@ public static partial class Prefabs
             win.ItemMaterialPrefab = ItemSkipAsset();
             Wire.Fill(win, ("LstStar", 3), ("LstItemMaterial", 0));
             win.HandTutorial.SetActive(false);
+            Wire.Click(win.BtnVideoX2, win.BtnVideoX2Click);
             return root;
         });
         Resources.RegisterPrefab("Enemy/E1", () =>
@@ -50,7 +51,7 @@ public static partial class Prefabs
         foreach (LevelItemCs item in group.LevelItem)
         {
             item.Stage = 1;
-            item.gameObject.AddComponent<Button>();
+            Wire.Click(item, item.BtnLevelOnClick);
             // The item finds the sound controller itself when enabled.
             Object.DestroyImmediate(item.SoundCrl.gameObject);
             item.SoundCrl = null;

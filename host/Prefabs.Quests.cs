@@ -14,7 +14,7 @@ public static partial class Prefabs
             canvas.AcmItem = Engine.MakeAsset(() =>
             {
                 AchievementItem item = Wire.Make<AchievementItem>("AchievementItem");
-                item.BtnClaimImg.gameObject.AddComponent<Button>();
+                Wire.Click(item.BtnClaimImg, item.BtnClaimClick);
                 return item.gameObject;
             }).GetComponent<AchievementItem>();
             Wire.Fill(canvas, ("LstImgAcm", 15), ("LstAcmItem", 0));
@@ -29,7 +29,7 @@ public static partial class Prefabs
             canvas.DailyQuestItem = Engine.MakeAsset(() =>
             {
                 DailyQuestItem item = Wire.Make<DailyQuestItem>("DailyQuestItem");
-                item.BtnGetImg.gameObject.AddComponent<Button>();
+                Wire.Click(item.BtnGetImg, item.BtnGetClick);
                 return item.gameObject;
             }).GetComponent<DailyQuestItem>();
             Wire.Fill(canvas, ("LstImgDailyQuest", 5), ("LstDailyQuestItem", 0));

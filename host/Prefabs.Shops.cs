@@ -28,6 +28,8 @@ public static partial class Prefabs
             ItemShopCs item = Wire.Make<ItemShopCs>("ItemShop");
             item.TxtGemBuy.transform.SetParent(item.BtnGemBuy.transform, false);
             item.TxtMoneyBuy.transform.SetParent(item.BtnMoneyBuy.transform, false);
+            Wire.Click(item.BtnGemBuy, item.BtnGemBuyClick);
+            Wire.Click(item.BtnMoneyBuy, item.BtnMoneyBuyClick);
             return item.gameObject;
         }).GetComponent<ItemShopCs>();
         Wire.Fill(shop, ("LstImgShopPkg", ShopRows), ("LstImgShopPkgClaim", ShopRows), ("LstItemTabGem", 0),
@@ -49,6 +51,8 @@ public static partial class Prefabs
         {
             card.BtnVideo.AddComponent<Image>();
             card.BtnGemBuy.AddComponent<Image>();
+            Wire.Click(card.BtnVideo, card.BtnVideoClick);
+            Wire.Click(card.BtnGemBuy, card.BtnGemBuyClick);
         }
         return mini.gameObject;
     }

@@ -13,6 +13,12 @@ public static partial class Prefabs
                 ("LstSpriteWpUp", Counts.Gun), ("LstItemWp", Counts.Gun), ("LstStar", 10));
             w.gameObject.AddComponent<Canvas>();
             foreach (ItemWeaponCs item in w.LstItemWp) item.gameObject.AddComponent<Button>();
+            Wire.Click(w.BtnEquip, w.BtnEquipClick);
+            Wire.Click(w.BtnUpgrade, w.BtnUpgradeClick);
+            Wire.Click(w.BtnUpgradeGem, w.BtnUpgradeGemClick);
+            Wire.Click(w.BtnBuy, w.BtnBuyClick);
+            Wire.Click(w.BtnBuild, w.BtnProcessClick);
+            Wire.Click(w.BtnVideo, w.BtnVideoClick);
             w.ColorWpLock = new Color(0.5f, 0.5f, 0.5f);
             w.ColorStarMax = Color.white;
             Under(w.PopupInfoWp, w.ImgInfoWp, w.TxtInfoNameWp, w.TxtInfoDesWp, w.InfoProgressDmg, w.InfoProgressBull,
@@ -29,6 +35,7 @@ public static partial class Prefabs
             p.MaterialItem = Engine.MakeAsset(() => Wire.Make<MaterialItem>("MaterialItem").gameObject).GetComponent<MaterialItem>();
             Wire.Fill(p, ("LstMaterial", 0), ("LstImgMat", Counts.Material), ("LstImgGun", Counts.Gun));
             p.ContentMat = p.ContentMat.gameObject.AddComponent<RectTransform>();
+            Wire.Click(p.BtnBuild, p.BtnBuildOnclick);
             Under(p.GroupBuild, p.AnimBuild, p.GunSuccess.transform);
             Under(p.GunSuccess, p.ImgGunSuccess);
             Under(p.PopupInfoMat, p.ImgMatInfo, p.TxtDesMat);
@@ -44,6 +51,10 @@ public static partial class Prefabs
             h.gameObject.AddComponent<Canvas>();
             foreach (ItemHeroCs item in h.LstItemHero) item.gameObject.AddComponent<Button>();
             foreach (GameObject b in new[] { h.BtnBuy, h.BtnUpgradeCoin, h.BtnUpgradeGem }) b.AddComponent<Image>();
+            Wire.Click(h.BtnEquip, h.BtnEquipClick);
+            Wire.Click(h.BtnBuy, h.BtnBuyClick);
+            Wire.Click(h.BtnUpgradeCoin, h.BtnUpgradeClick);
+            Wire.Click(h.BtnUpgradeGem, h.BtnUpgradeGemClick);
             h.ColorPlayerLock = new Color(0.5f, 0.5f, 0.5f);
             h.ColorStarMax = Color.white;
             Under(h.PopupInfoHero, h.ImgInfoHero, h.TxtInfoNameHero, h.TxtInfoDesHero, h.TxtInfoHpHero, h.TxtInfoArmorHero,

@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using Com.LuisPedroFonseca.ProCamera2D;
+using UnityEditor.Events;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -174,7 +175,11 @@ public static partial class Scenes
         c.PopupRewardBoss.SetActive(false);
         HackCs hack = c.PanelHack.AddComponent<HackCs>();
         Wire.Fill(hack, ("LstGun", Counts.Gun), ("LstBtn", Counts.Gun));
-        foreach (GameObject btn in hack.LstBtn) Child("Img", btn.transform).AddComponent<Image>();
+        foreach (GameObject btn in hack.LstBtn)
+        {
+            Child("Img", btn.transform).AddComponent<Image>();
+            UnityEventTools.AddObjectPersistentListener(btn.AddComponent<Button>().onClick, hack.SelectGun, btn);
+        }
         c.PanelHack.SetActive(false);
         return c;
     }

@@ -2,7 +2,6 @@
 // scripts with the references and values the scene gives them (blank objects for art).
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 
 public static partial class Scenes
@@ -68,8 +67,25 @@ public static partial class Scenes
     {
         HomeCtrl home = Wire.Make<HomeCtrl>("CanvasHome", null, ("LstAvaPlayer", Counts.Player));
         home.Intro.skeletonDataAsset = Skeleton("Intro");
-        home.BtnChest.gameObject.AddComponent<Button>();
-        home.ImgBtnDailyGift.gameObject.AddComponent<Button>();
+        // The home's buttons (the tutorial switches them): the daily gift's and the star chest's are the
+        // Buttons on their images, which the home switches off when there is nothing to take.
+        home.BtnDailyGift = Wire.Click(home.ImgBtnDailyGift, home.BtnDailyGiftClick);
+        home.BtnStarChest = Wire.Click(home.BtnChest, home.BtnChestOnClick);
+        Wire.Click(home.BtnOnlineGift, home.BtnOnlineGiftOnclick);
+        Wire.Click(home.BtnAddCoin, home.BtnAddCoinGemOnClick);
+        Wire.Click(home.BtnAddGem, home.BtnAddCoinGemOnClick);
+        Wire.Click(home.BtnSetting, home.BtnSettingOnClick);
+        Wire.Click(home.BtnCampaign, home.BtnCampaignOnClick);
+        Wire.Click(home.BtnBoss, home.BtnBossOnClick);
+        Wire.Click(home.BtnTournament, home.BtnTournamentOnClick);
+        Wire.Click(home.BtnWeapon, home.BtnWeaponOnClick);
+        Wire.Click(home.BtnProcessing, home.BtnProcessingOnClick);
+        Wire.Click(home.BtnHero, home.BtnHeroOnClick);
+        Wire.Click(home.BtnShop, home.BtnShopOnClick);
+        Wire.Click(home.BtnRate, home.BtnRateClick);
+        Wire.Click(home.BtnAchievement, home.BtnAcmOnClick);
+        Wire.Click(home.BtnDailyQuest, home.BtnDailyQuestOnClick);
+        Wire.Click(home.BtnLeaderBoard, home.BtnLeaderBoardOnClick);
         HomeRewards(home);
     }
 

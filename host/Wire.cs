@@ -1,11 +1,15 @@
 // The start's stand-in for what a Unity scene or prefab file holds: the references a script's
 // serialized fields get in the editor. Art and sound are blank objects; a field that points at a
-// part of the screen gets a child object named after the field, holding the component it asks for.
+// part of the screen gets a child object named after the field, holding the component it asks for;
+// a button's click calls the handler it is for (Click).
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
+using UnityEditor.Events;
 using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.UI;
 
 public static class Wire
 {
@@ -38,6 +42,16 @@ public static class Wire
             object blank = Blank(f.FieldType, f.Name, c.transform, depth, n);
             if (blank != null) f.SetValue(c, blank);
         }
+    }
+
+    /// <summary>Gives an object a Button (its own, or a new one) whose click calls the handler, as the
+    /// scene or prefab file holds it; the device's taps go through it.</summary>
+    public static Button Click(UnityEngine.Object button, UnityAction handler)
+    {
+        GameObject go = button as GameObject ?? ((Component)button).gameObject;
+        Button b = go.GetComponent<Button>() ?? go.AddComponent<Button>();
+        UnityEventTools.AddPersistentListener(b.onClick, handler);
+        return b;
     }
 
     static IEnumerable<FieldInfo> AllFields(Type t)

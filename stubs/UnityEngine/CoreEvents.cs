@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Events: UnityEvent and UnityAction (Unity engine is not available here).
+// Stand-in for UnityEngine.Events: UnityEvent with its persistent calls, and UnityAction (Unity engine is not available here).
 using System;
 using System.Collections.Generic;
 
@@ -8,7 +8,32 @@ namespace UnityEngine.Events
     public delegate void UnityAction<T0>(T0 arg0);
 
     [Serializable]
-    public abstract class UnityEventBase { }
+    public abstract class UnityEventBase
+    {
+        // The calls that a scene or prefab file holds: Instantiate copies them with their targets
+        // pointed at the copies; they run before the listeners added at run time.
+        [SerializeField] List<PersistentCall> m_PersistentCalls = new List<PersistentCall>();
+        public int GetPersistentEventCount() => m_PersistentCalls.Count;
+        public Object GetPersistentTarget(int index) => m_PersistentCalls[index].m_Target;
+        public string GetPersistentMethodName(int index) => m_PersistentCalls[index].m_MethodName;
+        internal void AddPersistentCall(Object target, string method, Object argument) =>
+            m_PersistentCalls.Add(new PersistentCall { m_Target = target, m_MethodName = method, m_Argument = argument });
+        protected void InvokePersistent()
+        {
+            foreach (var p in m_PersistentCalls.ToArray())
+            {
+                bool hasArgument = !ReferenceEquals(p.m_Argument, null);
+                Engine.FindMethod(p.m_Target.GetType(), p.m_MethodName, hasArgument ? 1 : 0).Invoke(p.m_Target, hasArgument ? new object[] { p.m_Argument } : null);
+            }
+        }
+    }
+
+    [Serializable]
+    class PersistentCall
+    {
+        [SerializeField] internal Object m_Target, m_Argument;
+        [SerializeField] internal string m_MethodName;
+    }
 
     [Serializable]
     public class UnityEvent : UnityEventBase
@@ -17,7 +42,7 @@ namespace UnityEngine.Events
         public void AddListener(UnityAction call) => m_calls.Add(call);
         public void RemoveListener(UnityAction call) => m_calls.Remove(call);
         public void RemoveAllListeners() => m_calls.Clear();
-        public void Invoke() { foreach (var c in m_calls.ToArray()) c(); }
+        public void Invoke() { InvokePersistent(); foreach (var c in m_calls.ToArray()) c(); }
     }
 
     [Serializable]

@@ -44,6 +44,7 @@ namespace UnityEngine
         public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
         public static Object FindObjectOfType(Type type) { foreach (var c in Engine.FindLive(type)) return c; return null; }
         public static T[] FindObjectsOfType<T>() where T : Object { var l = new List<T>(); foreach (var c in Engine.FindLive(typeof(T))) l.Add((T)(object)c); return l.ToArray(); }
+        public static T[] FindObjectsOfType<T>(bool includeInactive) where T : Object => includeInactive ? Engine.FindAll<T>() : FindObjectsOfType<T>();
     }
 
     public sealed class GameObject : Object

@@ -106,6 +106,9 @@ namespace UnityEngine
             return l;
         }
 
+        // Live components of a type, on inactive GameObjects too.
+        internal static T[] FindAll<T>() where T : Object => s_components.FindAll(c => !c.m_destroyed && c is T).ConvertAll(c => (T)(object)c).ToArray();
+
         internal static GameObject FindGameObject(string name)
         {
             if (name.Contains('/'))

@@ -7,12 +7,6 @@ using Xunit;
 
 public class HomeTests
 {
-    // A click as the EventSystem gives it: only an active, enabled and interactable button takes it.
-    static void Press(Button button)
-    {
-        if (button.isActiveAndEnabled && button.interactable) button.onClick.Invoke();
-    }
-
     // Quits and launches again on the same prefs file, back at the home screen.
     static void Relaunch(Play play)
     {
@@ -26,15 +20,11 @@ public class HomeTests
     public void DailyGiftPaysOnceAndGreysItsButton()
     {
         using Play play = Play.AtHome();
-        Button button = HomeCtrl.Ins.ImgBtnDailyGift.GetComponent<Button>();
-        Press(button);
-        Assert.Contains("TxtCountGiftDaily: 50", play.Run("wait 1", "show"));
+        Assert.Contains("TxtCountGiftDaily: 50", play.Run("tap HomeCtrl.BtnDailyGiftClick", "wait 1", "show"));
         Assert.Equal(50, PlayerPrefs.GetInt("Coin"));
         Assert.Contains("\"NumGift\":50,\"IsClaimed\":true", PlayerPrefs.GetString("LstDailyGift"));
-        Assert.False(button.enabled);
 
-        Press(button);
-        play.Run("wait 1");
+        Assert.Contains("button ImgBtnDailyGift is off", play.Run("tap HomeCtrl.BtnDailyGiftClick", "wait 1"));
         Assert.Equal(50, PlayerPrefs.GetInt("Coin"));
     }
 
@@ -70,15 +60,13 @@ public class HomeTests
     {
         using Play play = Play.AtHome();
         Assert.Contains("TxtStarChest: 0/3", play.Run("show"));
-        Press(HomeCtrl.Ins.BtnChest.GetComponent<Button>());
-        play.Run("wait 2");
+        play.Run("tap HomeCtrl.BtnChestOnClick", "wait 2");
         Assert.Equal(0, PlayerPrefs.GetInt("ChestCollected"));
 
         DataController.Ins.LstLvPP[0].NumStarNormal = 3;
         DataController.Ins.SaveDataLevel();
         Relaunch(play);
-        Press(HomeCtrl.Ins.BtnChest.GetComponent<Button>());
-        string shown = play.Run("wait 1.7", "show");
+        string shown = play.Run("tap HomeCtrl.BtnChestOnClick", "wait 1.7", "show");
         Assert.Contains("TxtCountGift: 50 Coin", shown);
         Assert.Contains("TxtStarChest: 3/6", shown);
         Assert.Equal((50, 1), (PlayerPrefs.GetInt("Coin"), PlayerPrefs.GetInt("ChestCollected")));

@@ -228,8 +228,9 @@ public class LevelTests
     public void DebugPanelChangesGunAndHeroLevels()
     {
         using Play play = StartLevel();
-        play.Run("tap CanvasController.BtnHack", "tap HackCs.BtnUpLvSlot1", "tap HackCs.BtnUpLvSlot1", "tap HackCs.BtnBtnDownLvSlot1", "tap HackCs.BtnUpLvPlayer");
-        Assert.Equal(2, DataController.Ins.LstGunsPP[0].Level);
+        play.Run("tap CanvasController.BtnHack", "tap HackCs.SelectGun LstBtn2", "tap HackCs.BtnUpLvSlot1", "tap HackCs.BtnUpLvSlot1",
+            "tap HackCs.BtnBtnDownLvSlot1", "tap HackCs.BtnUpLvPlayer");
+        Assert.Equal(2, DataController.Ins.LstGunsPP[2].Level);
         Assert.Contains("\"Level\":2", PlayerPrefs.GetString("GunsData"));
         Assert.Equal(2, DataController.Ins.LstPlayersPP[0].Level);
         play.Run("tap HackCs.Exit");
