@@ -18,15 +18,15 @@ public static partial class Scenes
     {
         home.BoxMaterial.skeletonDataAsset = Skeleton("BoxMaterial");
         home.AnimChest.skeletonDataAsset = home.SkeStarChest = Skeleton("StarChest");
-        In(home.RewardGift, home.ImgGiftDaily, home.TxtCountGiftDaily);
-        In(home.GroupRewardDaily, home.RewardGift);
-        In(home.GroupBoxMatReward, home.ImgBoxMat1, home.ImgBoxMat2, home.ImgBoxMat3, home.NumBoxMat1, home.NumBoxMat2, home.NumBoxMat3);
-        In(home.GroupBoxMaterial, home.BoxMaterial, home.GroupBoxMatReward);
-        In(home.GroupGiftOnline, home.ImgOnlineGift, home.TxtCountOnlineGift);
-        In(home.BtnOnlineGift.gameObject, home.TxtTimeOnlineGift, home.WarningOnlineGift);
-        In(home.ImgGiftChest.gameObject, home.TxtCountGift);
-        In(home.GroupChest, home.AnimChest, home.ImgGiftChest);
-        In(home.BtnChest.gameObject, home.TxtStarChest);
+        Wire.In(home.RewardGift, home.ImgGiftDaily, home.TxtCountGiftDaily);
+        Wire.In(home.GroupRewardDaily, home.RewardGift);
+        Wire.In(home.GroupBoxMatReward, home.ImgBoxMat1, home.ImgBoxMat2, home.ImgBoxMat3, home.NumBoxMat1, home.NumBoxMat2, home.NumBoxMat3);
+        Wire.In(home.GroupBoxMaterial, home.BoxMaterial, home.GroupBoxMatReward);
+        Wire.In(home.GroupGiftOnline, home.ImgOnlineGift, home.TxtCountOnlineGift);
+        Wire.In(home.BtnOnlineGift.gameObject, home.TxtTimeOnlineGift, home.WarningOnlineGift);
+        Wire.In(home.ImgGiftChest.gameObject, home.TxtCountGift);
+        Wire.In(home.GroupChest, home.AnimChest, home.ImgGiftChest);
+        Wire.In(home.BtnChest.gameObject, home.TxtStarChest);
         foreach (GameObject go in new[] { home.GroupRewardDaily, home.GroupBoxMaterial, home.GroupGiftOnline, home.WarningOnlineGift })
             go.SetActive(false);
 
@@ -34,10 +34,5 @@ public static partial class Scenes
         // Facebook buttons, and InviteFriend lists friends under an object named "Grid".
         Wire.Make<FacebookController>("FacebookController").Package = Application.identifier;
         new GameObject("Grid").transform.SetParent(home.transform, false);
-    }
-
-    static void In(GameObject parent, params Object[] children)
-    {
-        foreach (Object c in children) (c is GameObject go ? go.transform : ((Component)c).transform).SetParent(parent.transform, false);
     }
 }

@@ -38,7 +38,7 @@ public static partial class Prefabs
         Resources.RegisterPrefab("Enemy/E1", () =>
         {
             Enemy1 e = Enemy<Enemy1>("E1", 0);
-            e.BullPos = Part(e.gameObject, "BullPos", -0.6f, 0.2f).transform;
+            e.BullPos = Wire.Child("BullPos", e.gameObject.transform, -0.6f, 0.2f).transform;
             return e.gameObject;
         });
     }
@@ -71,28 +71,20 @@ public static partial class Prefabs
         T e = go.AddComponent<T>();
         e.IdEnemy = id;
         e.Rigd = go.GetComponent<Rigidbody2D>();
-        e.Ani = Part(go, "Ske", 0, 0).AddComponent<SkeletonAnimation>();
+        e.Ani = Wire.Child("Ske", go.transform).AddComponent<SkeletonAnimation>();
         e.Ani.skeletonDataAsset = Scenes.Skeleton(name);
-        e.PosRay = Part(go, "PosRay", 0, 0).transform;
-        e.Top = Part(go, "Top", 0, 0.5f).transform;
-        e.Mid = Part(go, "Mid", 0, 0).transform;
-        e.Bot = Part(go, "Bot", 0, -0.5f).transform;
-        e.TargetObj = Part(go, "Target", 0, 0);
-        e.HpBarImg = Part(go, "HpBar", 0, 1).AddComponent<SpriteRenderer>();
-        e.HpImg = Part(go, "Hp", 0, 1).AddComponent<SpriteRenderer>();
+        e.PosRay = Wire.Child("PosRay", go.transform).transform;
+        e.Top = Wire.Child("Top", go.transform, 0, 0.5f).transform;
+        e.Mid = Wire.Child("Mid", go.transform).transform;
+        e.Bot = Wire.Child("Bot", go.transform, 0, -0.5f).transform;
+        e.TargetObj = Wire.Child("Target", go.transform);
+        e.HpBarImg = Wire.Child("HpBar", go.transform, 0, 1).AddComponent<SpriteRenderer>();
+        e.HpImg = Wire.Child("Hp", go.transform, 0, 1).AddComponent<SpriteRenderer>();
         e.SizeX = 1; e.SizeY = 1.5f; e.Rad = 6; e.RayDistance = 0.6f; e.GroundDistance = 1.2f;
         e.PlayerMask = Layer.Mask(Layer.Player);
         e.PlayerBullMask = Layer.Mask(Layer.PlayerBullet);
         e.WallMask = e.GroundMask = Layer.Mask(Layer.Ground, Layer.Box);
         e.LayerEnemy = Layer.Mask(Layer.Enemy);
         return e;
-    }
-
-    public static GameObject Part(GameObject parent, string name, float x, float y)
-    {
-        GameObject go = new GameObject(name);
-        go.transform.SetParent(parent.transform, false);
-        go.transform.localPosition = new Vector3(x, y);
-        return go;
     }
 }

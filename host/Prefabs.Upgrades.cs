@@ -21,7 +21,7 @@ public static partial class Prefabs
             Wire.Click(w.BtnVideo, w.BtnVideoClick);
             w.ColorWpLock = new Color(0.5f, 0.5f, 0.5f);
             w.ColorStarMax = Color.white;
-            Under(w.PopupInfoWp, w.ImgInfoWp, w.TxtInfoNameWp, w.TxtInfoDesWp, w.InfoProgressDmg, w.InfoProgressBull,
+            Wire.In(w.PopupInfoWp, w.ImgInfoWp, w.TxtInfoNameWp, w.TxtInfoDesWp, w.InfoProgressDmg, w.InfoProgressBull,
                 w.InfoProgressSpeed, w.TxtInfoDmgWp, w.TxtInfoBullWp, w.TxtInfoUnlimitBull, w.TxtInfoSpeedWp);
             Hide(w.PopupInfoWp, w.HandTutorial, w.ImgCover1, w.ImgCover2, w.ImgCover3, w.ImgCover4);
             return w.gameObject;
@@ -36,9 +36,9 @@ public static partial class Prefabs
             Wire.Fill(p, ("LstMaterial", 0), ("LstImgMat", Counts.Material), ("LstImgGun", Counts.Gun));
             p.ContentMat = p.ContentMat.gameObject.AddComponent<RectTransform>();
             Wire.Click(p.BtnBuild, p.BtnBuildOnclick);
-            Under(p.GroupBuild, p.AnimBuild, p.GunSuccess.transform);
-            Under(p.GunSuccess, p.ImgGunSuccess);
-            Under(p.PopupInfoMat, p.ImgMatInfo, p.TxtDesMat);
+            Wire.In(p.GroupBuild, p.AnimBuild, p.GunSuccess.transform);
+            Wire.In(p.GunSuccess, p.ImgGunSuccess);
+            Wire.In(p.PopupInfoMat, p.ImgMatInfo, p.TxtDesMat);
             p.AnimBuild.skeletonDataAsset = Scenes.Skeleton("Build");
             Hide(p.GroupBuild, p.GunSuccess, p.PopupInfoMat);
             return p.gameObject;
@@ -57,17 +57,11 @@ public static partial class Prefabs
             Wire.Click(h.BtnUpgradeGem, h.BtnUpgradeGemClick);
             h.ColorPlayerLock = new Color(0.5f, 0.5f, 0.5f);
             h.ColorStarMax = Color.white;
-            Under(h.PopupInfoHero, h.ImgInfoHero, h.TxtInfoNameHero, h.TxtInfoDesHero, h.TxtInfoHpHero, h.TxtInfoArmorHero,
+            Wire.In(h.PopupInfoHero, h.ImgInfoHero, h.TxtInfoNameHero, h.TxtInfoDesHero, h.TxtInfoHpHero, h.TxtInfoArmorHero,
                 h.TxtInfoSpeedHero, h.InfoProgressHp, h.InfoProgressArmor, h.InfoProgressSpeed);
             Hide(h.PopupWarning, h.PopupInfoHero, h.HandTutorial, h.ImgCover1, h.ImgCover2, h.ImgCover3, h.ImgCover4);
             return h.gameObject;
         });
-
-        // Puts parts of a popup inside it, so that they show only while it is open.
-        static void Under(GameObject popup, params Component[] parts)
-        {
-            foreach (Component c in parts) c.transform.SetParent(popup.transform, false);
-        }
 
         static void Hide(params GameObject[] objects)
         {

@@ -42,7 +42,7 @@ public static partial class Scenes
                 if (b is BulletE13 m) { m.max_velocity = m.max_speed = 5; m.MaxTimeTarget = 1; }
                 return go;
             }));
-            pool.LstGBullE.Add(Child("GBullE" + i, pool.transform).transform);
+            pool.LstGBullE.Add(Wire.Child("GBullE" + i, pool.transform).transform);
         }
         if (pool.LstItem.Count == 7) pool.LstItem.Add(Engine.MakeAsset(Prefabs.BoxRewardBoss));
         // The arena check rides with the camera: a boss whose body enters the view wakes.

@@ -42,9 +42,9 @@ public static partial class Scenes
         cam.AddComponent<ProCamera2DNumericBoundaries>();
 
         BGController bg = new GameObject("BG").AddComponent<BGController>();
-        bg.LstBg = new List<GameObject> { Child("Bg1", bg.transform) };
-        bg.CheckBoss = Child("CheckBoss", bg.transform);
-        bg.Arrow = Child("Arrow", bg.transform);
+        bg.LstBg = new List<GameObject> { Wire.Child("Bg1", bg.transform) };
+        bg.CheckBoss = Wire.Child("CheckBoss", bg.transform);
+        bg.Arrow = Wire.Child("Arrow", bg.transform);
         bg.Arrow.SetActive(false);
 
         PoolManager pool = Pool();
@@ -58,18 +58,10 @@ public static partial class Scenes
     /// <summary>The bosses' part of the scene (enemy bullets, lasers, traps, boss reward) in its own file.</summary>
     static partial void PlayBosses(MapManager map, PoolManager pool, CanvasController canvas, BGController bg);
 
-    static GameObject Child(string name, Transform parent, float x = 0, float y = 0)
-    {
-        GameObject go = new GameObject(name);
-        go.transform.SetParent(parent, false);
-        go.transform.localPosition = new Vector3(x, y);
-        return go;
-    }
-
     static List<Transform> Groups(string name, int count, Transform parent)
     {
         List<Transform> list = new List<Transform>();
-        for (int i = 0; i < count; i++) list.Add(Child(name + i, parent).transform);
+        for (int i = 0; i < count; i++) list.Add(Wire.Child(name + i, parent).transform);
         return list;
     }
 
@@ -149,7 +141,7 @@ public static partial class Scenes
         pool.LstEffEnemy = Assets(22, i => Effect("EffEnemy" + i, 0.5f));
         pool.LstTrnsEffEnemy = Groups("GEffEnemy", 22, t);
         pool.Nade = Engine.MakeAsset(() => new GameObject("Grenade").AddComponent<Grenade>().gameObject);
-        pool.GNade = Child("GNade", t).transform;
+        pool.GNade = Wire.Child("GNade", t).transform;
         pool.TxtExp = Engine.MakeAsset(() =>
         {
             GameObject go = new GameObject("TxtExp");
@@ -177,7 +169,7 @@ public static partial class Scenes
         Wire.Fill(hack, ("LstGun", Counts.Gun), ("LstBtn", Counts.Gun));
         foreach (GameObject btn in hack.LstBtn)
         {
-            Child("Img", btn.transform).AddComponent<Image>();
+            Wire.Child("Img", btn.transform).AddComponent<Image>();
             UnityEventTools.AddObjectPersistentListener(btn.AddComponent<Button>().onClick, hack.SelectGun, btn);
         }
         c.PanelHack.SetActive(false);
@@ -225,13 +217,13 @@ public static partial class Scenes
         m.Player = player;
         // The one laser eye (Object tile 23 moves it and switches it on): LaserEye turns its beam on
         // for half a second every 3.5 s while on screen, a beam 5 units down that burns 20 a second.
-        m.Laser = Child("Laser", t);
+        m.Laser = Wire.Child("Laser", t);
         LaserBeam beam = m.Laser.AddComponent<LaserBeam>();
         beam.enabled = false;
         beam.Dmg = 20;
-        beam.Pos = Child("Pos", m.Laser.transform, 0, -5).transform;
+        beam.Pos = Wire.Child("Pos", m.Laser.transform, 0, -5).transform;
         beam.PlayerMask = Layer.Mask(Layer.Player);
-        beam.Beam = Child("Beam", m.Laser.transform);
+        beam.Beam = Wire.Child("Beam", m.Laser.transform);
         beam.Beam.SetActive(false);
         m.Laser.AddComponent<LaserEye>().Laser = beam;
         m.Laser.SetActive(false);
@@ -266,7 +258,7 @@ public static partial class Scenes
         m.ObjsPrefab[3] = Engine.MakeAsset(() =>
         {
             Thorn thorn = new GameObject("Thorn").AddComponent<Thorn>();
-            thorn.ThornImg = Child("ThornImg", thorn.transform);
+            thorn.ThornImg = Wire.Child("ThornImg", thorn.transform);
             thorn.Dmg = 20;
             thorn.SizeX = 1;
             thorn.SizeY = 1;
@@ -276,8 +268,8 @@ public static partial class Scenes
         m.ObjsPrefab[12] = Engine.MakeAsset(() =>
         {
             CheckPoint cp = new GameObject("CheckPoint").AddComponent<CheckPoint>();
-            cp.Pos = Child("Pos", cp.transform, 0, 1.65f).transform;
-            cp.Ske = Child("Ske", cp.transform).AddComponent<Spine.Unity.SkeletonAnimation>();
+            cp.Pos = Wire.Child("Pos", cp.transform, 0, 1.65f).transform;
+            cp.Ske = Wire.Child("Ske", cp.transform).AddComponent<Spine.Unity.SkeletonAnimation>();
             cp.Ske.skeletonDataAsset = Skeleton("CheckPoint");
             cp.LayerPlayer = Layer.Mask(Layer.Player);
             return cp.gameObject;
@@ -287,7 +279,7 @@ public static partial class Scenes
         m.GItems = Groups("GItem", 1, t);
         m.GObjs = Groups("GObj", 17, t);
         m.GDecor = Groups("GDecor", 2, t);
-        m.GCollider = Child("GCollider", t).transform;
+        m.GCollider = Wire.Child("GCollider", t).transform;
         m.LstMissionLv = new List<MissionData>();
         m.LstNumMatDrop = new List<int>();
         m.LstMaterialCollect = new List<int>();

@@ -98,10 +98,19 @@ public static class Wire
 
     static bool IsRef(Type t) => typeof(UnityEngine.Object).IsAssignableFrom(t);
 
-    static GameObject Child(string name, Transform parent)
+    /// <summary>An empty object under a parent, at a local position.</summary>
+    public static GameObject Child(string name, Transform parent, float x = 0, float y = 0)
     {
         GameObject go = new GameObject(name);
         go.transform.SetParent(parent, false);
+        go.transform.localPosition = new Vector3(x, y);
         return go;
+    }
+
+    /// <summary>Puts objects (or the objects of components) inside a parent, so that they show only
+    /// while it is active.</summary>
+    public static void In(GameObject parent, params UnityEngine.Object[] children)
+    {
+        foreach (UnityEngine.Object c in children) (c is GameObject go ? go.transform : ((Component)c).transform).SetParent(parent.transform, false);
     }
 }

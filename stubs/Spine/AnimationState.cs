@@ -55,8 +55,6 @@ namespace Spine
             return entry;
         }
 
-        public TrackEntry AddAnimation(int trackIndex, string animationName, bool loop, float delay) => AddAnimation(trackIndex, Find(animationName), loop, delay);
-
         public TrackEntry AddAnimation(int trackIndex, Animation animation, bool loop, float delay)
         {
             var last = GetCurrent(trackIndex);

@@ -75,9 +75,6 @@ namespace UnityEngine
         public string tag { get => m_tag; set => m_tag = value; }
         public int layer { get => m_layer; set => m_layer = value; }
         public bool CompareTag(string tag) => m_tag == tag;
-        public static GameObject[] FindGameObjectsWithTag(string tag) => Engine.FindByTag(tag).ToArray();
-        public static GameObject FindWithTag(string tag) { var l = Engine.FindByTag(tag); return l.Count > 0 ? l[0] : null; }
-        public static GameObject FindGameObjectWithTag(string tag) => FindWithTag(tag);
         public static GameObject Find(string name) => Engine.FindGameObject(name);
 
         public void SetActive(bool value)

@@ -13,7 +13,6 @@ namespace UnityEngine
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float time => (float)(s_inFixed ? s_fixedTime : s_time);
         public static float deltaTime => s_inFixed ? fixedDeltaTime : s_deltaTime;
-        public static float fixedTime => (float)s_fixedTime;
         public static float unscaledTime => (float)s_unscaledTime;
         public static float unscaledDeltaTime => s_frame == 0 ? 0 : Engine.FrameTime;
         public static float realtimeSinceStartup => (float)s_unscaledTime;

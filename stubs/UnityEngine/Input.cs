@@ -17,13 +17,10 @@ namespace UnityEngine
     public static class Input
     {
         static readonly HashSet<KeyCode> s_held = new HashSet<KeyCode>(), s_frame = new HashSet<KeyCode>(), s_last = new HashSet<KeyCode>();
-        public static Vector3 mousePosition { get; set; }
-        public static int touchCount => 0;
 
         public static void SetKey(KeyCode key, bool down) { if (down) s_held.Add(key); else s_held.Remove(key); }
-        public static void SetMouseButton(int button, bool down) => SetKey(KeyCode.Mouse0 + button, down);
 
-        internal static void Reset() { s_held.Clear(); s_frame.Clear(); s_last.Clear(); mousePosition = Vector3.zero; }
+        internal static void Reset() { s_held.Clear(); s_frame.Clear(); s_last.Clear(); }
         internal static void NextFrame()
         {
             s_last.Clear(); s_last.UnionWith(s_frame);
@@ -32,8 +29,5 @@ namespace UnityEngine
         public static bool GetKey(KeyCode key) => s_frame.Contains(key);
         public static bool GetKeyDown(KeyCode key) => s_frame.Contains(key) && !s_last.Contains(key);
         public static bool GetKeyUp(KeyCode key) => !s_frame.Contains(key) && s_last.Contains(key);
-        public static bool GetMouseButton(int button) => GetKey(KeyCode.Mouse0 + button);
-        public static bool GetMouseButtonDown(int button) => GetKeyDown(KeyCode.Mouse0 + button);
-        public static bool GetMouseButtonUp(int button) => GetKeyUp(KeyCode.Mouse0 + button);
     }
 }

@@ -16,21 +16,22 @@ namespace UnityEngine.SocialPlatforms
         void ReportScore(long score, string board, Action<bool> callback);
         void ShowLeaderboardUI();
     }
+
+    // The default platform, never signed in; Google Play Games' stand-in is one too.
+    public class Local : ISocialPlatform, ILocalUser
+    {
+        public ILocalUser localUser { get { return this; } }
+        public bool authenticated { get { return false; } }
+        public void Authenticate(Action<bool> callback) { if (callback != null) callback(false); }
+        public void ReportScore(long score, string board, Action<bool> callback) { if (callback != null) callback(false); }
+        public void ShowLeaderboardUI() { }
+    }
 }
 
 namespace UnityEngine
 {
     public static class Social
     {
-        sealed class Local : ISocialPlatform, ILocalUser
-        {
-            public ILocalUser localUser { get { return this; } }
-            public bool authenticated { get { return false; } }
-            public void Authenticate(Action<bool> callback) { if (callback != null) callback(false); }
-            public void ReportScore(long score, string board, Action<bool> callback) { if (callback != null) callback(false); }
-            public void ShowLeaderboardUI() { }
-        }
-
         static ISocialPlatform active;
         public static ISocialPlatform Active { get { return active ?? (active = new Local()); } set { active = value; } }
         public static ILocalUser localUser { get { return Active.localUser; } }

@@ -11,7 +11,7 @@ namespace UnityEngine
         static Dictionary<string, object> s_data;
         public static string FilePath { get => s_path; set { s_path = value; s_data = null; } }
 
-        // File layout: {"ints":{...},"floats":{...},"strings":{...}}
+        // File layout: {"ints":{...},"strings":{...}}
         static Dictionary<string, object> Data
         {
             get
@@ -22,23 +22,18 @@ namespace UnityEngine
                 using var doc = JsonDocument.Parse(File.ReadAllText(s_path));
                 foreach (var sec in doc.RootElement.EnumerateObject())
                     foreach (var p in sec.Value.EnumerateObject())
-                        s_data[p.Name] = sec.Name == "ints" ? p.Value.GetInt32() : sec.Name == "floats" ? p.Value.GetSingle() : (object)p.Value.GetString();
+                        s_data[p.Name] = sec.Name == "ints" ? p.Value.GetInt32() : (object)p.Value.GetString();
                 return s_data;
             }
         }
 
         public static void SetInt(string key, int value) => Data[key] = value;
-        public static void SetFloat(string key, float value) => Data[key] = value;
         public static void SetString(string key, string value) => Data[key] = value ?? "";
         public static int GetInt(string key) => GetInt(key, 0);
         public static int GetInt(string key, int defaultValue) => Data.TryGetValue(key, out var v) && v is int i ? i : defaultValue;
-        public static float GetFloat(string key) => GetFloat(key, 0f);
-        public static float GetFloat(string key, float defaultValue) => Data.TryGetValue(key, out var v) && v is float f ? f : defaultValue;
         public static string GetString(string key) => GetString(key, "");
         public static string GetString(string key, string defaultValue) => Data.TryGetValue(key, out var v) && v is string s ? s : defaultValue;
         public static bool HasKey(string key) => Data.ContainsKey(key);
-        public static void DeleteKey(string key) => Data.Remove(key);
-        public static void DeleteAll() => Data.Clear();
 
         public static void Save()
         {
@@ -48,12 +43,11 @@ namespace UnityEngine
             using var fs = File.Create(s_path);
             using var w = new Utf8JsonWriter(fs, new JsonWriterOptions { Indented = true });
             w.WriteStartObject();
-            foreach (var sec in new[] { "ints", "floats", "strings" })
+            foreach (var sec in new[] { "ints", "strings" })
             {
                 w.WriteStartObject(sec);
                 foreach (var kv in s_data)
                     if (sec == "ints" && kv.Value is int i) w.WriteNumber(kv.Key, i);
-                    else if (sec == "floats" && kv.Value is float f) w.WriteNumber(kv.Key, f);
                     else if (sec == "strings" && kv.Value is string s) w.WriteString(kv.Key, s);
                 w.WriteEndObject();
             }

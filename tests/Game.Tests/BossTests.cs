@@ -21,18 +21,10 @@ public class BossTests
         return boss;
     }
 
-    /// <summary>Boss level N from the boss select, the pistol at level 10.</summary>
-    static Play BossLevel(int n)
-    {
-        Play play = Play.AtLevel(n, true);
-        play.Run("wait 1");
-        return play;
-    }
-
     [Fact]
     public void BossLevelPlaysToRewardAndWinAndReplayWins()
     {
-        using Play play = BossLevel(0);
+        using Play play = Play.BossLevel(0);
         Assert.Equal(2, PlayerPrefs.GetInt("Mode"));
         int coin = PlayerPrefs.GetInt("Coin"), gem = PlayerPrefs.GetInt("Gem");
 
@@ -62,7 +54,7 @@ public class BossTests
     public void GateZoneLocksTheCameraSpawnsWavesAndOpensWhenTheyDie()
     {
         // MapBoss1-2: a zone (CheckEnegate) between two gates that each send one E1.
-        using Play play = BossLevel(1);
+        using Play play = Play.BossLevel(1);
         CheckEnegate zone = Object.FindObjectOfType<CheckEnegate>();
         EneGate[] gates = Object.FindObjectsOfType<EneGate>();
         var cam = Camera.main.GetComponent<Com.LuisPedroFonseca.ProCamera2D.ProCamera2D>();

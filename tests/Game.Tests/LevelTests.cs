@@ -16,21 +16,6 @@ public class LevelTests
         return play;
     }
 
-    /// <summary>Holds right with auto fire, jumps when stopped, until the win item is touched.</summary>
-    static void PlayToWin(Play play)
-    {
-        play.Run("tap CanvasController.BtnAutoFire", "down RightArrow");
-        float lastX = float.MinValue;
-        for (int i = 0; i < 80 && !PlayerCrl.Ins.IsWin; i++)
-        {
-            float x = PlayerCrl.Ins.transform.position.x;
-            if (x - lastX < 0.01f) play.Run("down J", "wait 0.1", "up J");
-            lastX = x;
-            play.Run("wait 0.5");
-        }
-        play.Run("up RightArrow", "wait 3");
-    }
-
     [Fact]
     public void LevelSelectRefusesLockedLevelsAndStartsTheChosenOne()
     {
@@ -81,7 +66,7 @@ public class LevelTests
         using Play play = StartLevel();
         PlayerCrl player = PlayerCrl.Ins;
         Assert.True(player.IsGround);
-        PlayToWin(play);
+        play.PlayToWin();
         Assert.True(player.IsWin);
         Assert.Equal(3, MapManager.Ins.NumEKill);
         Assert.True(PlayerPrefs.GetInt("Coin") > 0);
@@ -170,7 +155,7 @@ public class LevelTests
             "tap PopupContinue.BtnVideoOnclick", "wait 1");
         Assert.True(PlayerCrl.Ins.CheckPointPos.x > 19);
         Assert.Equal(PlayerCrl.Ins.CheckPointPos, PlayerCrl.Ins.transform.position);
-        PlayToWin(play);
+        play.PlayToWin();
         Assert.True(PlayerCrl.Ins.IsWin);
     }
 
@@ -178,17 +163,17 @@ public class LevelTests
     public void WinSavesStarsAndNextReplayHomeWork()
     {
         using Play play = StartLevel(1);
-        PlayToWin(play);
+        play.PlayToWin();
         Assert.True(DataController.Ins.LstMissionCampaign[1].Star1Normal);
         Assert.True(DataController.Ins.LstLvPP[2].UnlockNormal);
         Assert.True(JsonHelper.FromJson<LevelProperties>(PlayerPrefs.GetString("LevelData"))[2].UnlockNormal);
         play.Run("tap PopupWinCtrl.BtnNextOnClick", "wait 1");
         Assert.Equal((2, 1, 3), (PlayerPrefs.GetInt("Idmap"), MapManager.Ins.Stage, MapManager.Ins.Level));
-        PlayToWin(play);
+        play.PlayToWin();
         play.Run("tap PopupWinCtrl.BtnRestartOnClick", "wait 1");
         Assert.Equal(3, MapManager.Ins.Level);
         Assert.False(PlayerCrl.Ins.IsWin);
-        PlayToWin(play);
+        play.PlayToWin();
         play.Run("tap PopupWinCtrl.BtnHomeOnClick", "wait 4");
         Assert.NotNull(HomeCtrl.Ins);
         Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);
@@ -200,7 +185,7 @@ public class LevelTests
         using Play play = Play.AtHome();
         play.Run("tap HomeCtrl.BtnCampaignOnClick", "wait 0.5", "tap SelectLvCtrl.ChangeMode 2", "tap LevelItemCs#0.BtnLevelOnClick",
             "tap SelectLvCtrl.BtnStartOnClick", "tap SelectLvCtrl.BtnNoX2Dmg", "wait 2");
-        PlayToWin(play);
+        play.PlayToWin();
         MissionCampaign done = DataController.Ins.LstMissionCampaign[0];
         Assert.True(done.Star3Crazy);
         Assert.Equal((MapManager.Ins.ExpCollect, 0f), (done.ExpCrazy, done.ExpHard));

@@ -33,7 +33,6 @@ public sealed class Play : IDisposable
     /// <summary>From a fresh start to the home screen, the intro already seen.</summary>
     public static Play AtHome()
     {
-        PlayerPrefs.FilePath = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".json");
         Play play = new Play();
         PlayerPrefs.SetInt("Intro", 1);
         play.Run("wait 3");
@@ -57,6 +56,29 @@ public sealed class Play : IDisposable
         play.Run(boss ? "tap HomeCtrl.BtnBossOnClick" : "tap HomeCtrl.BtnCampaignOnClick", "wait 0.5", $"tap LevelItemCs#{id}.BtnLevelOnClick",
             "tap SelectLvCtrl.BtnStartOnClick", "tap SelectLvCtrl.BtnNoX2Dmg", "wait 1");
         return play;
+    }
+
+    /// <summary>Boss level N from the boss select, the pistol at level 10.</summary>
+    public static Play BossLevel(int n)
+    {
+        Play play = AtLevel(n, true);
+        play.Run("wait 1");
+        return play;
+    }
+
+    /// <summary>Holds right with auto fire, jumps when stopped, until the win item is touched.</summary>
+    public void PlayToWin()
+    {
+        Run("tap CanvasController.BtnAutoFire", "down RightArrow");
+        float lastX = float.MinValue;
+        for (int i = 0; i < 80 && !PlayerCrl.Ins.IsWin; i++)
+        {
+            float x = PlayerCrl.Ins.transform.position.x;
+            if (x - lastX < 0.01f) Run("down J", "wait 0.1", "up J");
+            lastX = x;
+            Run("wait 0.5");
+        }
+        Run("up RightArrow", "wait 3");
     }
 
     public void Dispose()

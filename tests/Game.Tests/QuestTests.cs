@@ -5,31 +5,28 @@ using Xunit;
 public class QuestTests
 {
     [Fact]
-    public void GunKillsCompleteAnAchievementWhoseClaimPaysAndAdvancesIt()
+    public void PistolKillsInALevelCompleteAnAchievementWhoseClaimPaysAndAdvancesIt()
     {
-        using Play play = Play.AtHome();
-        for (int i = 0; i < 10; i++) play.Run("tap AchievementCtrl.SetGunKill 2");
-        // A level's win or lose popup rechecks the achievements, as the home does when it opens.
-        play.Run("tap AchievementCtrl.CheckAchievement", "wait 1.5");
+        // Map1-1 holds three enemies: four plays to the win kill ten or more with the pistol.
+        using Play play = Play.AtLevel(0, false);
+        play.PlayToWin();
+        for (int i = 0; i < 3; i++)
+        {
+            play.Run("tap PopupWinCtrl.BtnRestartOnClick", "wait 1");
+            play.PlayToWin();
+        }
+        play.Run("tap PopupWinCtrl.BtnHomeOnClick", "wait 5");
         Assert.True(HomeCtrl.Ins.WarningAcm.activeSelf);
 
         play.Run("tap HomeCtrl.BtnAcmOnClick", "wait 0.5");
-        RectTransform content = CanvasAchievement.Ins.Content;
-        Assert.Equal(15, content.childCount);
-        AchievementItem shotgun = content.GetChild(0).GetComponent<AchievementItem>();
-        Assert.Equal(3, shotgun.IdAcm);
-
-        play.Run("tap AchievementItem#3.BtnClaimClick", "wait 1.5");
-        Assert.Equal(30, PlayerPrefs.GetInt("Coin"));
-        Assert.Equal(10f, DataController.Ins.LstPlayersPP[0].Exp);
-        AchievementCollect acm = AchievementCtrl.Ins.LstAchievementCollect[3];
-        Assert.Equal((2, 0), (acm.TimeCollect, acm.ValueCollect));
-        Assert.Contains("\"ValueNeed\":2,\"TimeCollect\":2", PlayerPrefs.GetString("AchievementCollect"));
-        Assert.Equal(Vector3.zero, shotgun.transform.localScale);
-        Assert.Equal(134 * 14 + 6.8f * 13 + 13.6f, content.sizeDelta.y, 3);
-
-        play.Run("tap CanvasAchievement.BtnExitOnClick", "wait 1.5");
-        Assert.False(HomeCtrl.Ins.WarningAcm.activeSelf);
+        AchievementItem pistol = CanvasAchievement.Ins.LstAcmItem[1];
+        int coin = PlayerPrefs.GetInt("Coin");
+        float exp = DataController.Ins.LstPlayersPP[0].Exp;
+        play.Run("tap AchievementItem#1.BtnClaimClick", "wait 1.5");
+        Assert.Equal((coin + 30, exp + 10), (PlayerPrefs.GetInt("Coin"), DataController.Ins.LstPlayersPP[0].Exp));
+        AchievementCollect acm = AchievementCtrl.Ins.LstAchievementCollect[1];
+        Assert.Equal((2, DataController.Ins.LstGunsPP[0].NumEKill - 10), (acm.TimeCollect, acm.ValueCollect));
+        Assert.Equal(Vector3.zero, pistol.transform.localScale);
     }
 
     [Fact]

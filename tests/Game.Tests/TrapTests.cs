@@ -8,14 +8,6 @@ using Object = UnityEngine.Object;
 
 public class TrapTests
 {
-    /// <summary>Boss level N from the boss select, the pistol at level 10.</summary>
-    static Play BossLevel(int n)
-    {
-        Play play = Play.AtLevel(n, true);
-        play.Run("wait 1");
-        return play;
-    }
-
     /// <summary>Runs 0.1 s steps (calling each) until done or the time is up; returns done.</summary>
     static bool Until(Play play, Func<bool> done, float seconds, Action each = null)
     {
@@ -28,7 +20,7 @@ public class TrapTests
     {
         // MapBoss1-3, left of the start: container, saw, liquid, mine, double saw, sinking box,
         // two explosive boxes (the second by an E1 against the wall), a thorn box between them, a flying box overhead.
-        using Play play = BossLevel(2);
+        using Play play = Play.BossLevel(2);
         Assert.NotEqual(1, PlayerPrefs.GetInt("Tutorial", 1));
         PlayerCrl p = PlayerCrl.Ins;
         Container2 container = Object.FindObjectOfType<Container2>();
@@ -90,7 +82,7 @@ public class TrapTests
     [Fact]
     public void Boss1ChoosesItsSkillsByThePlayersHurtAndPlace()
     {
-        using Play play = BossLevel(0);
+        using Play play = Play.BossLevel(0);
         PlayerCrl p = PlayerCrl.Ins;
         Boss1 boss = Object.FindObjectOfType<Boss1>();
         // Each choice as it is made: skill1 with its count in a row, or the skill2/skill3 playing.
