@@ -33,6 +33,6 @@ public static partial class Scenes
         // FacebookController: nothing in the scripts finds or calls it; its handlers are the home's
         // Facebook buttons, and InviteFriend lists friends under an object named "Grid".
         Wire.Make<FacebookController>("FacebookController").Package = Application.identifier;
-        new GameObject("Grid").transform.SetParent(home.transform, false);
+        Wire.Child("Grid", home.transform);
     }
 }

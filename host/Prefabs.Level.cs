@@ -11,8 +11,7 @@ public static partial class Prefabs
         {
             GameObject root = new GameObject("CanvasSelectLv");
             root.AddComponent<Canvas>();
-            SelectLvCtrl s = new GameObject("SelectLv").AddComponent<SelectLvCtrl>();
-            s.transform.SetParent(root.transform, false);
+            SelectLvCtrl s = Wire.Child("SelectLv", root.transform).AddComponent<SelectLvCtrl>();
             s.ItemReceivedPrefab = Engine.MakeAsset(() => Wire.Make<ItemReceived>("ItemReceived").gameObject).GetComponent<ItemReceived>();
             s.ItemSkipPrefab = ItemSkipAsset();
             Wire.Fill(s, ("LstBtnDifficult", 3), ("LstMaterialImg", Counts.Material), ("LstItemReceived", 0), ("LstItemSkip", 0));
@@ -27,8 +26,7 @@ public static partial class Prefabs
         {
             GameObject root = new GameObject("CanvasWin");
             root.AddComponent<Canvas>();
-            PopupWinCtrl win = new GameObject("PopupWin").AddComponent<PopupWinCtrl>();
-            win.transform.SetParent(root.transform, false);
+            PopupWinCtrl win = Wire.Child("PopupWin", root.transform).AddComponent<PopupWinCtrl>();
             win.ItemMaterialPrefab = ItemSkipAsset();
             Wire.Fill(win, ("LstStar", 3), ("LstItemMaterial", 0));
             win.HandTutorial.SetActive(false);
@@ -38,7 +36,7 @@ public static partial class Prefabs
         Resources.RegisterPrefab("Enemy/E1", () =>
         {
             Enemy1 e = Enemy<Enemy1>("E1", 0);
-            e.BullPos = Wire.Child("BullPos", e.gameObject.transform, -0.6f, 0.2f).transform;
+            e.BullPos = Wire.Child("BullPos", e.transform, -0.6f, 0.2f).transform;
             return e.gameObject;
         });
     }

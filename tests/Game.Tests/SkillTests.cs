@@ -66,6 +66,14 @@ public class SkillTests
             return done();
         }
 
+        /// <summary>Walks right until the boss wakes at its arena (AWAKE), then stands.</summary>
+        public void WalkUntilAwake(Func<bool> awake, float seconds)
+        {
+            play.Run("down RightArrow");
+            Assert.True(Until(awake, seconds));
+            play.Run("up RightArrow");
+        }
+
         /// <summary>Plays until the skills end in TAIL (in a row).</summary>
         public bool Next(float seconds, params string[] tail) => Until(() => Count >= tail.Length && this.Skip(Count - tail.Length).SequenceEqual(tail), seconds);
 
@@ -85,10 +93,9 @@ public class SkillTests
         Boss1_2 boss = Object.FindObjectOfType<Boss1_2>();
         // Past the two gates (shot open), on toward the boss until it wakes.
         play.Run("tap PlayerInput.ShootDown", "down RightArrow", "wait 2.8", "up RightArrow", "wait 3", "down LeftArrow", "wait 0.1", "up LeftArrow", "wait 3",
-            "tap PlayerInput.ShootUp", "down RightArrow");
+            "tap PlayerInput.ShootUp");
         Skills seq = new Skills(play, boss);
-        Assert.True(seq.Until(() => boss.IsStopCam, 20));
-        play.Run("up RightArrow");
+        seq.WalkUntilAwake(() => boss.IsStopCam, 20);
         // Skill1 out of reach: under two rounds it tries skill4, then the dash; the dash runs into
         // the player standing still, and a dash that hurt is followed by skill3.
         float hp = PlayerCrl.Ins.Hp;
@@ -105,9 +112,7 @@ public class SkillTests
         using Play play = Level(2, true);
         Boss1_3 boss = Object.FindObjectOfType<Boss1_3>();
         Skills seq = new Skills(play, boss);
-        play.Run("down RightArrow");
-        Assert.True(seq.Until(() => boss.IsStopCam, 10));
-        play.Run("up RightArrow");
+        seq.WalkUntilAwake(() => boss.IsStopCam, 10);
         // Out of reach left of it: skill1 with its right hand; unhurt, skill2 (the four crosshairs)
         // while skill1 has run once, then skill3; skill4 while skill3 has run once; then skill2, skill3.
         // The fist lands 0.63 s after it marks where the player stands ("start", 0.6 s in): stepping left meanwhile dodges it.
@@ -134,9 +139,7 @@ public class SkillTests
         using Play play = Level(3, true);
         Boss2 boss = Object.FindObjectOfType<Boss2>();
         Skills seq = new Skills(play, boss);
-        play.Run("down RightArrow");
-        Assert.True(seq.Until(() => boss.IsStopCam, 10));
-        play.Run("up RightArrow");
+        seq.WalkUntilAwake(() => boss.IsStopCam, 10);
         // Whole: skill1 and skill2 by turns.
         Assert.True(seq.Next(30, "skill1", "skill2", "skill1"));
         Assert.DoesNotContain("skill3", seq);
