@@ -89,7 +89,7 @@ public static partial class Prefabs
         e.Bot.localPosition = new Vector3(0, 0.2f * k);
         e.HpBarImg.transform.localPosition = new Vector3(0, local.y + 0.3f);
         e.HpImg.transform.SetParent(e.HpBarImg.transform, false);
-        foreach (string f in new[] { "BullPos", "PosBull", "Pos", "EyePos", "PosLaser", "PosSkill1", "PosSkill2", "PosSkill3" })
+        foreach (string f in new[] { "BullPos", "PosBull", "Pos", "Pos1", "Pos3", "EyePos", "PosLaser", "PosSkill1", "PosSkill2", "PosSkill3" })
             if (type.GetField(f)?.GetValue(e) is Transform t) t.localPosition = new Vector3(-local.x / 2, local.y * 0.6f);
         foreach (string f in new[] { "PosCheckPlayer", "PosCheckGround", "PosCheckSkill3", "PosCheckSkill4", "PosCheckLeftHand", "PosCheckRightHand" })
             if (type.GetField(f)?.GetValue(e) is Transform t) t.localPosition = Vector3.zero;
@@ -129,6 +129,7 @@ public static partial class Prefabs
         }
         if (e is Enemy14 e14)
         {
+            e14.Laser.transform.localPosition = e14.PosLaser.localPosition;
             e14.Laser.Pos.localPosition = new Vector3(-8, 0);
             e14.Laser.gameObject.SetActive(false);
         }

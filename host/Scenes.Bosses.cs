@@ -9,8 +9,8 @@ public static partial class Scenes
     /// <summary>PoolManager.LstBullE by index: the bullet script each caller's index asks for.</summary>
     static readonly Type[] EnemyBullets =
     {
-        typeof(BulletE1), typeof(BulletE2), typeof(BulletE3), typeof(BullM2Skill1), typeof(BullE5), typeof(BulletE1),
-        typeof(BulletE7), typeof(BullM1S3), typeof(BullM2Skill3), typeof(BulletE1), typeof(BulletE1), typeof(BullM1Skill2),
+        typeof(BulletE1), typeof(BulletE2), typeof(BulletE3), typeof(BulletE1), typeof(BullE5), typeof(BulletE1),
+        typeof(BulletE7), typeof(BullM1S3), typeof(BullM2Skill1), typeof(BullM2Skill3), typeof(BulletE1), typeof(BullM1Skill2),
         typeof(BulletE13), typeof(BulletE15), typeof(BullM3Skill1), typeof(BullM3Skill2), typeof(BulletE1), typeof(BulletE1),
         typeof(BulletE1), typeof(BullB2Skill1), typeof(BullB2Skill3), typeof(BulletE10), typeof(BullB1_2Skill1), typeof(BullB1_2Skill3),
         typeof(BulletE1), typeof(BulletE1), typeof(BullB1_3Skill3),
@@ -50,6 +50,8 @@ public static partial class Scenes
         bg.CheckBoss.AddComponent<BoxCollider2D>().size = new Vector2(18, 10);
         bg.CheckBoss.GetComponent<BoxCollider2D>().isTrigger = true;
         bg.CheckBoss.transform.SetParent(Camera.main.transform, false);
+        // The sky zone along the top of the view: it sends the shots the bosses fire up back down on the player.
+        Wire.Child("BulletSkyDown", Camera.main.transform, 0, 5).AddComponent<BulletSkyDown>().LayerBullE = Layer.Mask(Layer.EnemyBullet);
         Traps(map);
     }
 

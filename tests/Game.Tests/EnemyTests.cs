@@ -7,8 +7,8 @@ using Xunit;
 
 public class EnemyTests
 {
-    /// <summary>What one enemy did: hurt the player, died, and what its death added.</summary>
-    record Result(bool Hurt, bool Died, int Kills, int BossKills, float Exp, int Drops);
+    /// <summary>What one enemy did: hurt the player (only once walked into), died, and what its death added.</summary>
+    record Result(bool Hurt, bool Walked, bool Died, int Kills, int BossKills, float Exp, int Drops);
 
     readonly Dictionary<string, Result> results = new Dictionary<string, Result>();
 
@@ -56,7 +56,7 @@ public class EnemyTests
             if (t > 5) Keys(play, e.transform.position.x - p.transform.position.x, false);
             play.Run("wait 0.25");
         }
-        bool hurt = p.Hp < p.MaxHp;
+        bool hurt = p.Hp < p.MaxHp, walked = t > 5;
         Keys(play, 0, false);
         int kills = map.NumEKill, bkills = map.NumBKill, coins = Coins;
         float exp = map.ExpCollect;
@@ -93,10 +93,10 @@ public class EnemyTests
         }
         Keys(play, 0, false);
         play.Run("tap PlayerInput.ShootUp", "wait 0.5");
-        Result r = new Result(hurt, e.IsDie, map.NumEKill - kills, map.NumBKill - bkills, map.ExpCollect - exp, Coins - coins);
+        Result r = new Result(hurt, walked, e.IsDie, map.NumEKill - kills, map.NumBKill - bkills, map.ExpCollect - exp, Coins - coins);
         // A second of a kind (E6 explodes when it hurts) adds to the first.
         if (results.TryGetValue(name, out Result q))
-            r = new Result(r.Hurt || q.Hurt, r.Died || q.Died, r.Kills + q.Kills, r.BossKills + q.BossKills, r.Exp + q.Exp, r.Drops + q.Drops);
+            r = new Result(r.Hurt || q.Hurt, r.Walked && q.Walked, r.Died || q.Died, r.Kills + q.Kills, r.BossKills + q.BossKills, r.Exp + q.Exp, r.Drops + q.Drops);
         results[name] = r;
     }
 
@@ -114,7 +114,7 @@ public class EnemyTests
                 Assert.InRange(PlayerCrl.Ins.MaxHp - PlayerCrl.Ins.Hp, 9, 11);
             }
             // Map1-4's gates, reached on the way (before E14, whose pool group 17 the gate's E18 shares): walked into
-            // the zone between them, they send their waves (one E18 on the right) and open once it is dead.
+            // the zone between them, they send their waves (one E18 each) and open once they are dead.
             CheckEnegate zone = Object.FindObjectOfType<CheckEnegate>();
             foreach (ParentEnemy e in Object.FindObjectsOfType<ParentEnemy>().OrderBy(e => e.transform.position.x).ToList())
             {
@@ -124,7 +124,7 @@ public class EnemyTests
                     play.Run("down RightArrow");
                     for (int i = 0; i < 20 && !zone.IsPlayer; i++) play.Run("wait 0.1");
                     play.Run("up RightArrow", "wait 1.5");
-                    Fight(play, Object.FindObjectOfType<Enemy18>(), 295);
+                    foreach (Enemy18 e18 in Object.FindObjectsOfType<Enemy18>()) Fight(play, e18, 295);
                     play.Run("wait 0.5");
                     Assert.False(zone.gameObject.activeSelf);
                     zone = null;
@@ -151,5 +151,7 @@ public class EnemyTests
             if (name.StartsWith("Enemy") && name != "Enemy6") Assert.True(r.Exp > 0, name + " " + r);
             if (!name.StartsWith("Enemy")) Assert.True(r.BossKills == 1, name + " " + r);
         }
+        // E14 hurts from 5 units in front of it, through its laser.
+        Assert.False(results["Enemy14"].Walked);
     }
 }

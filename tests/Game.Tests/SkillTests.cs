@@ -87,7 +87,7 @@ public class SkillTests
     }
 
     [Fact]
-    public void Boss1_2TriesSkill4FirstThenDashesAndFollowsAHurtingDashWithSkill3()
+    public void Boss1_2DashesAfterSkill1HurtsFromTheSkyAndFollowsAHurtingDashWithSkill3()
     {
         using Play play = Level(1, true);
         Boss1_2 boss = Object.FindObjectOfType<Boss1_2>();
@@ -96,13 +96,17 @@ public class SkillTests
             "tap PlayerInput.ShootUp");
         Skills seq = new Skills(play, boss);
         seq.WalkUntilAwake(() => boss.IsStopCam, 20);
-        // Skill1 out of reach: under two rounds it tries skill4, then the dash; the dash runs into
-        // the player standing still, and a dash that hurt is followed by skill3.
+        // Skill1 shoots up: the sky zone over the view sends each shot down on the player standing
+        // still, and a round that hurt is followed by the dash, not skill4; the dash runs into the
+        // player, and a dash that hurt is followed by skill3.
         float hp = PlayerCrl.Ins.Hp;
+        Assert.True(seq.Until(() => seq.Contains("skill2-1"), 30));
+        Assert.True(hp - PlayerCrl.Ins.Hp >= boss.Dmg1 - PlayerCrl.Ins.Defend);
+        hp = PlayerCrl.Ins.Hp;
         Assert.True(seq.Until(() => seq.Contains("skill3"), 60));
         // (A short dash may end within a step: skill2-2 is left out.)
-        Assert.Equal(new[] { "skill1", "skill4", "skill2-1", "skill2-3", "skill3" }, seq.Where(s => s != "skill2-2"));
-        Assert.Equal(2, boss.CountStep1);
+        Assert.Equal(new[] { "skill1", "skill2-1", "skill2-3", "skill3" }, seq.Where(s => s != "skill2-2"));
+        Assert.Equal(1, boss.CountStep1);
         Assert.True(hp - PlayerCrl.Ins.Hp >= boss.Dmg2 - PlayerCrl.Ins.Defend);
     }
 
@@ -183,8 +187,11 @@ public class SkillTests
         MiniBoss2 boss = Mini<MiniBoss2>(play);
         Skills seq = new Skills(play, boss);
         Assert.True(seq.Until(() => boss.IsStopCam, 2));
-        // Afar: the dash, two rounds of satellite bullets, the rockets (unhurt by them), the dash again.
-        Assert.True(seq.Next(25, "move-fast", "move-fast-lui", "mix-VeTinh", "mix-TenLua", "move-fast"));
+        // Afar: the dash, two rounds of satellite bullets, the rockets flying off over the player (unhurt by them), the dash again.
+        Assert.True(seq.Next(15, "mix-VeTinh", "mix-TenLua"));
+        seq.Until(() => false, 2);
+        Assert.Contains(PoolManager.Ins.LstGBullE[3].Cast<Transform>(), r => r.gameObject.activeSelf && r.position.x < boss.transform.position.x - 4);
+        Assert.True(seq.Next(10, "mix-TenLua", "move-fast"));
         Assert.Equal(new[] { "move-fast", "move-fast-lui", "mix-VeTinh", "mix-TenLua", "move-fast" }, seq);
         Assert.Equal(2, boss.CountSkill1);
         // Standing within 2 units of it: it dashes again at once, no bullets, no rockets.
