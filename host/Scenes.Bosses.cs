@@ -1,5 +1,6 @@
 // The bosses' part of scene 2 (Play): the enemy bullet kinds the enemies and bosses fire, the boss
-// reward box (pool item 7) and the boss-arena check that the camera carries (StopCam layer).
+// reward box (pool item 7), and what the camera carries: the boss-arena check (StopCam layer) and
+// the sky zone (BulletSkyDown).
 using System;
 using System.Collections.Generic;
 using UnityEngine;
