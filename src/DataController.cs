@@ -191,10 +191,10 @@ public class DataController : MonoBehaviour
     }
     IEnumerator WaitDataOnlineGift()
     {
-        // Checked once per frame. Gift prefs are built only when the parsed table has exactly
+        // Checked once per frame. Gift prefs are built only when the parsed table has at least
         // CountOnlineGift entries, because both init methods index table rows up to
         // CountOnlineGift - 1. With 8 rows and CountOnlineGift 10, the coroutine keeps waiting.
-        yield return new WaitUntil(() => (LstOnlineGiftDatas.Count == CountOnlineGift));
+        yield return new WaitUntil(() => (LstOnlineGiftDatas.Count >= CountOnlineGift));
         LoadDataOnlineGiftPrefs();
     }
     public void LoadDataOnlineGiftPrefs()
