@@ -195,7 +195,7 @@ public class SelectLvCtrl : MonoBehaviour
         {
             if (DataController.Ins.LstMaterialData[i].StageNormal != 0)
             {
-                if (stage >= DataController.Ins.LstMaterialData[i].StageNormal && level >= DataController.Ins.LstMaterialData[i].LevelNormal)
+                if (stage > DataController.Ins.LstMaterialData[i].StageNormal || (stage == DataController.Ins.LstMaterialData[i].StageNormal && level >= DataController.Ins.LstMaterialData[i].LevelNormal))
                 {
                     ItemReceived item = Instantiate(ItemReceivedPrefab);
                     LstItemReceived.Add(item.gameObject);
@@ -212,7 +212,7 @@ public class SelectLvCtrl : MonoBehaviour
         {
             if (DataController.Ins.LstMaterialData[i].StageHard != 0)
             {
-                if (stage >= DataController.Ins.LstMaterialData[i].StageHard && level >= DataController.Ins.LstMaterialData[i].LevelHard)
+                if (stage > DataController.Ins.LstMaterialData[i].StageHard || (stage == DataController.Ins.LstMaterialData[i].StageHard && level >= DataController.Ins.LstMaterialData[i].LevelHard))
                 {
                     ItemReceived item = Instantiate(ItemReceivedPrefab);
                     LstItemReceived.Add(item.gameObject);
@@ -229,7 +229,7 @@ public class SelectLvCtrl : MonoBehaviour
         {
             if (DataController.Ins.LstMaterialData[i].StageCrazy != 0)
             {
-                if (stage >= DataController.Ins.LstMaterialData[i].StageCrazy && level >= DataController.Ins.LstMaterialData[i].LevelCrazy)
+                if (stage > DataController.Ins.LstMaterialData[i].StageCrazy || (stage == DataController.Ins.LstMaterialData[i].StageCrazy && level >= DataController.Ins.LstMaterialData[i].LevelCrazy))
                 {
                     ItemReceived item = Instantiate(ItemReceivedPrefab);
                     LstItemReceived.Add(item.gameObject);
@@ -246,7 +246,7 @@ public class SelectLvCtrl : MonoBehaviour
         {
             if (DataController.Ins.LstMaterialData[i].StageBoss != 0)
             {
-                if (stage >= DataController.Ins.LstMaterialData[i].StageBoss && level >= DataController.Ins.LstMaterialData[i].LevelBoss)
+                if (stage > DataController.Ins.LstMaterialData[i].StageBoss || (stage == DataController.Ins.LstMaterialData[i].StageBoss && level >= DataController.Ins.LstMaterialData[i].LevelBoss))
                 {
                     ItemReceived item = Instantiate(ItemReceivedPrefab);
                     LstItemReceived.Add(item.gameObject);
