@@ -210,10 +210,10 @@ public class SelectLevelGroup : MonoBehaviour
                     lstMission.Add(DataController.Ins.LstMisssionData[i]);
                 }
             }
-            for (int i = 0; i < lstMission.Count; i++)
+            for (int i = 0; i < LstTxtMission.Count; i++)
             {
-                LstTxtMission[i].gameObject.SetActive(true);
-                LstTxtMission[i].text = lstMission[i].MissionName;
+                LstTxtMission[i].gameObject.SetActive(i < lstMission.Count);
+                if (i < lstMission.Count) LstTxtMission[i].text = lstMission[i].MissionName;
             }
         }
         else
