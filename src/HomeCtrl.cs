@@ -1208,7 +1208,7 @@ public class HomeCtrl : MonoBehaviour
     IEnumerator WaitSke()
     {
         // Skin names are built from IdPlayer + 1, so hero 0 uses skin "PL1".
-        yield return new WaitUntil(() => Ske != null);
+        yield return new WaitUntil(() => Ske != null && DataController.Ins && DataController.Ins.LstGunsPP.Count > 0);
         int idHero = PlayerPrefs.GetInt("IdPlayer", 0) + 1;
         int idGunMain = PlayerPrefs.GetInt("IdGun0", 0);
         Ske.Skeleton.SetSkin("PL" + idHero);
