@@ -146,8 +146,9 @@ public class SoundController : MonoBehaviour
 
         foreach (AudioSource source in Sources)
         {
-            // The volume is written to every source visited, including ones still playing, until
-            // an idle source is found. That idle source takes the clip and the method returns.
+            // Sources still playing keep their volume; the first idle source takes the volume and
+            // the clip, and the method returns.
+            if (source.isPlaying) continue;
             if (PlayerPrefs.GetInt("Sound", 1) == 1)
             {
                 source.volume = volume;
