@@ -118,6 +118,7 @@ public class DailyGift : MonoBehaviour
             week = 1;
             PlayerPrefs.SetInt("Week", week);
         }
+        LstDailyGift = new List<DailyGiftCollect>();
         for (int i = 0; i < LstDailyGiftData.Count; i++)
         {
             DailyGiftCollect gift = new DailyGiftCollect();
