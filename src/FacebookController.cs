@@ -122,7 +122,7 @@ public class FacebookController : MonoBehaviour
         {
             foreach (var f in result.ResultList)
             {
-                GameObject itemTxt = Instantiate(new GameObject());
+                GameObject itemTxt = new GameObject();
                 itemTxt.transform.parent = GameObject.Find("Grid").transform;
                 itemTxt.AddComponent<Text>().text = f.ToString();
             }
