@@ -113,6 +113,7 @@ public class HackCs : MonoBehaviour
             LvGun2++;
         }
         DataController.Ins.LstGunsPP[IdGun2].Level = LvGun2;
+        DataController.Ins.SaveDataGuns();
         SetInfoSlot();
     }
     public void BtnBtnDownLvSlot2()
@@ -126,6 +127,7 @@ public class HackCs : MonoBehaviour
             LvGun2--;
         }
         DataController.Ins.LstGunsPP[IdGun2].Level = LvGun2;
+        DataController.Ins.SaveDataGuns();
         SetInfoSlot();
     }
     public void Exit()
