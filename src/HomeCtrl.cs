@@ -1000,6 +1000,7 @@ public class HomeCtrl : MonoBehaviour
         // The button is hidden first and shown only while fewer than six chests have been
         // collected. ChestCollected also serves as the index of the next chest in LstStarChest.
         BtnChest.gameObject.SetActive(false);
+        CancelInvoke("RotateChest");
 
         int c = PlayerPrefs.GetInt("ChestCollected", 0);
 
