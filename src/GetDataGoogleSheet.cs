@@ -14,6 +14,7 @@ public class GetDataGoogleSheet : MonoBehaviour
         string url = string.Format("https://docs.google.com/spreadsheet/ccc?key={0}&usp=sharing&output=csv&id=KEY&gid={1}", id, gridId);
         WWW www = new WWW(url);
         yield return www;
+        if (!string.IsNullOrEmpty(www.error)) yield break;
         string s = www.text;
         print(www.text);
         string[] rows = s.Split("\n"[0]);
