@@ -69,11 +69,13 @@ public class CanvasDailyQuest : MonoBehaviour
 		for (int i = 0; i < lstTaked.Count; i++)
 		{
 			lstTaked[i].SetParent(Content);
+			lstTaked[i].localScale = Vector3.one;
 		}
 
 		for (int i = 0; i < lstUnTaked.Count; i++)
 		{
 			lstUnTaked[i].SetParent(Content);
+			lstUnTaked[i].localScale = Vector3.one;
 		}
 
 		LoadSizeContent();

@@ -50,12 +50,15 @@ public class QuestTests
         play.Run("wait 120");
         Assert.True(HomeCtrl.Ins.WarninDailyQuest.activeSelf);
 
+        // The canvas prefab holds the scale that its screen gives a UI canvas.
+        Resources.Load<GameObject>("Prefabs/CanvasDailyQuest").transform.localScale = Vector3.one * 0.01f;
         play.Run("tap HomeCtrl.BtnDailyQuestOnClick", "wait 0.5");
         int online = DailyQuest.Ins.LstDailyQuest.FindIndex(q => q.IdCollect == 1);
         Transform content = CanvasDailyQuest.Ins.Content;
         Assert.Equal(online, content.GetChild(0).GetComponent<DailyQuestItem>().IdQuest);
         Assert.True(content.GetChild(0).GetComponent<DailyQuestItem>().BtnGetImg.GetComponent<Button>().enabled);
         Assert.False(content.GetChild(1).GetComponent<DailyQuestItem>().BtnGetImg.GetComponent<Button>().enabled);
+        Assert.Equal(Vector3.one, content.GetChild(1).localScale);
 
         play.Run("tap DailyQuestItem#" + online + ".BtnGetClick", "wait 1.5");
         Assert.Equal(20, PlayerPrefs.GetInt("Coin"));
