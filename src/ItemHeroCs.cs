@@ -10,6 +10,7 @@ public class ItemHeroCs : MonoBehaviour
 
     private void OnEnable()
     {
+        GetComponent<Button>().onClick.RemoveListener(new UnityEngine.Events.UnityAction(OnClick));
         GetComponent<Button>().onClick.AddListener(new UnityEngine.Events.UnityAction(OnClick));
     }
 

@@ -11,6 +11,7 @@ public class ItemWeaponCs : MonoBehaviour
 
     private void OnEnable()
     {
+        GetComponent<Button>().onClick.RemoveListener(new UnityEngine.Events.UnityAction(OnClick));
         GetComponent<Button>().onClick.AddListener(new UnityEngine.Events.UnityAction(OnClick));
     }
 

@@ -40,6 +40,7 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction> m_calls = new List<UnityAction>();
         public void AddListener(UnityAction call) => m_calls.Add(call);
+        public void RemoveListener(UnityAction call) => m_calls.RemoveAll(c => c.Equals(call));
         public void Invoke() { InvokePersistent(); foreach (var c in m_calls.ToArray()) c(); }
     }
 
