@@ -110,9 +110,11 @@ public class CanvasAchievement : MonoBehaviour
                 Vector3 pos = LstAcmItem[i].transform.localPosition;
                 LstAcmItem[i].transform.DOScale(Vector3.zero, .5f).SetEase(Ease.Linear).OnComplete(() =>
                 {
-                    // The callback captures row, so each finished claim removes one row. Entries
-                    // lower in the list, with a smaller local y, move up 134 units.
-                    row -= 1;
+                    // Each finished claim removes one row from NumAcm, so a later claim sizes the
+                    // content from the rows still shown. Entries lower in the list, with a smaller
+                    // local y, move up 134 units.
+                    NumAcm -= 1;
+                    row = NumAcm;
                     for (int j = 0; j < LstAcmItem.Count; j++)
                     {
                         if (LstAcmItem[j].IdAcm != id && LstAcmItem[j].transform.localPosition.y < pos.y) LstAcmItem[j].transform.DOLocalMoveY(LstAcmItem[j].transform.localPosition.y + 134, .5f);

@@ -98,7 +98,8 @@ public class CanvasDailyQuest : MonoBehaviour
 
 				LstDailyQuestItem[i].transform.DOScale(Vector3.zero, 0.5f).SetEase(Ease.Linear).OnComplete(() =>
 				{
-					row--;
+					NumQuest--;
+					row = NumQuest;
 					for (int j = 0; j < LstDailyQuestItem.Count; j++)
 					{
 						if (LstDailyQuestItem[j].IdQuest != id)
