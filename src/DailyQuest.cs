@@ -45,6 +45,7 @@ public class DailyQuest : MonoBehaviour
         LstDailyQuestData = JsonHelper.FromJson1<DailyQuestData>(dataAsJson);
 
         CheckDaily();
+        CancelInvoke("CalculateTimeOnline");
         // First tick after 60 seconds, then every 60 seconds, so TimeOnline counts whole minutes.
         InvokeRepeating("CalculateTimeOnline", 60, 60);
     }
@@ -238,8 +239,9 @@ public class DailyQuest : MonoBehaviour
         int index5 = UnityEngine.Random.Range(0, lstQuest5.Count);
         lstQuestResult.Add(lstQuest5[index5]);
 
-        // Copies table rows into fresh progress records with both flags cleared, then saves, so
-        // the draw survives a restart on the same day.
+        // Copies table rows into fresh progress records with both flags cleared, in place of the
+        // old list, then saves, so the draw survives a restart on the same day.
+        LstDailyQuest.Clear();
         for (int i = 0; i < lstQuestResult.Count; i++)
         {
             DailyQuestCollect quest = new DailyQuestCollect();
