@@ -187,6 +187,9 @@ public class HeroController : MonoBehaviour
             ProgressSpeedNext.fillAmount = PlayerPickInfo[DataController.Ins.LstPlayersPP[id].Level].Speed / 10;
         }
 
+        ProgressHpNext.DOKill();
+        ProgressSpeedNext.DOKill();
+        ProgressArmorNext.DOKill();
         if (DataController.Ins.LstPlayersPP[id].Level <50)
         {
 
