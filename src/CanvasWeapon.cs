@@ -325,20 +325,21 @@ public class CanvasWeapon : MonoBehaviour
         }
         ProgressSpeed.fillAmount = WeaponPickInfo[DataController.Ins.LstGunsPP[id].Level - 1].Speed / 40f;
 
-        //Progress Next
+        //Progress Next: the next level's stats, the current ones at the top level (10)
+        int next = Math.Min(DataController.Ins.LstGunsPP[id].Level, 9);
         if (DataController.Ins.LstGunsPP[id].Level <= 10)
         {
-            ProgressDmgNext.fillAmount = WeaponPickInfo[DataController.Ins.LstGunsPP[id].Level - 1].Damage / 200f;
-            if (WeaponPickInfo[DataController.Ins.LstGunsPP[id].Level - 1].NumberBull == -1)
+            ProgressDmgNext.fillAmount = WeaponPickInfo[next].Damage / 200f;
+            if (WeaponPickInfo[next].NumberBull == -1)
             {
                 ProgressNumBullNext.fillAmount = 1;
             }
             else
             {
 
-                ProgressNumBullNext.fillAmount = WeaponPickInfo[DataController.Ins.LstGunsPP[id].Level - 1].NumberBull / 300f;
+                ProgressNumBullNext.fillAmount = WeaponPickInfo[next].NumberBull / 300f;
             }
-            ProgressSpeedNext.fillAmount = WeaponPickInfo[DataController.Ins.LstGunsPP[id].Level - 1].Speed / 40f;
+            ProgressSpeedNext.fillAmount = WeaponPickInfo[next].Speed / 40f;
         }
 
 
@@ -470,16 +471,28 @@ public class CanvasWeapon : MonoBehaviour
             {
                 TxtGemUp.color = Color.grey;
             }
+            else
+            {
+                TxtGemUp.color = Color.white;
+            }
             TxtCoin.text = WeaponPickInfo[DataController.Ins.LstGunsPP[id].Level].CoinUp.ToString();
             if (int.Parse(TxtCoin.text) > PlayerPrefs.GetInt("Coin"))
             {
                 TxtCoin.color = Color.grey;
+            }
+            else
+            {
+                TxtCoin.color = Color.white;
             }
         }
         TxtGem.text = WeaponPickInfo[0].GemBuy.ToString();
         if (int.Parse(TxtGem.text) > PlayerPrefs.GetInt("Gem"))
         {
             TxtGem.color = Color.grey;
+        }
+        else
+        {
+            TxtGem.color = Color.white;
         }
 
     }
@@ -661,7 +674,7 @@ public class CanvasWeapon : MonoBehaviour
         }
         else
         {
-            int idmaingun = PlayerPrefs.GetInt("IdGun1", 0);
+            int idmaingun = PlayerPrefs.GetInt("IdGun1", -1);
             List<WeaponInfo> infomaingun = new List<WeaponInfo>();
             switch (idmaingun)
             {
@@ -684,7 +697,7 @@ public class CanvasWeapon : MonoBehaviour
                     infomaingun = DataController.Ins.LstWeapon6Info;
                     break;
             }
-            float dmggun0 = infomaingun[DataController.Ins.LstGunsPP[idmaingun].Level - 1].Damage;
+            float dmggun0 = idmaingun == -1 ? 0 : infomaingun[DataController.Ins.LstGunsPP[idmaingun].Level - 1].Damage;
 
             PlayerPrefs.SetInt("IdGun1", IdWpPick);
             int idshowtinh = PlayerPrefs.GetInt("IdGun1", 0);
