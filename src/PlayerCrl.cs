@@ -415,6 +415,7 @@ public class PlayerCrl : MonoBehaviour
         Ske.skeleton.SetToSetupPose();
         Ske.ClearState();
 
+        Ske.AnimationState.Event -= EventSkill;
         Ske.AnimationState.Event += EventSkill;
 
         SetAnimAim();
@@ -476,12 +477,16 @@ public class PlayerCrl : MonoBehaviour
         IdGun1 = PlayerPrefs.GetInt("IdGun1", -1);
         int id0 = PlayerPrefs.GetInt("IdGun0", 0);
         int id1 = PlayerPrefs.GetInt("IdGun1", -1);
+        int level0 = DataController.Ins.LstGunsPP[id0].Level;
         List<WeaponInfo> info_ = GetInfoGun(id0);
         List<WeaponInfo> info1_ = GetInfoGun(id1);
-        NumArmor0 = info_[0].NumberBull;
+        NumArmor0 = info_[level0 - 1].NumberBull;
+        MaxNumArmor0 = info_[level0 - 1].NumberBull;
         if (info1_.Count > 0)
         {
-            NumArmor1 = info1_[0].NumberBull;
+            int level1 = DataController.Ins.LstGunsPP[id1].Level;
+            NumArmor1 = info1_[level1 - 1].NumberBull;
+            MaxNumArmor1 = info1_[level1 - 1].NumberBull;
         }
 
         TarGetAnim = Ske.Skeleton.FindBone("crosshare");

@@ -95,6 +95,20 @@ public class PauseTests
     }
 
     [Fact]
+    public void AReviveRefillsTheUpgradedGun()
+    {
+        using Play play = Play.AtHome();
+        play.Run("tap HomeCtrl.BtnAddCoinGemOnClick", "tap HomeCtrl.BtnWeaponOnClick", "wait 1", "tap CanvasWeapon.BtnUpgradeClick",
+            "tap CanvasWeapon.BtnExitOnClick", "wait 1", "tap HomeCtrl.BtnCampaignOnClick", "wait 0.5", "tap LevelItemCs#1.BtnLevelOnClick",
+            "tap SelectLvCtrl.BtnStartOnClick", "tap SelectLvCtrl.BtnNoX2Dmg", "wait 2");
+        int full = DataController.Ins.LstWeapon1Info[1].NumberBull;
+        Assert.Equal((2, full), (DataController.Ins.LstGunsPP[0].Level, Player.MaxNumArmor0));
+        Die(play);
+        Assert.Contains("TxtNumBull: " + full, play.Run("tap PopupContinue.BtnVideoOnclick", "wait 0.5", "show"));
+        Assert.Equal((full, full), (Player.NumArmor0, Player.MaxNumArmor0));
+    }
+
+    [Fact]
     public void AFallIntoAPitOpensTheContinuePopup()
     {
         // Map1-4 has a gap at x 29-31: the player walks into it, unhurt by the fall itself.
