@@ -65,6 +65,18 @@ public class PlayerInput : MonoBehaviour
 
         if (Player.IsStun)
         {
+            if (Input.GetKeyUp(KeyCode.RightArrow))
+            {
+                _rightPressed = false;
+            }
+            if (Input.GetKeyUp(KeyCode.LeftArrow))
+            {
+                _leftPressed = false;
+            }
+            if (Input.GetKeyUp(KeyCode.UpArrow))
+            {
+                UpUp();
+            }
             return;
         }
 
@@ -83,9 +95,9 @@ public class PlayerInput : MonoBehaviour
         if (Thumb.localPosition.y > 90 || Input.GetKey(KeyCode.UpArrow))
         {
             ThumbFake.localPosition = new Vector3(0,80);
+            ResetInput();
             IsShootUp = true;
             Player.SetTargetAnim(IsShootUp);
-            ResetInput();
             return;
         }
 

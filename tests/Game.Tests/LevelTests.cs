@@ -136,6 +136,21 @@ public class LevelTests
     }
 
     [Fact]
+    public void JoystickPushedUpAimsUpAndAKeyReleasedWhileStunnedStopsTheWalk()
+    {
+        using Play play = StartLevel();
+        PlayerInput.Ins.Thumb.localPosition = new Vector3(0, 100);
+        play.Run("tap PlayerInput.CheckJoystick", "wait 0.2");
+        Assert.True(PlayerInput.Ins.IsShootUp);
+
+        // Boss1's stun of 1 s comes while right is held, and right is released during it.
+        play.Run("down RightArrow", "wait 0.3", "tap PlayerCrl.Stun 1", "wait 0.3", "up RightArrow", "wait 1");
+        float x = PlayerCrl.Ins.transform.position.x;
+        play.Run("wait 1");
+        Assert.Equal(x, PlayerCrl.Ins.transform.position.x);
+    }
+
+    [Fact]
     public void ThornTrapLowersHp()
     {
         using Play play = StartLevel();
