@@ -12,6 +12,7 @@ public class CubeSelect : MonoBehaviour {
 
     void OnEnable()
     {
+        EasyTouch.On_SimpleTap -= On_SimpleTap;
         EasyTouch.On_SimpleTap += On_SimpleTap;
     }
 

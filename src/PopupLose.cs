@@ -40,7 +40,10 @@ public class PopupLose : MonoBehaviour
         TxtCoinCollect.text = MapManager.Ins.CoinCollect.ToString();
         TxtGemCollect.text = MapManager.Ins.GemCollect.ToString();
         CanvasController.Ins.ResetBtnControl();
-        PlayerInput.Ins.ResetInput();
+        if (PlayerInput.Ins)
+        {
+            PlayerInput.Ins.ResetInput();
+        }
         PlayerPrefs.SetInt("X2DmgVideo", 0);
         PlayerPrefs.SetInt("X2Exp", 0);
         PlayerPrefs.SetInt("X2Coin", 0);

@@ -194,6 +194,7 @@ public class PopupRewardBoss : MonoBehaviour
             {
                 Destroy(LstItemSkip[i]);
             }
+            LstItemSkip.Clear();
         }
         CanvasController.Ins.ShowWin();
         gameObject.SetActive(false);

@@ -304,7 +304,10 @@ public class PopupWinCtrl : MonoBehaviour
         yield return new WaitForSeconds(1f);
         StartCoroutine(ShowStar());
         CanvasController.Ins.ResetBtnControl();
-        PlayerInput.Ins.ResetInput();
+        if (PlayerInput.Ins)
+        {
+            PlayerInput.Ins.ResetInput();
+        }
     }
 
     public void BtnHomeOnClick()

@@ -304,9 +304,9 @@ public class Tutorial : MonoBehaviour
         CanvasController.Ins.BtnFire.enabled = false;
         CanvasController.Ins.BtnJump.GetComponent<UnityEngine.EventSystems.EventTrigger>().enabled = false;
         CanvasController.Ins.BtnJump.enabled = false;
-        CanvasController.Ins.BtnSwap.GetComponent<UnityEngine.EventSystems.EventTrigger>().enabled = true;
+        CanvasController.Ins.BtnSwap.GetComponent<UnityEngine.EventSystems.EventTrigger>().enabled = false;
         CanvasController.Ins.BtnSwap.enabled = false;
-        CanvasController.Ins.BtnBomb.GetComponent<UnityEngine.EventSystems.EventTrigger>().enabled = true;
+        CanvasController.Ins.BtnBomb.GetComponent<UnityEngine.EventSystems.EventTrigger>().enabled = false;
         CanvasController.Ins.BtnBomb.enabled = false;
         CanvasController.Ins.BtnUp.enabled = false;
         CanvasController.Ins.BtnRight.enabled = false;
@@ -366,7 +366,7 @@ public class Tutorial : MonoBehaviour
 
         BGController.Instance.Arrow.SetActive(false);
 
-        CanvasController.Ins.BtnPause.enabled = false;
+        CanvasController.Ins.BtnPause.enabled = true;
         CanvasController.Ins.BtnFire.GetComponent<UnityEngine.EventSystems.EventTrigger>().enabled = true;
         CanvasController.Ins.BtnFire.enabled = true;
         CanvasController.Ins.BtnJump.GetComponent<UnityEngine.EventSystems.EventTrigger>().enabled = true;
