@@ -77,6 +77,7 @@ public class Boss1 : ParentEnemy
         Hp3 = MaxHp * 50 / 100;
         MaxHp3 = MaxHp * 50 / 100;
         NoHit = false;
+        Ani.AnimationState.Event -= EventSkill;
         Ani.AnimationState.Event += EventSkill;
 
         IsMove = false;

@@ -1,4 +1,5 @@
 // Boss levels, every enemy and boss class, gates and traps (issue 10: J21, J22, J23).
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -74,5 +75,26 @@ public class BossTests
         Assert.False(zone.gameObject.activeSelf);
         Assert.All(gates, g => Assert.False(g.gameObject.activeSelf));
         Assert.False(PlayerCrl.Ins.IsDie);
+    }
+
+    [Fact]
+    public void Boss1OfARestartedLevelFiresOnceAnEvent()
+    {
+        // A restart from the pause builds the level again from the pools: the same Boss1, its Init run again.
+        using Play play = Play.BossLevel(0);
+        play.Run("tap CanvasController.BtnPauseOnClick", "wait 1", "tap PopupPauseCtrl.BtnRestartPauseOnClick", "wait 2");
+        Boss1 boss = Object.FindObjectOfType<Boss1>();
+        // Woken (its skill count reset as the camera settles), the player out of reach: the first
+        // skill1's one "atk" event fires 4 or 5 bullets.
+        HashSet<GameObject> shots = new HashSet<GameObject>();
+        play.Run("down RightArrow");
+        for (int i = 0; i < 100 && !boss.IsStopCam; i++) play.Run("wait 0.1");
+        play.Run("up RightArrow", "down LeftArrow", "wait 0.6");
+        for (int i = 0; i < 60 && boss.CountSkill1 < 2; i++)
+        {
+            play.Run("wait 0.1");
+            foreach (Transform b in PoolManager.Ins.LstGBullE[5]) if (b.gameObject.activeSelf) shots.Add(b.gameObject);
+        }
+        Assert.InRange(shots.Count, 4, 5);
     }
 }
