@@ -68,6 +68,7 @@ public class MiniBoss1 : ParentEnemy
         MaxHp = DataController.Ins.LstDataM1[lve].HP;
         Hp = MaxHp;
         NoHit = false;
+        Ani.AnimationState.Event -= EventSkill;
         Ani.AnimationState.Event += EventSkill;
         IsMove = false;
         IsStopCam = false;

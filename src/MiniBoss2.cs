@@ -81,6 +81,7 @@ public class MiniBoss2 : ParentEnemy
         NoHit = false;
 
         IsStart = false;
+        Ani.AnimationState.Event -= EventSkill;
         Ani.AnimationState.Event += EventSkill;
         IsMove = false;
         IsStopCam = false;

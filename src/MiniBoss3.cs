@@ -87,6 +87,7 @@ public class MiniBoss3 : ParentEnemy
         MaxHp = DataController.Ins.LstDataM3[lve].HP;
         Hp = MaxHp;
         NoHit = false;
+        Ani.AnimationState.Event -= EventSkill;
         Ani.AnimationState.Event += EventSkill;
         IsMove = false;
         IsStopCam = false;

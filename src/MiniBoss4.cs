@@ -81,6 +81,7 @@ public class MiniBoss4 : ParentEnemy
         MaxHp = DataController.Ins.LstDataM4[lve].HP;
         Hp = MaxHp;
         NoHit = false;
+        Ani.AnimationState.Event -= EventSkill;
         Ani.AnimationState.Event += EventSkill;
 
         IsStopCam = false;
