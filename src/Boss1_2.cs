@@ -624,7 +624,7 @@ public class Boss1_2 : ParentEnemy
     public void SpawnBullSkill3()
     {
         float d = GetDeltaDmg();
-        GameObject bull = PoolManager.Ins.BullE(23, PosSkill3.position, Quaternion.Euler(0, 0, 0), Dmg2 * d);
+        GameObject bull = PoolManager.Ins.BullE(23, PosSkill3.position, Quaternion.Euler(0, 0, 0), Dmg3 * d);
         // Velocity is cleared before AddForce so each projectile gets the same arc, whatever its
         // earlier motion.
         bull.GetComponent<Rigidbody2D>().velocity = Vector2.zero;

@@ -108,6 +108,10 @@ public class SkillTests
         Assert.Equal(new[] { "skill1", "skill2-1", "skill2-3", "skill3" }, seq.Where(s => s != "skill2-2"));
         Assert.Equal(1, boss.CountStep1);
         Assert.True(hp - PlayerCrl.Ins.Hp >= boss.Dmg2 - PlayerCrl.Ins.Defend);
+        // Skill3's lobs carry its own damage (the boss unhurt: no raise).
+        Transform lobs = PoolManager.Ins.LstGBullE[23];
+        Assert.True(seq.Until(() => lobs.Cast<Transform>().Any(b => b.gameObject.activeSelf), 2));
+        Assert.All(lobs.Cast<Transform>(), b => Assert.Equal(boss.Dmg3, b.GetComponent<BulletE>().Dmg));
     }
 
     [Fact]
