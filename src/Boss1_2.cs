@@ -869,9 +869,10 @@ public class Boss1_2 : ParentEnemy
             }
         }
 
-        // Stops the attack coroutine chain. The RandomMove repeat was cancelled before the mode
-        // check, so the ShowWin and CamOn scheduled since then still run.
+        // Stops the attack coroutine chain and a Skill2 dash still moving. The RandomMove repeat
+        // was cancelled before the mode check, so the ShowWin and CamOn scheduled since then still run.
         StopAllCoroutines();
+        transform.DOKill();
 
         PlayAnimation("die", false);
         // After 1.6 s, roughly while the die animation plays, CamOn hands the camera back to

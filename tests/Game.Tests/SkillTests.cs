@@ -115,6 +115,38 @@ public class SkillTests
     }
 
     [Fact]
+    public void Boss1_2KilledInItsDashStopsThereAndAPassedLevelWinsWithOrWithoutItsBox()
+    {
+        using Play play = Level(1, true);
+        DataController.Ins.LstLvBossPP[1].IsPass = true;
+        bool noBox = false;
+        for (int i = 0; i < 10 && !noBox; i++)
+        {
+            if (i > 0) play.Run("tap PopupWinCtrl.BtnRestartOnClick", "wait 2");
+            Boss1_2 boss = Object.FindObjectOfType<Boss1_2>();
+            play.Run("tap PlayerInput.ShootDown", "down RightArrow", "wait 2.8", "up RightArrow", "wait 3", "down LeftArrow", "wait 0.1", "up LeftArrow", "wait 3",
+                "tap PlayerInput.ShootUp");
+            Skills seq = new Skills(play, boss);
+            seq.WalkUntilAwake(() => boss.IsStopCam, 20);
+            // Killed as its dash sets off: it dies where it is hit, and the dash's end plays no skill2-3 over its death.
+            Assert.True(seq.Until(() => boss.IsSkill2, 40));
+            float x = boss.transform.position.x;
+            play.Run("tap Boss1_2.BullPlayerHit 100000");
+            Assert.True(boss.IsDie);
+            seq.Until(() => false, 3);
+            Assert.Equal(x, boss.transform.position.x, 0.01f);
+            Assert.DoesNotContain("skill2-3", seq);
+            Assert.Equal("die", boss.Ani.AnimationState.GetCurrent(1).Animation.Name);
+            // A passed level drops the reward box half the time; without it the win comes by itself.
+            noBox = Object.FindObjectOfType<BoxRewardBoss>() == null;
+            if (!noBox) play.Run("tap BoxRewardBoss.OnMouseDown");
+            play.Run("wait 5");
+            Assert.NotNull(Object.FindObjectOfType<PopupWinCtrl>());
+        }
+        Assert.True(noBox);
+    }
+
+    [Fact]
     public void Boss1_3GoesThroughItsSkillsByCountsWhileThePlayerIsUnhurt()
     {
         using Play play = Level(2, true);
