@@ -391,11 +391,11 @@ public class MiniBoss3 : ParentEnemy
             }
             if (transform.localScale.x == 1)
             {
-                PoolManager.Ins.CreatBullE(15, PosS, Quaternion.Euler(0, 0, 0), DmgE, 0, 0, Vector3.zero);
+                PoolManager.Ins.CreatBullE(15, PosS, Quaternion.Euler(0, 0, 0), Dmg2, 0, 0, Vector3.zero);
             }
             else
             {
-                PoolManager.Ins.CreatBullE(15, PosS, Quaternion.Euler(0, 0, 180), DmgE, 0, 0, Vector3.zero);
+                PoolManager.Ins.CreatBullE(15, PosS, Quaternion.Euler(0, 0, 180), Dmg2, 0, 0, Vector3.zero);
             }
         }
         IsTarget = true;

@@ -249,6 +249,10 @@ public class SkillTests
         Assert.True(seq.Next(40, "skill2", "skill1"));
         Assert.Equal("skill1", seq[0]);
         Assert.DoesNotContain("skill3", seq);
+        // Skill2's bullets carry its own damage.
+        Transform shots = PoolManager.Ins.LstGBullE[15];
+        Assert.NotEqual(0, shots.childCount);
+        Assert.All(shots.Cast<Transform>(), b => Assert.Equal(boss.Dmg2, b.GetComponent<BulletE>().Dmg));
         // Under half: skill2, skill3, skill1.
         seq.ShootTo(0.45f);
         Assert.True(seq.Next(40, "skill2", "skill3", "skill1"));
