@@ -410,7 +410,7 @@ public class Boss1_2 : ParentEnemy
         {
             return 1;
         }
-        else if (Hp < (MaxHp * 75 / 100) && Hp > (MaxHp * 50 / 100))
+        else if (Hp <= (MaxHp * 75 / 100) && Hp > (MaxHp * 50 / 100))
         {
             return 1.2f;
         }
@@ -425,7 +425,7 @@ public class Boss1_2 : ParentEnemy
         {
             return 1;
         }
-        else if (Hp < (MaxHp * 75 / 100) && Hp > (MaxHp * 50 / 100))
+        else if (Hp <= (MaxHp * 75 / 100) && Hp > (MaxHp * 50 / 100))
         {
             return 1.2f;
         }

@@ -273,7 +273,7 @@ public class Boss1_3 : ParentEnemy
 		{
 			result = 1f;
 		}
-		else if ((float)this.Hp < (float)this.MaxHp * 75f / 100f && (float)this.Hp > (float)this.MaxHp * 50f / 100f)
+		else if ((float)this.Hp <= (float)this.MaxHp * 75f / 100f && (float)this.Hp > (float)this.MaxHp * 50f / 100f)
 		{
 			result = 1.2f;
 		}
@@ -292,7 +292,7 @@ public class Boss1_3 : ParentEnemy
 		{
 			result = 1f;
 		}
-		else if ((float)this.Hp < (float)this.MaxHp * 75f / 100f && (float)this.Hp > (float)this.MaxHp * 50f / 100f)
+		else if ((float)this.Hp <= (float)this.MaxHp * 75f / 100f && (float)this.Hp > (float)this.MaxHp * 50f / 100f)
 		{
 			result = 1.2f;
 		}

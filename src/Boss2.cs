@@ -264,7 +264,7 @@ public class Boss2 : ParentEnemy
 		{
 			hesodmg = 1;
 		}
-		else if (Hp < MaxHp * 75f / 100f && Hp > MaxHp * 50f / 100f)
+		else if (Hp <= MaxHp * 75f / 100f && Hp > MaxHp * 50f / 100f)
 		{
 			hesodmg = 1.2f;
 		}
@@ -283,7 +283,7 @@ public class Boss2 : ParentEnemy
 		{
 			hesoTimeAtk = 1f;
 		}
-		else if (Hp < MaxHp * 75f / 100f && Hp > MaxHp * 50f / 100f)
+		else if (Hp <= MaxHp * 75f / 100f && Hp > MaxHp * 50f / 100f)
 		{
 			hesoTimeAtk = 1.2f;
 		}
