@@ -207,7 +207,7 @@ public class Boss1_3 : ParentEnemy
 		this.CheckBulletPlayer();
 		if (this.TimeHited > 0f)
 		{
-			this.TimeHited -= 0.02f;
+			this.TimeHited -= Time.deltaTime;
 		}
 		else
 		{

@@ -207,7 +207,7 @@ public class Boss2 : ParentEnemy
 
 		if (TimeHited > 0)
 		{
-			TimeHited -= 0.02f;
+			TimeHited -= Time.deltaTime;
 		}
 		else
 		{
