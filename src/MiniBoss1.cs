@@ -246,7 +246,7 @@ public class MiniBoss1 : ParentEnemy
             }
             
             yield return new WaitForSeconds(4);
-            UnityEngine.Random.Range(0, 2);
+            rand1 = UnityEngine.Random.Range(0, 2);
             if (rand1 == 0)
             {
                 AtkSkill1();
