@@ -502,10 +502,12 @@ public class Boss1 : ParentEnemy
         }
         else if (IdHp == 2)
         {
+            HpImg.transform.localScale = new Vector3(Hp1 / MaxHp1, 1);
             HpImg2.transform.localScale = new Vector3(Hp2 / MaxHp2, 1);
         }
         else if(IdHp == 3)
         {
+            HpImg2.transform.localScale = new Vector3(Hp2 / MaxHp2, 1);
             HpImg3.transform.localScale = new Vector3(Hp3 / MaxHp3, 1);
         }
         HpBarImg.DOKill();
