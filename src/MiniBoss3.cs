@@ -303,6 +303,7 @@ public class MiniBoss3 : ParentEnemy
     IEnumerator Skill1()
     {
         CountSkill1 += 1;
+        HpPlayerCache = PlayerCrl.Ins.Hp;
         CancelInvoke("RandomMove");
         IsMove = false;
         IsSkill = true;
@@ -404,6 +405,7 @@ public class MiniBoss3 : ParentEnemy
     public IEnumerator Skill2()
     {
         CountSkill2 += 1;
+        HpPlayerCache = PlayerCrl.Ins.Hp;
         CancelInvoke("RandomMove");
         IsMove = false;
         IsSkill = true;
@@ -423,7 +425,7 @@ public class MiniBoss3 : ParentEnemy
         {
             if ((HpPlayerCache - PlayerCrl.Ins.Hp) < (Dmg2 - PlayerCrl.Ins.Defend))
             {
-                if (CountSkill1 < 3)
+                if (CountSkill2 < 3)
                 {
                     StartCoroutine(Skill2());
                 }

@@ -208,6 +208,7 @@ public class MiniBoss4 : ParentEnemy
     IEnumerator Skill1()
     {
         CountSkill1++;
+        HpPlayerCache = PlayerCrl.Ins.Hp;
         IsSkill = true;
         GetComponent<CapsuleCollider2D>().enabled = false;
         PlayAnimation("skill1-down", false);
