@@ -1,7 +1,8 @@
 // The rules the other bosses choose their next skill by (J21, J22), played through the start: counts
 // and the player's hurt (Boss1_2, Boss1_3), the boss's own health (Boss2, MiniBoss1, MiniBoss3) and
 // the player's distance (MiniBoss2). Boss1's rule is in TrapTests; MiniBoss4 repeats it (its other
-// branch needs a stunned player, and nothing in its map stuns).
+// branch needs a stunned player, and nothing in its map stuns). Also the damage a skill's shots carry,
+// and Boss1_2 killed in its dash on a passed level.
 using System;
 using System.Collections.Generic;
 using System.Linq;
