@@ -27,6 +27,7 @@ public class Enemy12 : ParentEnemy
         Ani.state.SetAnimation(0, "aim", false);
         Target = Ani.Skeleton.FindBone("crosshare");
         PlayAnimation("move", true);
+        Ani.AnimationState.Event -= EventSkill;
         Ani.AnimationState.Event += EventSkill;
         InvokeRepeating("Shoot", 4, 3);
     }

@@ -22,6 +22,7 @@ public class Enemy13 : ParentEnemy
         Ani.skeleton.SetToSetupPose();
         Ani.ClearState();
         PlayAnimation("move", true);
+        Ani.AnimationState.Event -= EventSkill;
         Ani.AnimationState.Event += EventSkill;
         CancelInvoke();
         InvokeRepeating("Shoot", 4f, Cooldown);

@@ -73,6 +73,7 @@ public class Enemy15 : ParentEnemy
             HpImg.color = Color.clear;
             HpImg.transform.localScale = Vector3.one;
         }
+        Ani.AnimationState.Event -= EventSkill;
         Ani.AnimationState.Event += EventSkill;
     }
     public override void Update()

@@ -28,6 +28,7 @@ public class Enemy16 : ParentEnemy
         Ani.skeleton.SetToSetupPose();
         Ani.ClearState();
         PlayAnimation("move", true);
+        Ani.AnimationState.Event -= EventSkill;
         Ani.AnimationState.Event += EventSkill;
         Ani.Skeleton.SetAttachment("non", "non");
     }

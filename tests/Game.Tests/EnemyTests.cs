@@ -1,5 +1,6 @@
 // Every enemy and boss class placed by the shipped maps hurts the player and dies to its bullets,
-// its death counted (J22): Map1-4 and Map1-5 hold one enemy of each kind apart, MapBoss1-1..1-4 a boss each.
+// its death counted (J22): Map1-4 and Map1-5 hold one enemy of each kind apart, MapBoss1-1..1-4 a boss each;
+// and what some of them do again and again: fire after a restart, stand and walk, run when angry.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -153,5 +154,34 @@ public class EnemyTests
         }
         // E14 hurts from 5 units in front of it, through its laser.
         Assert.False(results["Enemy14"].Walked);
+    }
+
+    [Fact]
+    public void ARestartedLevelsEnemiesFireOncePerAttack()
+    {
+        // Restarted from the pause, a level is built again from the same pooled enemies, enabled and initialised once more.
+        // Per "atk" event: E7 and E12 one bullet (group 6), E13 three missiles, E15 the first of its three bullets.
+        var kinds = new (int id, System.Type type, int group, int per)[] { (3, typeof(Enemy7), 6, 1), (3, typeof(Enemy12), 6, 1),
+            (3, typeof(Enemy13), (int)ObjectType.BulletE13, 3), (4, typeof(Enemy15), (int)ObjectType.BulletE15, 1) };
+        foreach (int id in new[] { 3, 4 })
+        {
+            using Play play = Play.AtLevel(id, false);
+            play.Run("tap CanvasController.BtnPauseOnClick", "wait 1", "tap PopupPauseCtrl.BtnRestartPauseOnClick", "wait 1");
+            foreach (var (_, type, group, per) in kinds.Where(k => k.id == id))
+            {
+                ParentEnemy e = (ParentEnemy)Object.FindObjectOfType(type);
+                Transform muzzle = (Transform)type.GetField("BullPos").GetValue(e);
+                List<int> shots = new List<int>();
+                // Added after the game's own handlers, it counts the bullets they have just put at the muzzle.
+                e.Ani.AnimationState.Event += (entry, ev) =>
+                {
+                    if (ev.Data.Name == "atk") shots.Add(PoolManager.Ins.LstGBullE[group].Cast<Transform>()
+                        .Count(b => b.gameObject.activeSelf && Vector2.Distance(b.position, muzzle.position) < 0.1f));
+                };
+                Fight(play, e, System.MathF.Floor((e.transform.position.x - 7) / 24) * 24 + 7);
+                Assert.NotEmpty(shots);
+                Assert.All(shots, n => Assert.Equal(per, n));
+            }
+        }
     }
 }
