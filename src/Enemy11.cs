@@ -114,6 +114,6 @@ public class Enemy11 : ParentEnemy
         yield return new WaitForSeconds(8);
         IsMoveFast = false;
         IsAngry = false;
-        Speed /= 4;
+        Speed /= 6f;
     }
 }

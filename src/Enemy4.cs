@@ -117,7 +117,7 @@ public class Enemy4 : ParentEnemy
         yield return new WaitForSeconds(8f);
         IsMoveFast = false;
         IsAngry = false;
-        Speed /= 4;
+        Speed /= 6;
     }
 
 

@@ -184,4 +184,28 @@ public class EnemyTests
             }
         }
     }
+
+    [Fact]
+    public void AnAngryEnemyEndsItsRunAtItsOwnSpeed()
+    {
+        // Map1-4's E4 and E11, hit once, run fast for 8 s, then walk on as before.
+        using Play play = Play.AtLevel(3, false);
+        PlayerCrl p = PlayerCrl.Ins;
+        foreach (ParentEnemy e in new ParentEnemy[] { Object.FindObjectOfType<Enemy4>(), Object.FindObjectOfType<Enemy11>() })
+        {
+            float speed = e.Speed, hp = e.Hp;
+            Tank(p);
+            p.transform.position = new Vector3(e.transform.position.x - 4, 1.5f);
+            p._rigd.velocity = Vector2.zero;
+            Face(play, 1);
+            play.Run("tap PlayerInput.ShootDown");
+            for (int i = 0; i < 20 && e.Hp == hp; i++) play.Run("wait 0.05");
+            play.Run("tap PlayerInput.ShootUp");
+            System.Func<bool> angry = () => (bool)e.GetType().GetField("IsAngry").GetValue(e);
+            Assert.True(angry());
+            for (int i = 0; i < 120 && angry(); i++) play.Run("wait 0.1");
+            Assert.False(angry() || e.IsDie);
+            Assert.Equal(speed, e.Speed);
+        }
+    }
 }
