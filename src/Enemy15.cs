@@ -15,6 +15,7 @@ public class Enemy15 : ParentEnemy
     public bool IsHit;
     public Transform BullPos;
     public GameObject Tar;
+    Coroutine CoStand, CoShoot;
 
     public override void OnEnable()
     {
@@ -26,7 +27,7 @@ public class Enemy15 : ParentEnemy
         yield return new WaitUntil(() => Ani);
         Ani.skeleton.SetToSetupPose();
         Ani.ClearState();
-        StartCoroutine(Stand());
+        CoStand = StartCoroutine(Stand());
         
         Ani.Skeleton.SetAttachment("body", "body");
     }
@@ -119,7 +120,7 @@ public class Enemy15 : ParentEnemy
         yield return new WaitForSeconds(Random.Range(2f, 3f));
         IsStand = false;
         yield return new WaitForSeconds(Random.Range(5f, 8f));
-        StartCoroutine(Stand());
+        CoStand = StartCoroutine(Stand());
     }
     public override void BullPlayerHit(float dmg)
     {
@@ -177,15 +178,15 @@ public class Enemy15 : ParentEnemy
             transform.localScale = new Vector3(-1f, 1f, 1f);
         }
         IsAtk = true;
-        StopCoroutine(Stand());
+        if (CoStand != null) StopCoroutine(CoStand);
         var time = Time.time;
         if (time - LastShootTime > Cooldown)
         {
             LastShootTime = time;
             if (gameObject.activeInHierarchy)
             {
-                StopCoroutine(Shoot());
-                StartCoroutine(Shoot());
+                if (CoShoot != null) StopCoroutine(CoShoot);
+                CoShoot = StartCoroutine(Shoot());
             }
         }
     }
@@ -194,8 +195,8 @@ public class Enemy15 : ParentEnemy
         PlayAnimation("atk", false);
         yield return new WaitForSeconds(1.7f);
         IsAtk = false;
-        StopCoroutine(Stand());
-        StartCoroutine(Stand());
+        if (CoStand != null) StopCoroutine(CoStand);
+        CoStand = StartCoroutine(Stand());
         SoundController.Ins.PlaySound(SoundController.Ins.e1shoot, 1f);
     }
     IEnumerator SpawnBullet()

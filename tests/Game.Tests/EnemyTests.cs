@@ -186,6 +186,38 @@ public class EnemyTests
     }
 
     [Fact]
+    public void Enemy15AfterItsAttacksStandsAndWalksInTurn()
+    {
+        // Map1-5's E15 shoots the player 3 in front of it for 10 s, the player leaving as it shoots; then it stands
+        // 2-3 s and walks 5-8 s in turn, one round at a time.
+        using Play play = Play.AtLevel(4, false);
+        PlayerCrl p = PlayerCrl.Ins;
+        Enemy15 e = Object.FindObjectOfType<Enemy15>();
+        float side = e.transform.localScale.x > 0 ? -1 : 1, shot = 0;
+        for (float t = 0; t < 20 && (t < 10 || e.LastShootTime == shot); t += 0.1f)
+        {
+            Tank(p);
+            p.transform.position = new Vector3(e.transform.position.x + side * 3, 1.5f);
+            shot = e.LastShootTime;
+            play.Run("wait 0.1");
+        }
+        p.transform.position = new Vector3(-2, 1.5f);
+        List<float> walks = new List<float>();
+        float fell = -1;
+        bool stood = e.IsStand;
+        for (float t = 0; t < 25; t += 0.1f)
+        {
+            Tank(p);
+            play.Run("wait 0.1");
+            if (stood && !e.IsStand) fell = Time.time;
+            if (!stood && e.IsStand && fell >= 0) walks.Add(Time.time - fell);
+            stood = e.IsStand;
+        }
+        Assert.NotEmpty(walks);
+        Assert.All(walks, w => Assert.InRange(w, 4.8f, 8.2f));
+    }
+
+    [Fact]
     public void AnAngryEnemyEndsItsRunAtItsOwnSpeed()
     {
         // Map1-4's E4 and E11, hit once, run fast for 8 s, then walk on as before.
