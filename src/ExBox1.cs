@@ -37,8 +37,7 @@ public class ExBox1 : MonoBehaviour
                 PlayerCrl.Ins.EnemyHit(2);
             } 
         }
-        RaycastHit2D rayHit2 = Physics2D.CircleCast(transform.position, Rad, Vector2.zero, 1, LayerEnemy);
-        if (rayHit2.collider != null)
+        foreach (RaycastHit2D rayHit2 in Physics2D.CircleCastAll(transform.position, Rad, Vector2.zero, 1, LayerEnemy))
         {
             if (rayHit2.collider.tag == "enemy")
             {

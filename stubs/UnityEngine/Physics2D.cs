@@ -67,6 +67,13 @@ namespace UnityEngine
         public static RaycastHit2D CircleCast(Vector2 origin, float radius, Vector2 direction, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
             => Cast(2, origin, new Vector2(radius, radius), direction, distance, layerMask, null);
 
+        public static RaycastHit2D[] CircleCastAll(Vector2 origin, float radius, Vector2 direction, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
+        {
+            var l = new List<RaycastHit2D>();
+            Cast(2, origin, new Vector2(radius, radius), direction, distance, layerMask, l);
+            return l.OrderBy(h => h.distance).ToArray();
+        }
+
         // shape 0 ray, 1 box (h = half size), 2 circle (h.x = radius). A zero direction or distance is an overlap test.
         static RaycastHit2D Cast(int shape, Vector2 o, Vector2 h, Vector2 dir, float dist, int mask, List<RaycastHit2D> all)
         {

@@ -72,7 +72,12 @@ public class TrapTests
         // The thorn box hurts on every frame the player is on it, once a hit has worn off (1.067 s).
         Assert.Equal(15, Walk(-30.5f));
         Walk(-33);
+        // A second E1 beside the first (placed as Boss2 calls its E1s in) takes the same 3.
+        MapManager.Ins.GetEnemy(Resources.Load("Enemy/E1") as GameObject, MapManager.Ins.GEnemies[0], new Vector2(-38.5f, 0.5f));
+        Enemy1 other = Array.Find(Object.FindObjectsOfType<Enemy1>(), e => e != enemy);
+        float otherHp = other.Hp;
         Assert.Equal(3, Blast(boxes[1], () => enemy.Hp));
+        Assert.Equal(3, otherHp - other.Hp);
         // The flying box goes up and down its 3-unit path (1.5 s each way).
         float low = 99, high = -99;
         Until(play, () => false, 3, () => { low = Math.Min(low, flying.transform.position.y); high = Math.Max(high, flying.transform.position.y); });
