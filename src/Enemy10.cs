@@ -71,7 +71,7 @@ public class Enemy10 : ParentEnemy
         {
             return;
         }
-        CheckPlayer(DataController.Ins.LstDataE2[lve].Target);
+        CheckPlayer(DataController.Ins.LstDataE10[lve].Target);
         if (!IsPlayer)
         {
             if (!IsHited)
@@ -115,7 +115,7 @@ public class Enemy10 : ParentEnemy
 
     public void Attack()
     {
-        if (DataController.Ins.LstDataE2[lve].Target)
+        if (DataController.Ins.LstDataE10[lve].Target)
         {
             Vector3 tar = Ani.transform.InverseTransformPoint(PlayerCrl.Ins.transform.position);
         }
@@ -142,7 +142,7 @@ public class Enemy10 : ParentEnemy
     {
         PlayAnimation("attack", false);
         yield return new WaitForSeconds(0.3f);
-        if (DataController.Ins.LstDataE2[lve].Target)
+        if (DataController.Ins.LstDataE10[lve].Target)
         {
             if (Left)
             {

@@ -62,7 +62,7 @@ public class Enemy18 : ParentEnemy
     public override void Update()
     {
         base.Update();
-        CheckPlayer(DataController.Ins.LstDataE9[lve].Target);
+        CheckPlayer(DataController.Ins.LstDataE18[lve].Target);
         if (!IsPlayer)
         {
             if (IsStand) return;
