@@ -2,6 +2,7 @@
  * Moves two saws endlessly back and forth along ParentObj's LstPoints with linear DOTween paths,
  * one saw starting at each end.
  */
+using System.Linq;
 using UnityEngine;
 using DG.Tweening;
 
@@ -32,15 +33,14 @@ public class DoubleSaw : ParentObj
 
         float duration1 = totalDistance / 2f;
 
-        // DOPath starts from the object's current position, so Saw2's route first runs from the
-        // last point back to the first. Adding that closing distance keeps both saws at 2 units
-        // per second. Example: points (0,0), (3,0), (3,4) give durations of 3.5 s and 6 s.
-        float duration2 = (totalDistance + Vector3.Distance(path[0], path[path.Length - 1])) / 2f;
+        // Saw2 runs the same points from the last one back to the first, at the same 2 units per
+        // second. Example: points (0,0), (3,0), (3,4) give both saws 3.5 s.
+        float duration2 = totalDistance / 2f;
 
         // Set path
 
         Saw1.transform.DOPath(path, duration1, PathType.Linear, PathMode.TopDown2D, 10, Color.white).SetEase(Ease.Linear).SetLoops(-1, LoopType.Yoyo).SetOptions(false);
-        Saw2.transform.DOPath(path, duration2, PathType.Linear, PathMode.TopDown2D, 10, Color.white).SetEase(Ease.Linear).SetLoops(-1, LoopType.Yoyo).SetOptions(false);
+        Saw2.transform.DOPath(path.Reverse().ToArray(), duration2, PathType.Linear, PathMode.TopDown2D, 10, Color.white).SetEase(Ease.Linear).SetLoops(-1, LoopType.Yoyo).SetOptions(false);
     }
 
 
