@@ -28,7 +28,7 @@ public class LoadMap : MonoBehaviour
         {
             Vector2 p = new Vector2();
             p.x = float.Parse(point.Split(',')[0]) / tileWidth;
-            p.y = -float.Parse(point.Split(',')[1]) / tileHeight;
+            p.y = float.Parse(point.Split(',')[1]) / tileHeight;
             listPosition.Add(p);
         }
         int tr = (int)listPosition.Max(a => a.x);
@@ -48,7 +48,7 @@ public class LoadMap : MonoBehaviour
                 print(string.Format("[{0}, {1}]={2}", j, i, param[j, i]));
                 if (param[j, i])
                 {
-                    Instantiate(prefab, new Vector3(j * sizeTile.x, i * sizeTile.y), Quaternion.identity);
+                    Instantiate(prefab, new Vector3(j * sizeTile.x, -i * sizeTile.y), Quaternion.identity);
                 }
             }
         }
