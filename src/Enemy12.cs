@@ -101,7 +101,7 @@ public class Enemy12 : ParentEnemy
         }
         if (TimeHited > 0)
         {
-            TimeHited -= 0.02f;
+            TimeHited -= Time.deltaTime;
         }
         else IsHited = false;
         float a = 1 * Time.deltaTime; ;

@@ -87,7 +87,7 @@ public class Enemy13 : ParentEnemy
         }
         if (TimeHited > 0)
         {
-            TimeHited -= 0.02f;
+            TimeHited -= Time.deltaTime;
         }
         else
         {

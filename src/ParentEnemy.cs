@@ -149,7 +149,7 @@ public class ParentEnemy : MonoBehaviour
             CheckEnemyDifferent();
             if (TimeHited > 0f)
             {
-                TimeHited -= 0.02f;
+                TimeHited -= Time.deltaTime;
             }
             else
             {
@@ -270,6 +270,10 @@ public class ParentEnemy : MonoBehaviour
     public virtual void PlayerMeleeHit(float dmg)
     {
         Hp -= dmg;
+        if (Hp <= 0f)
+        {
+            Hp = 0f;
+        }
         SetHpBar();
         if (Hp <= 0f)
         {
