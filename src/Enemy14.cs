@@ -90,7 +90,7 @@ public class Enemy14 : ParentEnemy
         }
         if (TimeHited > 0)
         {
-            TimeHited -= 0.02f;
+            TimeHited -= Time.deltaTime;
         }
         else
         {

@@ -69,7 +69,7 @@ public class Enemy17 : ParentEnemy
         }
         if (TimeHited > 0)
         {
-            TimeHited -= 0.02f;
+            TimeHited -= Time.deltaTime;
         }
         else
         {

@@ -146,6 +146,7 @@ public class Enemy8 : ParentEnemy
     public override void PlayerMeleeHit(float dmg)
     {
         Hp -= dmg;
+        if (Hp <= 0) Hp = 0;
         SetHpBar();
         if (Hp <= 0)
         {

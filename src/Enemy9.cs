@@ -90,7 +90,7 @@ public class Enemy9 : ParentEnemy
 
         if (IsDie)
             return;
-        CheckPlayer(DataController.Ins.LstDataE1[lve].Target);
+        CheckPlayer(DataController.Ins.LstDataE9[lve].Target);
         if (IsPlayer == false)
         {
             if (IsHited == true)
@@ -135,7 +135,7 @@ public class Enemy9 : ParentEnemy
     public void Attack()
     {
         Vector3 targetDir = Vector3.zero;
-        if (DataController.Ins.LstDataE1[lve].Target)
+        if (DataController.Ins.LstDataE9[lve].Target)
         {
             targetDir = Ani.transform.InverseTransformPoint(PlayerCrl.Ins.transform.position);
         }
@@ -171,7 +171,7 @@ public class Enemy9 : ParentEnemy
         PlayAnimation("attack", false);
         yield return new WaitForSeconds(0.22f);
 
-        if (DataController.Ins.LstDataE1[lve].Target)
+        if (DataController.Ins.LstDataE9[lve].Target)
         {
             if (Left == true)
             {

@@ -168,7 +168,7 @@ public class MiniBoss4 : ParentEnemy
 
         if (TimeHited > 0)
         {
-            TimeHited -= 0.02f;
+            TimeHited -= Time.deltaTime;
         }
         else
         {

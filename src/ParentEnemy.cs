@@ -669,7 +669,7 @@ public class ParentEnemy : MonoBehaviour
     {
         for (int i = 0; i < DataController.Ins.LstMaterialData.Count; i++)
         {
-            if (DataController.Ins.LstMaterialData[i].StageNormal != 0 && stage >= DataController.Ins.LstMaterialData[i].StageNormal && level >= DataController.Ins.LstMaterialData[i].LevelNormal && MapManager.Ins.LstNumMatDrop[i] > 0)
+            if (DataController.Ins.LstMaterialData[i].StageNormal != 0 && (stage > DataController.Ins.LstMaterialData[i].StageNormal || (stage == DataController.Ins.LstMaterialData[i].StageNormal && level >= DataController.Ins.LstMaterialData[i].LevelNormal)) && MapManager.Ins.LstNumMatDrop[i] > 0)
             {
                 PoolManager.Ins.CreatMaterial(i, base.transform.position + new Vector3(0f, 1f));
                 MapManager.Ins.LstNumMatDrop[i]--;
@@ -681,7 +681,7 @@ public class ParentEnemy : MonoBehaviour
     {
         for (int i = 0; i < DataController.Ins.LstMaterialData.Count; i++)
         {
-            if (DataController.Ins.LstMaterialData[i].StageHard != 0 && stage >= DataController.Ins.LstMaterialData[i].StageHard && level >= DataController.Ins.LstMaterialData[i].LevelHard && MapManager.Ins.LstNumMatDrop[i] > 0)
+            if (DataController.Ins.LstMaterialData[i].StageHard != 0 && (stage > DataController.Ins.LstMaterialData[i].StageHard || (stage == DataController.Ins.LstMaterialData[i].StageHard && level >= DataController.Ins.LstMaterialData[i].LevelHard)) && MapManager.Ins.LstNumMatDrop[i] > 0)
             {
                 PoolManager.Ins.CreatMaterial(i, base.transform.position + new Vector3(0f, 1f));
                 MapManager.Ins.LstNumMatDrop[i]--;
@@ -693,7 +693,7 @@ public class ParentEnemy : MonoBehaviour
     {
         for (int i = 0; i < DataController.Ins.LstMaterialData.Count; i++)
         {
-            if (DataController.Ins.LstMaterialData[i].StageCrazy != 0 && stage >= DataController.Ins.LstMaterialData[i].StageCrazy && level >= DataController.Ins.LstMaterialData[i].LevelCrazy && MapManager.Ins.LstNumMatDrop[i] > 0)
+            if (DataController.Ins.LstMaterialData[i].StageCrazy != 0 && (stage > DataController.Ins.LstMaterialData[i].StageCrazy || (stage == DataController.Ins.LstMaterialData[i].StageCrazy && level >= DataController.Ins.LstMaterialData[i].LevelCrazy)) && MapManager.Ins.LstNumMatDrop[i] > 0)
             {
                 PoolManager.Ins.CreatMaterial(i, base.transform.position + new Vector3(0f, 1f));
                 MapManager.Ins.LstNumMatDrop[i]--;
@@ -705,7 +705,7 @@ public class ParentEnemy : MonoBehaviour
     {
         for (int i = 0; i < DataController.Ins.LstMaterialData.Count; i++)
         {
-            if (DataController.Ins.LstMaterialData[i].StageBoss != 0 && stage >= DataController.Ins.LstMaterialData[i].StageBoss && level >= DataController.Ins.LstMaterialData[i].LevelBoss && MapManager.Ins.LstNumMatDrop[i] > 0)
+            if (DataController.Ins.LstMaterialData[i].StageBoss != 0 && (stage > DataController.Ins.LstMaterialData[i].StageBoss || (stage == DataController.Ins.LstMaterialData[i].StageBoss && level >= DataController.Ins.LstMaterialData[i].LevelBoss)) && MapManager.Ins.LstNumMatDrop[i] > 0)
             {
                 PoolManager.Ins.CreatMaterial(i, base.transform.position);
                 MapManager.Ins.LstNumMatDrop[i]--;
