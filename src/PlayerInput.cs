@@ -529,6 +529,7 @@ public class PlayerInput : MonoBehaviour
 
         if (Player.IsStun)
         {
+            _leftPressed = false;
             return;
         }
 
@@ -574,6 +575,7 @@ public class PlayerInput : MonoBehaviour
 
         if (Player.IsStun)
         {
+            _rightPressed = false;
             return;
         }
 

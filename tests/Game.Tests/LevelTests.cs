@@ -148,6 +148,11 @@ public class LevelTests
         float x = PlayerCrl.Ins.transform.position.x;
         play.Run("wait 1");
         Assert.Equal(x, PlayerCrl.Ins.transform.position.x);
+        // The same with the on-screen arrow.
+        play.Run("tap PlayerInput.MoveRightDown", "wait 0.3", "tap PlayerCrl.Stun 1", "wait 0.3", "tap PlayerInput.MoveRight_Up", "wait 1");
+        x = PlayerCrl.Ins.transform.position.x;
+        play.Run("wait 1");
+        Assert.Equal(x, PlayerCrl.Ins.transform.position.x);
     }
 
     [Fact]
