@@ -67,11 +67,11 @@ public class PlayerInput : MonoBehaviour
         {
             if (Input.GetKeyUp(KeyCode.RightArrow))
             {
-                _rightPressed = false;
+                MoveRight_Up();
             }
             if (Input.GetKeyUp(KeyCode.LeftArrow))
             {
-                _leftPressed = false;
+                MoveLeft_Up();
             }
             if (Input.GetKeyUp(KeyCode.UpArrow))
             {
