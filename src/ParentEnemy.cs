@@ -124,7 +124,7 @@ public class ParentEnemy : MonoBehaviour
         NoHit = false;
         IsHited = false;
         TimeHited = 0f;
-        if ((bool)HpBarImg)
+        if (HpBarImg)
         {
             HpBarImg.DOKill();
             HpImg.DOKill();
@@ -164,12 +164,12 @@ public class ParentEnemy : MonoBehaviour
         {
             return;
         }
-        RaycastHit2D hit = Physics2D.Raycast(base.transform.position + new Vector3(0f - RayDistance, 0f), Vector2.down, GroundDistance, GroundMask);
-        Debug.DrawRay(base.transform.position + new Vector3(0f - RayDistance, 0f), Vector2.down * GroundDistance, Color.green);
+        RaycastHit2D hit = Physics2D.Raycast(base.transform.position + new Vector3(-RayDistance, 0f), Vector2.down, GroundDistance, GroundMask);
+        Debug.DrawRay(base.transform.position + new Vector3(-RayDistance, 0f), Vector2.down * GroundDistance, Color.green);
         RaycastHit2D hit2 = Physics2D.Raycast(base.transform.position + new Vector3(RayDistance, 0f), Vector2.down, GroundDistance, GroundMask);
         Debug.DrawRay(base.transform.position + new Vector3(RayDistance, 0f), Vector2.down * GroundDistance, Color.green);
-        RaycastHit2D hit3 = Physics2D.Raycast(Mid.position + new Vector3(0f - RayDistance, 0f), Vector2.down, GroundDistance, LayerEnemy);
-        Debug.DrawRay(Mid.position + new Vector3(0f - RayDistance, 0f), Vector2.down * GroundDistance, Color.green);
+        RaycastHit2D hit3 = Physics2D.Raycast(Mid.position + new Vector3(-RayDistance, 0f), Vector2.down, GroundDistance, LayerEnemy);
+        Debug.DrawRay(Mid.position + new Vector3(-RayDistance, 0f), Vector2.down * GroundDistance, Color.green);
         RaycastHit2D hit4 = Physics2D.Raycast(Mid.position + new Vector3(RayDistance, 0f), Vector2.down, GroundDistance, LayerEnemy);
         Debug.DrawRay(Mid.position + new Vector3(RayDistance, 0f), Vector2.down * GroundDistance, Color.green);
         if (Left)
@@ -217,13 +217,13 @@ public class ParentEnemy : MonoBehaviour
 
     public virtual void CheckBulletPlayer()
     {
-        RaycastHit2D val = Physics2D.BoxCast(PosRay.position, new Vector2(SizeX, SizeY), 1f, Vector2.zero, 1f, PlayerBullMask);
-        if (val.collider != null)
+        RaycastHit2D hit = Physics2D.BoxCast(PosRay.position, new Vector2(SizeX, SizeY), 1f, Vector2.zero, 1f, PlayerBullMask);
+        if (hit.collider != null)
         {
-            IdGunHit = ((Component)val.collider).GetComponent<PlayerBullet>().Id;
-            BullPlayerHit(((Component)val.collider).GetComponent<PlayerBullet>().Dmg);
-            PoolManager.Ins.CreatEffNew(0, val.transform.position);
-            ((Component)val.collider).gameObject.SetActive(false);
+            IdGunHit = hit.collider.GetComponent<PlayerBullet>().Id;
+            BullPlayerHit(hit.collider.GetComponent<PlayerBullet>().Dmg);
+            PoolManager.Ins.CreatEffNew(0, hit.transform.position);
+            hit.collider.gameObject.SetActive(false);
             TimeHited = 1f;
             IsHited = true;
         }
@@ -231,7 +231,7 @@ public class ParentEnemy : MonoBehaviour
 
     public virtual void SetHpBar()
     {
-        if ((bool)HpBarImg)
+        if (HpBarImg)
         {
             HpImg.transform.localScale = new Vector3(Hp / MaxHp, 1f);
             HpBarImg.DOKill();
@@ -283,9 +283,7 @@ public class ParentEnemy : MonoBehaviour
         else
         {
             StartCoroutine(StartNoHit());
-            float x = ((Component)PlayerCrl.Ins).transform.position.x;
-            Vector3 position = base.transform.position;
-            if (x < position.x)
+            if (PlayerCrl.Ins.transform.position.x < base.transform.position.x)
             {
                 Rigd.AddForce(new Vector2(150f, 0f));
             }
@@ -319,7 +317,7 @@ public class ParentEnemy : MonoBehaviour
         }
         DropItem();
         DropMaterial();
-        if ((bool)BGController.Instance)
+        if (BGController.Instance)
         {
             BGController.Instance.Check.Remove(base.transform);
         }
@@ -327,7 +325,7 @@ public class ParentEnemy : MonoBehaviour
         StopAllCoroutines();
         CancelInvoke();
         base.transform.DOKill();
-        if (((Component)PlayerCrl.Ins).gameObject.activeInHierarchy)
+        if (PlayerCrl.Ins.gameObject.activeInHierarchy)
         {
             PlayerCrl.Ins.BonusExp(Exp);
         }
@@ -465,7 +463,7 @@ public class ParentEnemy : MonoBehaviour
         DropItem();
         DropMaterial();
         PoolManager.Ins.CreatEffEnemy(IdEnemy, PosRay.position);
-        if ((bool)BGController.Instance)
+        if (BGController.Instance)
         {
             BGController.Instance.Check.Remove(base.transform);
         }
@@ -721,8 +719,8 @@ public class ParentEnemy : MonoBehaviour
     {
         if (Left)
         {
-            RaycastHit2D hit = Physics2D.Raycast(base.transform.position + new Vector3(0f - RayDistance, 0f), Vector2.down, GroundDistance, GroundMask);
-            Debug.DrawRay(base.transform.position + new Vector3(0f - RayDistance, 0f), Vector2.down * GroundDistance, Color.green);
+            RaycastHit2D hit = Physics2D.Raycast(base.transform.position + new Vector3(-RayDistance, 0f), Vector2.down, GroundDistance, GroundMask);
+            Debug.DrawRay(base.transform.position + new Vector3(-RayDistance, 0f), Vector2.down * GroundDistance, Color.green);
             if (hit.collider != null)
             {
                 RaycastHit2D hit2 = Physics2D.Raycast(Top.position, Vector2.left, RayDistance, WallMask);
@@ -805,8 +803,8 @@ public class ParentEnemy : MonoBehaviour
     {
         if (isTarget)
         {
-            RaycastHit2D val = Physics2D.CircleCast(PosRay.position, Rad, Vector2.one, 1f, PlayerMask);
-            if (val.collider != null)
+            RaycastHit2D hit = Physics2D.CircleCast(PosRay.position, Rad, Vector2.one, 1f, PlayerMask);
+            if (hit.collider != null)
             {
                 IsPlayer = true;
             }
@@ -842,7 +840,7 @@ public class ParentEnemy : MonoBehaviour
 
     public void PlayAnimation(string nameAnimation, bool isloop)
     {
-        var track = this.Ani.state.SetAnimation(1, nameAnimation, isloop);
+        this.Ani.state.SetAnimation(1, nameAnimation, isloop);
     }
 
     public void PlayAnimation(string nameAnimation) => PlayAnimation(nameAnimation, true);
