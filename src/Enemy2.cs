@@ -35,17 +35,17 @@ public class Enemy2 : ParentEnemy
         Rigd = GetComponent<Rigidbody2D>();
         BGController.Instance.Check.Add(transform);
         IsDie = false;
-        int t = PlayerPrefs.GetInt("Idmap", 0);
-        LvMin = DataController.Ins.LstLevelInfo[t].LvEMin;
-        LvMax = DataController.Ins.LstLevelInfo[t].LvEMax;
+        int idmap = PlayerPrefs.GetInt("Idmap", 0);
+        LvMin = DataController.Ins.LstLevelInfo[idmap].LvEMin;
+        LvMax = DataController.Ins.LstLevelInfo[idmap].LvEMax;
         lve = UnityEngine.Random.Range(LvMin, LvMax + 1) - 1;
-        int id = PlayerPrefs.GetInt("Difficult", 0);
+        int diff = PlayerPrefs.GetInt("Difficult", 0);
 
-        if (id == 1)
+        if (diff == 1)
         {
             lve += 3;
         }
-        else if (id == 2)
+        else if (diff == 2)
         {
             lve += 6;
         }

@@ -42,8 +42,7 @@ public class Enemy9 : ParentEnemy
 
         IsDie = false;
 
-        int idmap;
-        idmap = PlayerPrefs.GetInt("Idmap", 0);
+        int idmap = PlayerPrefs.GetInt("Idmap", 0);
         LvMin = DataController.Ins.LstLevelInfo[idmap].LvEMin;
         LvMax = DataController.Ins.LstLevelInfo[idmap].LvEMax;
 
