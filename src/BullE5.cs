@@ -25,10 +25,10 @@ public class BullE5 : BulletE
 
     public void CheckExplode()
     {
-        RaycastHit2D a = Physics2D.BoxCast(transform.position, new Vector2(0.5f, 0.5f), 1, Vector2.zero, 1, LayerHindrance);
-        if (a.collider != null)
+        RaycastHit2D hit = Physics2D.BoxCast(transform.position, new Vector2(0.5f, 0.5f), 1, Vector2.zero, 1, LayerHindrance);
+        if (hit.collider != null)
         {
-            if (a.collider.tag == "ground" || a.collider.tag == "Player")
+            if (hit.collider.tag == "ground" || hit.collider.tag == "Player")
             {
                 Explode();
             }
@@ -37,10 +37,10 @@ public class BullE5 : BulletE
     public void Explode()
     {
         // CircleCast returns a single hit, so damage lands only when that first hit is the player.
-        RaycastHit2D a = Physics2D.CircleCast(transform.position, Rad, Vector2.zero, 1, LayerHindrance);
-        if (a.collider != null)
+        RaycastHit2D hit = Physics2D.CircleCast(transform.position, Rad, Vector2.zero, 1, LayerHindrance);
+        if (hit.collider != null)
         {
-            if (a.collider.tag == "Player")
+            if (hit.collider.tag == "Player")
             {
                 PlayerCrl.Ins.EnemyHit(Dmg);
             }

@@ -66,8 +66,8 @@ public class Enemy11 : ParentEnemy
         RaycastHit2D hit1 = Physics2D.BoxCast(PosRay.position, new Vector2(SizeX, SizeY), 1, Vector2.zero, 1, PlayerBullMask);
         if (hit1.collider != null)
         {
-            PlayerBullet bol = hit1.collider.GetComponent<PlayerBullet>();
-            BullPlayerHit(bol.Dmg);
+            PlayerBullet bullet = hit1.collider.GetComponent<PlayerBullet>();
+            BullPlayerHit(bullet.Dmg);
             Angry();
             hit1.collider.gameObject.SetActive(false);
         }

@@ -104,16 +104,16 @@ public class Enemy12 : ParentEnemy
             TimeHited -= Time.deltaTime;
         }
         else IsHited = false;
-        float a = 1 * Time.deltaTime; ;
+        float step = 1 * Time.deltaTime;
         if ((transform.position - PlayerCrl.Ins.transform.position).magnitude > 2f)
         {
             if (transform.position.x >= PlayerCrl.Ins.transform.position.x)
             {
-                transform.position = Vector3.MoveTowards(transform.position, PlayerCrl.Ins.transform.position + new Vector3(3, 2), a);
+                transform.position = Vector3.MoveTowards(transform.position, PlayerCrl.Ins.transform.position + new Vector3(3, 2), step);
             }
             else
             {
-                transform.position = Vector3.MoveTowards(transform.position, PlayerCrl.Ins.transform.position + new Vector3(-3, 2), a);
+                transform.position = Vector3.MoveTowards(transform.position, PlayerCrl.Ins.transform.position + new Vector3(-3, 2), step);
             }
         }
         if (transform.position.x > PlayerCrl.Ins.transform.position.x)

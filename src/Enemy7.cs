@@ -81,12 +81,12 @@ public class Enemy7 : ParentEnemy
     {
         Vector3[] PointPath = LstPoints.ToArray();
         transform.position = (Vector2)PointPath[0];
-        float every = 0;
+        float distance = 0;
         for (int i = 1; i < PointPath.Length; i++)
         {
-            every += Vector3.Distance(PointPath[i - 1], PointPath[i]);
+            distance += Vector3.Distance(PointPath[i - 1], PointPath[i]);
         }
-        float time = every / 2;
+        float time = distance / 2;
         transform.DOKill();
         transform.DOPath(PointPath, time, PathType.Linear, PathMode.TopDown2D, 10, Color.white).SetOptions(closePath: false).SetLoops(-1, LoopType.Yoyo).SetEase(Ease.Linear);
     }
