@@ -619,74 +619,74 @@ public class MapManager : MapBase
         List<TileInfor> Items = layer.Items;
         for (int i = 0, length = Items.Count; i < length; i++)
         {
-            GameObject hero = null;
+            GameObject enemy = null;
             switch (Items[i].TileIndex)
             {
                 #region Campaian
                 case 1:
                     {
-                        hero = Resources.Load("Enemy/E1") as GameObject;
-                        GetEnemy(hero, GEnemies[0], Items[i].TilePosition);
+                        enemy = Resources.Load("Enemy/E1") as GameObject;
+                        GetEnemy(enemy, GEnemies[0], Items[i].TilePosition);
                         break;
                     }
                 case 0:
                     {
-                        hero = Resources.Load("Enemy/E2") as GameObject;
-                        GetEnemy(hero, GEnemies[1], Items[i].TilePosition);
+                        enemy = Resources.Load("Enemy/E2") as GameObject;
+                        GetEnemy(enemy, GEnemies[1], Items[i].TilePosition);
                         break;
                     }
                 case 2:
                     {
-                        hero = Resources.Load("Enemy/E3") as GameObject;
-                        GetEnemy(hero, GEnemies[2], Items[i].TilePosition);
+                        enemy = Resources.Load("Enemy/E3") as GameObject;
+                        GetEnemy(enemy, GEnemies[2], Items[i].TilePosition);
                         break;
                     }
                 case 3:
                     {
-                        hero = Resources.Load("Enemy/E4") as GameObject;
-                        GetEnemy(hero, GEnemies[3], Items[i].TilePosition);
+                        enemy = Resources.Load("Enemy/E4") as GameObject;
+                        GetEnemy(enemy, GEnemies[3], Items[i].TilePosition);
                         break;
                     }
                 case 4:
                     {
-                        hero = Resources.Load("Enemy/E6") as GameObject;
-                        GetEnemy(hero, GEnemies[5], Items[i].TilePosition);
+                        enemy = Resources.Load("Enemy/E6") as GameObject;
+                        GetEnemy(enemy, GEnemies[5], Items[i].TilePosition);
                         break;
                     }
                 case 5:
                     {
-                        hero = Resources.Load("Enemy/E5") as GameObject;
-                        GetEnemy(hero, GEnemies[4], Items[i].TilePosition);
+                        enemy = Resources.Load("Enemy/E5") as GameObject;
+                        GetEnemy(enemy, GEnemies[4], Items[i].TilePosition);
                         break;
                     }
                 case 7:
                     {
-                        hero = Resources.Load("Enemy/E8") as GameObject;
-                        GetEnemy(hero, GEnemies[9], Items[i].TilePosition);
+                        enemy = Resources.Load("Enemy/E8") as GameObject;
+                        GetEnemy(enemy, GEnemies[9], Items[i].TilePosition);
                         break;
                     }
                 case 8:
                     {
-                        hero = Resources.Load("Enemy/E9") as GameObject;
-                        GetEnemy(hero, GEnemies[10], Items[i].TilePosition);
+                        enemy = Resources.Load("Enemy/E9") as GameObject;
+                        GetEnemy(enemy, GEnemies[10], Items[i].TilePosition);
                         break;
                     }
                 case 16:
                     {
-                        hero = Resources.Load("Enemy/MiniBoss1") as GameObject;
-                        GetEnemy(hero, GEnemies[6], Items[i].TilePosition);
+                        enemy = Resources.Load("Enemy/MiniBoss1") as GameObject;
+                        GetEnemy(enemy, GEnemies[6], Items[i].TilePosition);
                         break;
                     }
                 case 24:
                     {
-                        hero = Resources.Load("Enemy/MiniBoss2") as GameObject;
-                        GetEnemy(hero, GEnemies[11], Items[i].TilePosition + new Vector2(0,-1.5f));
+                        enemy = Resources.Load("Enemy/MiniBoss2") as GameObject;
+                        GetEnemy(enemy, GEnemies[11], Items[i].TilePosition + new Vector2(0,-1.5f));
                         break;
                     }
                 case 180:
                     {
-                        hero = Resources.Load("Enemy/Boss1") as GameObject;
-                        GetEnemy(hero, GEnemies[12], Items[i].TilePosition + new Vector2(0, 1.5f));
+                        enemy = Resources.Load("Enemy/Boss1") as GameObject;
+                        GetEnemy(enemy, GEnemies[12], Items[i].TilePosition + new Vector2(0, 1.5f));
                         break;
                     }
                 #endregion
@@ -694,87 +694,87 @@ public class MapManager : MapBase
                 #region AdjusNeon
                 case 9:
                     {
-                        hero = Resources.Load("Enemy/E9") as GameObject;
-                        GetEnemy(hero, GEnemies[10], Items[i].TilePosition);
+                        enemy = Resources.Load("Enemy/E9") as GameObject;
+                        GetEnemy(enemy, GEnemies[10], Items[i].TilePosition);
                         break;
                     }
                 case 10:
                     {
-                        hero = Resources.Load("Enemy/E10") as GameObject;
-                        GetEnemy(hero, GEnemies[13], Items[i].TilePosition);
+                        enemy = Resources.Load("Enemy/E10") as GameObject;
+                        GetEnemy(enemy, GEnemies[13], Items[i].TilePosition);
                         break;
                     }
                 case 11:
                     {
-                        hero = Resources.Load("Enemy/E11") as GameObject;
-                        GetEnemy(hero, GEnemies[14], Items[i].TilePosition);
+                        enemy = Resources.Load("Enemy/E11") as GameObject;
+                        GetEnemy(enemy, GEnemies[14], Items[i].TilePosition);
                         break;
                     }
                 case 12:
                     {
-                        hero = Resources.Load("Enemy/E12") as GameObject;
-                        GetEnemy(hero, GEnemies[15], Items[i].TilePosition);
+                        enemy = Resources.Load("Enemy/E12") as GameObject;
+                        GetEnemy(enemy, GEnemies[15], Items[i].TilePosition);
                         break;
                     }
                 case 13:
                     {
-                        hero = Resources.Load("Enemy/E13") as GameObject;
-                        GetEnemy(hero, GEnemies[16], Items[i].TilePosition);
+                        enemy = Resources.Load("Enemy/E13") as GameObject;
+                        GetEnemy(enemy, GEnemies[16], Items[i].TilePosition);
                         break;
                     }
                 case 14:
                     {
-                        hero = Resources.Load("Enemy/E14") as GameObject;
-                        GetEnemy(hero, GEnemies[17], Items[i].TilePosition + new Vector2(0,-0.35f));
+                        enemy = Resources.Load("Enemy/E14") as GameObject;
+                        GetEnemy(enemy, GEnemies[17], Items[i].TilePosition + new Vector2(0,-0.35f));
                         break;
                     }
                 case 15:
                     {
-                        hero = Resources.Load("Enemy/E15") as GameObject;
-                        GetEnemy(hero, GEnemies[18], Items[i].TilePosition + new Vector2(0, 1f));
+                        enemy = Resources.Load("Enemy/E15") as GameObject;
+                        GetEnemy(enemy, GEnemies[18], Items[i].TilePosition + new Vector2(0, 1f));
                         break;
                     }
                 case 25:
                     {
-                        hero = Resources.Load("Enemy/E16") as GameObject;
-                        GetEnemy(hero, GEnemies[19], Items[i].TilePosition + new Vector2(0, 1f));
+                        enemy = Resources.Load("Enemy/E16") as GameObject;
+                        GetEnemy(enemy, GEnemies[19], Items[i].TilePosition + new Vector2(0, 1f));
                         break;
                     }
                 case 26:
                     {
-                        hero = Resources.Load("Enemy/E17") as GameObject;
+                        enemy = Resources.Load("Enemy/E17") as GameObject;
                         // Tile 26 is the only kind that passes on the tile's horizontal flip.
-                        GetEnemy(hero, GEnemies[20], Items[i].TilePosition + new Vector2(0,-0.35f), Items[i].FlipX);
+                        GetEnemy(enemy, GEnemies[20], Items[i].TilePosition + new Vector2(0,-0.35f), Items[i].FlipX);
                         break;
                     }
                 case 28:
                     {
-                        hero = Resources.Load("Enemy/MiniBoss3") as GameObject;
-                        GetEnemy(hero, GEnemies[22], Items[i].TilePosition+ new Vector2(0, -0.35f));
+                        enemy = Resources.Load("Enemy/MiniBoss3") as GameObject;
+                        GetEnemy(enemy, GEnemies[22], Items[i].TilePosition+ new Vector2(0, -0.35f));
                         break;
                     }
                 case 27:
                     {
-                        hero = Resources.Load("Enemy/MiniBoss4") as GameObject;
-                        GetEnemy(hero, GEnemies[23], Items[i].TilePosition + new Vector2(0, -0.35f));
+                        enemy = Resources.Load("Enemy/MiniBoss4") as GameObject;
+                        GetEnemy(enemy, GEnemies[23], Items[i].TilePosition + new Vector2(0, -0.35f));
                         break;
                     }
                 case 166:
                     {
-                        hero = Resources.Load("Enemy/Boss2") as GameObject;
-                        GetEnemy(hero, GEnemies[24], Items[i].TilePosition + new Vector2(0, 1.5f));
+                        enemy = Resources.Load("Enemy/Boss2") as GameObject;
+                        GetEnemy(enemy, GEnemies[24], Items[i].TilePosition + new Vector2(0, 1.5f));
                         break;
                     }
                 case 168:
                     {
-                        hero = Resources.Load("Enemy/Boss1.2") as GameObject;
-                        GetEnemy(hero, GEnemies[25], Items[i].TilePosition + new Vector2(0, 0f));
+                        enemy = Resources.Load("Enemy/Boss1.2") as GameObject;
+                        GetEnemy(enemy, GEnemies[25], Items[i].TilePosition + new Vector2(0, 0f));
                         break;
                     }
                 case 165:
                     {
-                        hero = Resources.Load("Enemy/Boss1.3") as GameObject;
-                        GetEnemy(hero, GEnemies[26], Items[i].TilePosition + new Vector2(0, 2.5f));
+                        enemy = Resources.Load("Enemy/Boss1.3") as GameObject;
+                        GetEnemy(enemy, GEnemies[26], Items[i].TilePosition + new Vector2(0, 2.5f));
                         break;
                     }
                     #endregion
