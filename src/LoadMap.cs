@@ -31,9 +31,9 @@ public class LoadMap : MonoBehaviour
             p.y = float.Parse(point.Split(',')[1]) / tileHeight;
             listPosition.Add(p);
         }
-        int tr = (int)listPosition.Max(a => a.x);
-        int tc = (int)listPosition.Max(a => a.y);
-        _obj.values = new bool[tr, tc];
+        int columns = (int)listPosition.Max(a => a.x);
+        int rows = (int)listPosition.Max(a => a.y);
+        _obj.values = new bool[columns, rows];
         GetMatrix(_obj.values);
         this._obj = _obj;
     }
@@ -59,20 +59,20 @@ public class LoadMap : MonoBehaviour
         int count = polygon.Count;
         float px = point.x;
         float py = point.y;
-        float temp, p1y, p2y;
+        float p1x, p1y, p2y;
         Vector2 pTemp = polygon[count - 1];
         float p2x = pTemp.x;
         p2y = pTemp.y;
         Vector2 p;
         for (int i = 0; i < count;)
         {
-            temp = p2x;
+            p1x = p2x;
             p1y = p2y;
             p = polygon[i++];
             p2x = p.x;
             p2y = p.y;
             crossings += ((p2y > py) != (p1y > py)) && 
-                (px - p2x < (py - p2y) * (temp - p2x) / (p1y - p2y))
+                (px - p2x < (py - p2y) * (p1x - p2x) / (p1y - p2y))
                 ? 1 : 0;
         }
         return crossings % 2 == 1;
