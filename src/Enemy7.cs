@@ -55,8 +55,8 @@ public class Enemy7 : ParentEnemy
         Invoke("StartPath", 0.1f);
         InvokeRepeating("Shoot", 0f, 1f);
         PlayAnimation("move", true);
-        Ani.AnimationState.Event -= new Spine.AnimationState.TrackEntryEventDelegate(EventSkill);
-        Ani.AnimationState.Event += new Spine.AnimationState.TrackEntryEventDelegate(EventSkill);
+        Ani.AnimationState.Event -= EventSkill;
+        Ani.AnimationState.Event += EventSkill;
     }
     void EventSkill(Spine.TrackEntry trackentry, Spine.Event e)
     {

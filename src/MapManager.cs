@@ -961,8 +961,7 @@ public class MapManager : MapBase
         string localPoints = polygon.PolygonPoints;
         foreach (string p in localPoints.Split(' '))
         {
-            Vector2 vertex;
-            vertex = new Vector2();
+            Vector2 vertex = new Vector2();
             vertex.x = float.Parse(p.Split(',')[0]) / 64f;
             vertex.y = -float.Parse(p.Split(',')[1]) / 64f;
             LstPointsOrigin.Add(vertex);
