@@ -28,12 +28,12 @@ public class BoxItem : ParentObj
     {
         // A zero-direction cast works as an overlap test at the crate. Every collider on
         // LayerPlayBull must carry a PlayerBullet, because its Dmg is read without a check.
-        RaycastHit2D x = Physics2D.BoxCast(transform.position, new Vector2(1.078688f, 0.8643312f), 1, Vector2.zero, 1, LayerPlayBull);
-        if (x.collider != null)
+        RaycastHit2D hit = Physics2D.BoxCast(transform.position, new Vector2(1.078688f, 0.8643312f), 1, Vector2.zero, 1, LayerPlayBull);
+        if (hit.collider != null)
         {
-            CheckDurability(x.collider.GetComponent<PlayerBullet>().Dmg);
-            PoolManager.Ins.CreatEffNew(5, x.transform.position);
-            x.collider.gameObject.SetActive(false);
+            CheckDurability(hit.collider.GetComponent<PlayerBullet>().Dmg);
+            PoolManager.Ins.CreatEffNew(5, hit.transform.position);
+            hit.collider.gameObject.SetActive(false);
         }
     }
     public void CheckDurability(float dmg)
@@ -54,53 +54,53 @@ public class BoxItem : ParentObj
             {
                 int idmap = PlayerPrefs.GetInt("Idmap", 0);
 
-                int f = 0;
-                // Rates are halved once the map's normal mode is passed: f becomes 2, so a rate of
-                // 10 becomes 5.
+                int rateDivisor = 0;
+                // Rates are halved once the map's normal mode is passed: rateDivisor becomes 2, so a
+                // rate of 10 becomes 5.
                 if (DataController.Ins.LstLvPP[idmap].IsPassNormal)
                 {
-                    f = 2;
+                    rateDivisor = 2;
                 }
                 else
                 {
-                    f = 1;
+                    rateDivisor = 1;
                 }
                 // The int Random.Range excludes its max. With NumBox 10 and NumBoxItem 3, rolls
                 // 0..9 pass on 0..3, a 4 in 10 chance.
                 if (MapManager.Ins.NumBoxItem > 0 && Random.Range(0, MapManager.Ins.NumBox) <= MapManager.Ins.NumBoxItem)
                 {
-                    float num1 = DataController.Ins.LstItemInfo[0].DropRate / f;
-                    float num2 = DataController.Ins.LstItemInfo[1].DropRate / f;
-                    float num3 = DataController.Ins.LstItemInfo[2].DropRate / f;
-                    float num4 = DataController.Ins.LstItemInfo[3].DropRate / f;
-                    float num5 = DataController.Ins.LstItemInfo[4].DropRate / f;
-                    float num6 = DataController.Ins.LstItemInfo[5].DropRate / f;
+                    float num1 = DataController.Ins.LstItemInfo[0].DropRate / rateDivisor;
+                    float num2 = DataController.Ins.LstItemInfo[1].DropRate / rateDivisor;
+                    float num3 = DataController.Ins.LstItemInfo[2].DropRate / rateDivisor;
+                    float num4 = DataController.Ins.LstItemInfo[3].DropRate / rateDivisor;
+                    float num5 = DataController.Ins.LstItemInfo[4].DropRate / rateDivisor;
+                    float num6 = DataController.Ins.LstItemInfo[5].DropRate / rateDivisor;
 
                     // The roll of 1..100 is checked against cumulative rates. With rates 10 and
                     // 20, a roll of 25 passes 10 but falls within 30, so item 1 drops. A roll
                     // above the total drops nothing but still counts as a drop.
-                    int itemid = Random.Range(1, 101);
-                    if (itemid <= num1)
+                    int roll = Random.Range(1, 101);
+                    if (roll <= num1)
                     {
                         PoolManager.Ins.CreatItemNew(0, transform.position);
                     }
-                    else if (itemid <= num1 + num2)
+                    else if (roll <= num1 + num2)
                     {
                         PoolManager.Ins.CreatItemNew(1, transform.position);
                     }
-                    else if (itemid <= num1 + num2 + num3)
+                    else if (roll <= num1 + num2 + num3)
                     {
                         PoolManager.Ins.CreatItemNew(2, transform.position);
                     }
-                    else if (itemid <= num1 + num2 + num3 + num4)
+                    else if (roll <= num1 + num2 + num3 + num4)
                     {
                         PoolManager.Ins.CreatItemNew(3, transform.position);
                     }
-                    else if (itemid <= num1 + num2 + num3 + num4 + num5)
+                    else if (roll <= num1 + num2 + num3 + num4 + num5)
                     {
                         PoolManager.Ins.CreatItemNew(4, transform.position);
                     }
-                    else if (itemid <= num1 + num2 + num3 + num4 + num5 + num6)
+                    else if (roll <= num1 + num2 + num3 + num4 + num5 + num6)
                     {
                         PoolManager.Ins.CreatItemNew(5, transform.position);
                     }
