@@ -11,16 +11,16 @@ public class Boxfly1 : ParentObj
 
     public void StartPath()
     {
-        var p = LstPoints.ToArray();
+        var points = LstPoints.ToArray();
 
-        var d = 0f;
-        for (var j = 1; j < p.Length; j++)
+        var length = 0f;
+        for (var j = 1; j < points.Length; j++)
         {
-            d += Vector3.Distance(p[j - 1], p[j]);
+            length += Vector3.Distance(points[j - 1], points[j]);
         }
-        var pn = d / 2f;
-        transform.localPosition = (Vector2)p[0];
-        transform.DOLocalPath(p, pn, DG.Tweening.PathType.Linear, DG.Tweening.PathMode.TopDown2D, 10, Color.white).SetEase(Ease.Linear).SetOptions(false, AxisConstraint.None, AxisConstraint.None).SetLoops(-1, LoopType.Yoyo);
+        var duration = length / 2f;
+        transform.localPosition = (Vector2)points[0];
+        transform.DOLocalPath(points, duration, DG.Tweening.PathType.Linear, DG.Tweening.PathMode.TopDown2D, 10, Color.white).SetEase(Ease.Linear).SetOptions(false, AxisConstraint.None, AxisConstraint.None).SetLoops(-1, LoopType.Yoyo);
     }
 
     private void OnDisable()
