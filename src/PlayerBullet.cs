@@ -49,12 +49,12 @@ public class PlayerBullet : MonoBehaviour
         }
 
         var level = DataController.Ins.LstGunsPP[Id].Level;
-        float isx2 = 1f;
+        float dmgFactor = 1f;
         if(PlayerPrefs.GetInt("X2DmgVideo") ==1)
         {
-            isx2 = 1.5f;
+            dmgFactor = 1.5f;
         }
-        Dmg = lstWeaponInfo[level-1].Damage * isx2 + (PlayerCrl.Ins.BonusDmg * lstWeaponInfo[level-1].Damage/100);
+        Dmg = lstWeaponInfo[level-1].Damage * dmgFactor + (PlayerCrl.Ins.BonusDmg * lstWeaponInfo[level-1].Damage/100);
         for (int i = 0; i < PlayerCrl.Ins.LstPwParam.Count; i++)
         {
             Dmg += (PlayerCrl.Ins.LstPwParam[i] * lstWeaponInfo[level - 1].Damage / 100);
@@ -74,10 +74,10 @@ public class PlayerBullet : MonoBehaviour
 
     public void CheckHindrance()
     {
-        RaycastHit2D lastOneHit = Physics2D.BoxCast(transform.position, new Vector2(0.5f, 0.05f), 1, Vector2.zero,1f,LayerHindrance);
-        if (lastOneHit.collider != null)
+        RaycastHit2D hit = Physics2D.BoxCast(transform.position, new Vector2(0.5f, 0.05f), 1, Vector2.zero,1f,LayerHindrance);
+        if (hit.collider != null)
         {
-            if (lastOneHit.collider.name != "xuyen")
+            if (hit.collider.name != "xuyen")
             {
                 PoolManager.Ins.CreatEffNew(0, transform.position, new Vector3());
                 Off();   
