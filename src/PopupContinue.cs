@@ -69,14 +69,14 @@ public class PopupContinue : MonoBehaviour
     public void BtnCoinOnclick()
     {
         PlayerPrefs.SetInt("X2DmgVideo",0);
-        int priceProfile = 0;
+        int priceCoin = 0;
         int priceGem = 0;
         bool isCoin = false;
         switch (MapManager.Ins.Revive)
         {
             case 0:
                 isCoin = true;
-                priceProfile = 200;
+                priceCoin = 200;
                 break;
             case 1:
                 isCoin = false;
@@ -96,11 +96,11 @@ public class PopupContinue : MonoBehaviour
         
         if (isCoin)
         {
-            if (coin >= priceProfile)
+            if (coin >= priceCoin)
             {
-                coin = coin - priceProfile;
+                coin = coin - priceCoin;
                 PlayerPrefs.SetInt("Coin", coin);
-                PlayerPrefs.SetInt("DailyCoinUse", PlayerPrefs.GetInt("DailyCoinUse",0) + priceProfile);
+                PlayerPrefs.SetInt("DailyCoinUse", PlayerPrefs.GetInt("DailyCoinUse",0) + priceCoin);
                 Time.timeScale = 1;
                 PlayerCrl.Ins.Revive();
                 Destroy(transform.parent.gameObject);
