@@ -469,8 +469,7 @@ public class CanvasController : MonoBehaviour
 
 	public void ChangeHealthBar(float hp, float maxhp)
 	{
-		float fillAmount = hp / maxhp;
-		HpPlayerImg.fillAmount = fillAmount;
+		HpPlayerImg.fillAmount = hp / maxhp;
 	}
 
 	public void SetCoin(int num)
@@ -526,7 +525,7 @@ public class CanvasController : MonoBehaviour
 		{
 			text = "Crazy";
 		}
-		FirebaseAnalytics.LogEvent("Lose" + text + "_" + stage + "_" + level, "Lose" + text + "_" + stage + "_" + level, 0.10000000149011612);
+		FirebaseAnalytics.LogEvent("Lose" + text + "_" + stage + "_" + level, "Lose" + text + "_" + stage + "_" + level, 0.1f);
 		if (Application.platform == RuntimePlatform.Android)
 		{
 			if (Advertisements.Instance.IsInterstitialAvailable())
