@@ -50,7 +50,7 @@ public class Tutorial : MonoBehaviour
             {
                 PlayerPrefs.SetInt("Tutorial", 4);
                 PlayerPrefs.SetInt("StepTutorial", 0);
-                Step = Step = PlayerPrefs.GetInt("StepTutorial", 0);
+                Step = PlayerPrefs.GetInt("StepTutorial", 0);
             }
         }
         else if (PlayerPrefs.GetInt("Tutorial", 1) == 4)
