@@ -645,7 +645,7 @@ public class PlayerCrl : MonoBehaviour
     /// </summary>
     public void CheckMagnet()
     {
-        HashSet<ItemCs> hsi = new HashSet<ItemCs>();
+        HashSet<ItemCs> itemsInBox = new HashSet<ItemCs>();
         RaycastHit2D[] hits = Physics2D.BoxCastAll(transform.position + new Vector3(0, -.3f), new Vector3(2f, .5f), 1,
             Vector2.zero, 1, LayerItem);
         for (int i = 0; i < hits.Length; i++)
@@ -657,25 +657,25 @@ public class PlayerCrl : MonoBehaviour
                 // drops those.
                 if (itemCs != false)
                 {
-                    hsi.Add(itemCs);
+                    itemsInBox.Add(itemCs);
                 }
             }
         }
 
-        foreach (var v in hsItems)
+        foreach (var item in hsItems)
         {
-            if (hsi.Contains(v))
+            if (itemsInBox.Contains(item))
             {
-                v.IsMagnet = true;
+                item.IsMagnet = true;
             }
             else
             {
-                v.IsMagnet = false;
+                item.IsMagnet = false;
             }
         }
 
         // The next pass compares against this set.
-        hsItems = hsi;
+        hsItems = itemsInBox;
     }
 
     /// <summary>
@@ -1128,10 +1128,10 @@ public class PlayerCrl : MonoBehaviour
         Ske.state.AddEmptyAnimation(5,0.5f,0.1f).AttachmentThreshold = 1f;
         yield return new WaitForSeconds(0.09175f);
         //spawm bom
-        GameObject bullp = PoolManager.Ins.GetObj(PoolManager.Ins.Nade, PoolManager.Ins.GNade, new Vector2());
-        bullp.transform.position = transform.position + new Vector3(0, 1);
+        GameObject grenade = PoolManager.Ins.GetObj(PoolManager.Ins.Nade, PoolManager.Ins.GNade, new Vector2());
+        grenade.transform.position = transform.position + new Vector3(0, 1);
         // startPos is the same point the grenade is placed at.
-        bullp.GetComponent<Grenade>().startPos = transform.position + new Vector3(0, 1);
+        grenade.GetComponent<Grenade>().startPos = transform.position + new Vector3(0, 1);
         yield return new WaitForSeconds(0.27525f);
         IsAtkBomb = false;
     }
@@ -1288,8 +1288,8 @@ public class PlayerCrl : MonoBehaviour
     /// </summary>
     public void ChangeAnimGun(int id)
     {
-        string tmp = Ske.AnimationName;
-        bool loop1 = Ske.loop;
+        string anim = Ske.AnimationName;
+        bool loop = Ske.loop;
         TarGetAnim = Ske.Skeleton.FindBone("crosshare");
         PosTarget = PosTarget1;
         PosBull = PosBull1;
@@ -1303,7 +1303,7 @@ public class PlayerCrl : MonoBehaviour
         }
 
         IsMelee = false;
-        PlayAnimation(tmp, loop1);
+        PlayAnimation(anim, loop);
     }
 
     public void SetTargetAnim(bool isShootup)
@@ -1488,8 +1488,8 @@ public class PlayerCrl : MonoBehaviour
     /// </summary>
     IEnumerator StartNoHitTrap()
     {
-        string tmp = Ske.AnimationName;
-        bool loop1 = Ske.loop;
+        string anim = Ske.AnimationName;
+        bool loop = Ske.loop;
         NoHit = true;
         CanvasController.Ins.PlayerHit();
         TrackEntry entry = Ske.AnimationState.SetAnimation(6, PlayerConstant.AnimHit1, false);
@@ -1497,7 +1497,7 @@ public class PlayerCrl : MonoBehaviour
         entry.MixDuration = 1.067f;
         Ske.state.AddEmptyAnimation(6, 1.067f, 0.5f).AttachmentThreshold = 1f;
         yield return new WaitForSeconds(1.067f);
-        PlayAnimation(tmp, loop1);
+        PlayAnimation(anim, loop);
         NoHit = false;
     }
 
@@ -1507,8 +1507,8 @@ public class PlayerCrl : MonoBehaviour
     /// </summary>
     IEnumerator StartNoHit()
     {
-        string tmp = Ske.AnimationName;
-        bool loop1 = Ske.loop;
+        string anim = Ske.AnimationName;
+        bool loop = Ske.loop;
         NoHit = true;
         CanvasController.Ins.PlayerHit();
         TrackEntry entry = Ske.AnimationState.SetAnimation(6, PlayerConstant.AnimHit, false);
@@ -1516,7 +1516,7 @@ public class PlayerCrl : MonoBehaviour
         entry.MixDuration = 0.267f;
         Ske.state.AddEmptyAnimation(6, 0.267f, 0f).AttachmentThreshold = 1f;
         yield return new WaitForSeconds(0.267f);
-        PlayAnimation(tmp, loop1);
+        PlayAnimation(anim, loop);
         yield return new WaitForSeconds(0.2f);
         NoHit = false;
     }
