@@ -262,11 +262,9 @@ public class DataController : MonoBehaviour
     [ContextMenu("SaveOnlineGiftPrefs")]
     public void SaveDataOnlineGiftPrefs()
     {
-        string ex;
-        ex = JsonHelper.ToJson<OnlineGiftDataPrefs>(LstOnlineGiftPrefs);
         // SetString only updates PlayerPrefs in memory. Unity writes them to storage on
         // PlayerPrefs.Save or on a normal quit.
-        PlayerPrefs.SetString("OnlineGiftPrefs", ex);
+        PlayerPrefs.SetString("OnlineGiftPrefs", JsonHelper.ToJson<OnlineGiftDataPrefs>(LstOnlineGiftPrefs));
     }
     #endregion
     #region Load Json MiniShop
@@ -501,9 +499,7 @@ public class DataController : MonoBehaviour
     [ContextMenu("SaveDataLevel")]
     public void SaveDataLevel()
     {
-        string ex;
-        ex = JsonHelper.ToJson<LevelProperties>(LstLvPP);
-        PlayerPrefs.SetString("LevelData", ex);
+        PlayerPrefs.SetString("LevelData", JsonHelper.ToJson<LevelProperties>(LstLvPP));
     }
 
     public void LoadDataMissionCampaign()
@@ -586,9 +582,7 @@ public class DataController : MonoBehaviour
     [ContextMenu("SaveDataMissionCampaign")]
     public void SaveDataMissionCampaign()
     {
-        string ex;
-        ex = JsonHelper.ToJson<MissionCampaign>(LstMissionCampaign);
-        PlayerPrefs.SetString("MissionCampaign", ex);
+        PlayerPrefs.SetString("MissionCampaign", JsonHelper.ToJson<MissionCampaign>(LstMissionCampaign));
     }
 
 
@@ -652,9 +646,7 @@ public class DataController : MonoBehaviour
     [ContextMenu("SaveDataLevelBoss")]
     public void SaveDataLevelBoss()
     {
-        string ex;
-        ex = JsonHelper.ToJson<LevelBossPp>(LstLvBossPP);
-        PlayerPrefs.SetString("LevelBossData", ex);
+        PlayerPrefs.SetString("LevelBossData", JsonHelper.ToJson<LevelBossPp>(LstLvBossPP));
     }
 
 
@@ -717,9 +709,7 @@ public class DataController : MonoBehaviour
     [ContextMenu("SaveDataGun")]
     public void SaveDataGuns()
     {
-        string ex;
-        ex = JsonHelper.ToJson<GunProperties>(LstGunsPP);
-        PlayerPrefs.SetString("GunsData", ex);
+        PlayerPrefs.SetString("GunsData", JsonHelper.ToJson<GunProperties>(LstGunsPP));
     }
 
     public void LoadDataPlayers()
@@ -779,9 +769,7 @@ public class DataController : MonoBehaviour
     [ContextMenu("SaveDataPlayer")]
     public void SaveDataPlayers()
     {
-        string ex;
-        ex = JsonHelper.ToJson<PlayerProperties>(LstPlayersPP);
-        PlayerPrefs.SetString("PlayersData", ex);
+        PlayerPrefs.SetString("PlayersData", JsonHelper.ToJson<PlayerProperties>(LstPlayersPP));
     }
 
     // load Material 
@@ -815,8 +803,7 @@ public class DataController : MonoBehaviour
         LstNumMat = new List<int>();
         for (int i = 0; i < CountMat; i++)
         {
-            int x = 0;
-            LstNumMat.Add(x);
+            LstNumMat.Add(0);
         }
         SaveNumMaterial();
     }
@@ -826,8 +813,7 @@ public class DataController : MonoBehaviour
         LstNumMat = JsonHelper.FromJson<int>(PlayerPrefs.GetString("MaterialNum"));
         for (int i = JsonHelper.FromJson<int>(PlayerPrefs.GetString("MaterialNum")).Count; i < CountMat; i++)
         {
-            int x = 0;
-            LstNumMat.Add(x);
+            LstNumMat.Add(0);
         }
         SaveNumMaterial();
     }
@@ -835,9 +821,7 @@ public class DataController : MonoBehaviour
     [ContextMenu("SaveNumMat")]
     public void SaveNumMaterial()
     {
-        string ex;
-        ex = JsonHelper.ToJson<int>(LstNumMat);
-        PlayerPrefs.SetString("MaterialNum", ex);
+        PlayerPrefs.SetString("MaterialNum", JsonHelper.ToJson<int>(LstNumMat));
     }
     #endregion
 }
