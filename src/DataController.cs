@@ -242,7 +242,7 @@ public class DataController : MonoBehaviour
         // Keeps the stored entries in order and appends new ones after them, each copied from the
         // table row at the same index, then saves.
         LstOnlineGiftPrefs = JsonHelper.FromJson<OnlineGiftDataPrefs>(PlayerPrefs.GetString("OnlineGiftPrefs"));
-        for (int i = JsonHelper.FromJson<MiniShopPrefs>(PlayerPrefs.GetString("OnlineGiftPrefs")).Count; i < CountOnlineGift; i++)
+        for (int i = JsonHelper.FromJson<OnlineGiftDataPrefs>(PlayerPrefs.GetString("OnlineGiftPrefs")).Count; i < CountOnlineGift; i++)
         {
             OnlineGiftDataPrefs m = new OnlineGiftDataPrefs();
             m.Time = l[i].Time;
