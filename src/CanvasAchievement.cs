@@ -119,8 +119,7 @@ public class CanvasAchievement : MonoBehaviour
                     {
                         if (LstAcmItem[j].IdAcm != id && LstAcmItem[j].transform.localPosition.y < pos.y) LstAcmItem[j].transform.DOLocalMoveY(LstAcmItem[j].transform.localPosition.y + 134, .5f);
                     }
-                    Vector2 a = new Vector2(849 * col + 17.35f, 134 * row + 6.8f * (row - 1) + 13.6f);
-                    Content.sizeDelta = a;
+                    Content.sizeDelta = new Vector2(849 * col + 17.35f, 134 * row + 6.8f * (row - 1) + 13.6f);
                 });
             }
         }
@@ -131,8 +130,7 @@ public class CanvasAchievement : MonoBehaviour
         int row = NumAcm;
         // The content is one column, 866.35 wide. For 5 rows the height is 670 + 27.2 + 13.6 =
         // 710.8.
-        Vector2 a = new Vector2(849 * col + 17.35f, 134 * row + 6.8f * (row - 1) + 13.6f);
-        Content.sizeDelta = a;
+        Content.sizeDelta = new Vector2(849 * col + 17.35f, 134 * row + 6.8f * (row - 1) + 13.6f);
     }
 
     public void BtnExitOnClick()

@@ -110,8 +110,7 @@ public class CanvasDailyQuest : MonoBehaviour
 							}
 						}
 					}
-					var sizeOfset = new Vector2(849 * col + 17.35f, (134) * row + 6.8f * (row - 1) + 13.6f);
-					Content.sizeDelta = sizeOfset;
+					Content.sizeDelta = new Vector2(849 * col + 17.35f, 134 * row + 6.8f * (row - 1) + 13.6f);
 				});
 			}
 		}
@@ -122,8 +121,7 @@ public class CanvasDailyQuest : MonoBehaviour
 		int col = 1;
 		int row = NumQuest;
 
-		var sizeOfset = new Vector2(849 * col + 17.35f, (134) * row + 10.7f * (row - 1) + 10.7f * 2);
-		Content.sizeDelta = sizeOfset;
+		Content.sizeDelta = new Vector2(849 * col + 17.35f, 134 * row + 10.7f * (row - 1) + 10.7f * 2);
 	}
 
 	public void BtnExitOnClick()
