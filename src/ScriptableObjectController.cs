@@ -7,7 +7,6 @@ public class ScriptableObjectController
 {
     public static T Create<T>(string scriptableObjName) where T : ScriptableObject
     {
-        T s =  ScriptableObject.CreateInstance<T>();
-        return s;
+        return ScriptableObject.CreateInstance<T>();
     }
 }

@@ -94,8 +94,7 @@ public class SelectLvCtrl : MonoBehaviour
     public void ChangeTxtTimeCoin()
     {
         TimeSpan t = TimeSpan.FromSeconds(IAPData.Ins.SecondX2Coin);
-        string timeVipBonus = t.ToString(@"hh\:mm\:ss");
-        TxtDoubleCoin.text = timeVipBonus;
+        TxtDoubleCoin.text = t.ToString(@"hh\:mm\:ss");
         if (IAPData.Ins.SecondX2Coin <= 0)
         {
             DoubleCoin.SetActive(false);
@@ -105,8 +104,7 @@ public class SelectLvCtrl : MonoBehaviour
     public void ChangeTxtTimeExp()
     {
         TimeSpan t = TimeSpan.FromSeconds(IAPData.Ins.SecondX2Exp);
-        string timeVipBonus = t.ToString(@"hh\:mm\:ss");
-        TxtDoubleExp.text = timeVipBonus;
+        TxtDoubleExp.text = t.ToString(@"hh\:mm\:ss");
         if (IAPData.Ins.SecondX2Exp <= 0)
         {
             DoubleExp.SetActive(false);
