@@ -166,7 +166,7 @@ public class SoundController : MonoBehaviour
             }
         }
         // This is reached only when every pooled source is busy.
-        AudioSource newsource = gameObject.AddComponent<AudioSource>() as AudioSource;
+        AudioSource newsource = gameObject.AddComponent<AudioSource>();
 
         newsource.clip = clip;
         if (PlayerPrefs.GetInt("Sound", 1) == 1)
