@@ -633,33 +633,33 @@ public class CanvasWeapon : MonoBehaviour
 
 
             PlayerPrefs.SetInt("IdGun0", IdWpPick);
-            int idshowtinh = PlayerPrefs.GetInt("IdGun0", 0);
-            List<WeaponInfo> infoshowtinh = new List<WeaponInfo>();
+            int idNewGun = PlayerPrefs.GetInt("IdGun0", 0);
+            List<WeaponInfo> infoNewGun = new List<WeaponInfo>();
 
-            switch (idshowtinh)
+            switch (idNewGun)
             {
                 case 0:
-                    infoshowtinh = DataController.Ins.LstWeapon1Info;
+                    infoNewGun = DataController.Ins.LstWeapon1Info;
                     break;
                 case 1:
-                    infoshowtinh = DataController.Ins.LstWeapon2Info;
+                    infoNewGun = DataController.Ins.LstWeapon2Info;
                     break;
                 case 2:
-                    infoshowtinh = DataController.Ins.LstWeapon3Info;
+                    infoNewGun = DataController.Ins.LstWeapon3Info;
                     break;
                 case 3:
-                    infoshowtinh = DataController.Ins.LstWeapon4Info;
+                    infoNewGun = DataController.Ins.LstWeapon4Info;
                     break;
                 case 4:
-                    infoshowtinh = DataController.Ins.LstWeapon5Info;
+                    infoNewGun = DataController.Ins.LstWeapon5Info;
                     break;
                 case 5:
-                    infoshowtinh = DataController.Ins.LstWeapon6Info;
+                    infoNewGun = DataController.Ins.LstWeapon6Info;
                     break;
             }
-            float dmggunshow = infoshowtinh[DataController.Ins.LstGunsPP[idshowtinh].Level - 1].Damage;
+            float dmgNewGun = infoNewGun[DataController.Ins.LstGunsPP[idNewGun].Level - 1].Damage;
 
-            if (dmggun0 > dmggunshow)
+            if (dmggun0 > dmgNewGun)
             {
                 HomeCtrl.Ins.EffDown.gameObject.SetActive(true);
                 HomeCtrl.Ins.EffDown.Stop();
@@ -700,32 +700,32 @@ public class CanvasWeapon : MonoBehaviour
             float dmggun0 = idmaingun == -1 ? 0 : infomaingun[DataController.Ins.LstGunsPP[idmaingun].Level - 1].Damage;
 
             PlayerPrefs.SetInt("IdGun1", IdWpPick);
-            int idshowtinh = PlayerPrefs.GetInt("IdGun1", 0);
-            List<WeaponInfo> infoshowtinh = new List<WeaponInfo>();
-            switch (idshowtinh)
+            int idNewGun = PlayerPrefs.GetInt("IdGun1", 0);
+            List<WeaponInfo> infoNewGun = new List<WeaponInfo>();
+            switch (idNewGun)
             {
                 case 0:
-                    infoshowtinh = DataController.Ins.LstWeapon1Info;
+                    infoNewGun = DataController.Ins.LstWeapon1Info;
                     break;
                 case 1:
-                    infoshowtinh = DataController.Ins.LstWeapon2Info;
+                    infoNewGun = DataController.Ins.LstWeapon2Info;
                     break;
                 case 2:
-                    infoshowtinh = DataController.Ins.LstWeapon3Info;
+                    infoNewGun = DataController.Ins.LstWeapon3Info;
                     break;
                 case 3:
-                    infoshowtinh = DataController.Ins.LstWeapon4Info;
+                    infoNewGun = DataController.Ins.LstWeapon4Info;
                     break;
                 case 4:
-                    infoshowtinh = DataController.Ins.LstWeapon5Info;
+                    infoNewGun = DataController.Ins.LstWeapon5Info;
                     break;
                 case 5:
-                    infoshowtinh = DataController.Ins.LstWeapon6Info;
+                    infoNewGun = DataController.Ins.LstWeapon6Info;
                     break;
             }
-            float dmggunshow = infoshowtinh[DataController.Ins.LstGunsPP[idshowtinh].Level - 1].Damage;
+            float dmgNewGun = infoNewGun[DataController.Ins.LstGunsPP[idNewGun].Level - 1].Damage;
 
-            if (dmggun0 > dmggunshow)
+            if (dmggun0 > dmgNewGun)
             {
                 HomeCtrl.Ins.EffDown.gameObject.SetActive(true);
                 HomeCtrl.Ins.EffDown.Stop();
