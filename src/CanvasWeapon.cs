@@ -98,7 +98,7 @@ public class CanvasWeapon : MonoBehaviour
     public void CheckPowerPlayer()
     {
         int id = PlayerPrefs.GetInt("IdPlayer", 0);
-        int idgun0 = PlayerPrefs.GetInt("IdGun0", 0); ;
+        int idgun0 = PlayerPrefs.GetInt("IdGun0", 0);
         int idgun1 = PlayerPrefs.GetInt("IdGun1", -1);
         List<PlayerData> datas = new List<PlayerData>();
         switch (id)
@@ -769,7 +769,7 @@ public class CanvasWeapon : MonoBehaviour
 
     public void BtnProcessClick()
     {
-        GameObject CanvasProess = (GameObject)Instantiate(Resources.Load("Prefabs/CanvasProcessing"));
+        Instantiate(Resources.Load("Prefabs/CanvasProcessing") as GameObject);
         SoundController.Ins.PlaySound(SoundController.Ins.uiclickui);
     }
 
