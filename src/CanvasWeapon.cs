@@ -606,30 +606,30 @@ public class CanvasWeapon : MonoBehaviour
     {
         if (IdSlotPick == 0)
         {
-            int idmaingun = PlayerPrefs.GetInt("IdGun0", 0);
-            List<WeaponInfo> infomaingun = new List<WeaponInfo>();
-            switch (idmaingun)
+            int idOldGun = PlayerPrefs.GetInt("IdGun0", 0);
+            List<WeaponInfo> infoOldGun = new List<WeaponInfo>();
+            switch (idOldGun)
             {
                 case 0:
-                    infomaingun = DataController.Ins.LstWeapon1Info;
+                    infoOldGun = DataController.Ins.LstWeapon1Info;
                     break;
                 case 1:
-                    infomaingun = DataController.Ins.LstWeapon2Info;
+                    infoOldGun = DataController.Ins.LstWeapon2Info;
                     break;
                 case 2:
-                    infomaingun = DataController.Ins.LstWeapon3Info;
+                    infoOldGun = DataController.Ins.LstWeapon3Info;
                     break;
                 case 3:
-                    infomaingun = DataController.Ins.LstWeapon4Info;
+                    infoOldGun = DataController.Ins.LstWeapon4Info;
                     break;
                 case 4:
-                    infomaingun = DataController.Ins.LstWeapon5Info;
+                    infoOldGun = DataController.Ins.LstWeapon5Info;
                     break;
                 case 5:
-                    infomaingun = DataController.Ins.LstWeapon6Info;
+                    infoOldGun = DataController.Ins.LstWeapon6Info;
                     break;
             }
-            float dmggun0 = infomaingun[DataController.Ins.LstGunsPP[idmaingun].Level - 1].Damage;
+            float dmgOldGun = infoOldGun[DataController.Ins.LstGunsPP[idOldGun].Level - 1].Damage;
 
 
             PlayerPrefs.SetInt("IdGun0", IdWpPick);
@@ -659,7 +659,7 @@ public class CanvasWeapon : MonoBehaviour
             }
             float dmgNewGun = infoNewGun[DataController.Ins.LstGunsPP[idNewGun].Level - 1].Damage;
 
-            if (dmggun0 > dmgNewGun)
+            if (dmgOldGun > dmgNewGun)
             {
                 HomeCtrl.Ins.EffDown.gameObject.SetActive(true);
                 HomeCtrl.Ins.EffDown.Stop();
@@ -674,30 +674,30 @@ public class CanvasWeapon : MonoBehaviour
         }
         else
         {
-            int idmaingun = PlayerPrefs.GetInt("IdGun1", -1);
-            List<WeaponInfo> infomaingun = new List<WeaponInfo>();
-            switch (idmaingun)
+            int idOldGun = PlayerPrefs.GetInt("IdGun1", -1);
+            List<WeaponInfo> infoOldGun = new List<WeaponInfo>();
+            switch (idOldGun)
             {
                 case 0:
-                    infomaingun = DataController.Ins.LstWeapon1Info;
+                    infoOldGun = DataController.Ins.LstWeapon1Info;
                     break;
                 case 1:
-                    infomaingun = DataController.Ins.LstWeapon2Info;
+                    infoOldGun = DataController.Ins.LstWeapon2Info;
                     break;
                 case 2:
-                    infomaingun = DataController.Ins.LstWeapon3Info;
+                    infoOldGun = DataController.Ins.LstWeapon3Info;
                     break;
                 case 3:
-                    infomaingun = DataController.Ins.LstWeapon4Info;
+                    infoOldGun = DataController.Ins.LstWeapon4Info;
                     break;
                 case 4:
-                    infomaingun = DataController.Ins.LstWeapon5Info;
+                    infoOldGun = DataController.Ins.LstWeapon5Info;
                     break;
                 case 5:
-                    infomaingun = DataController.Ins.LstWeapon6Info;
+                    infoOldGun = DataController.Ins.LstWeapon6Info;
                     break;
             }
-            float dmggun0 = idmaingun == -1 ? 0 : infomaingun[DataController.Ins.LstGunsPP[idmaingun].Level - 1].Damage;
+            float dmgOldGun = idOldGun == -1 ? 0 : infoOldGun[DataController.Ins.LstGunsPP[idOldGun].Level - 1].Damage;
 
             PlayerPrefs.SetInt("IdGun1", IdWpPick);
             int idNewGun = PlayerPrefs.GetInt("IdGun1", 0);
@@ -725,7 +725,7 @@ public class CanvasWeapon : MonoBehaviour
             }
             float dmgNewGun = infoNewGun[DataController.Ins.LstGunsPP[idNewGun].Level - 1].Damage;
 
-            if (dmggun0 > dmgNewGun)
+            if (dmgOldGun > dmgNewGun)
             {
                 HomeCtrl.Ins.EffDown.gameObject.SetActive(true);
                 HomeCtrl.Ins.EffDown.Stop();
