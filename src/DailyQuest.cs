@@ -188,56 +188,56 @@ public class DailyQuest : MonoBehaviour
     /// </summary>
     public void LoadQuestNew()
     {
-        List<DailyQuestData> lstQuest2 = new List<DailyQuestData>();
-        List<DailyQuestData> lstQuest3 = new List<DailyQuestData>();
-        List<DailyQuestData> lstQuest4 = new List<DailyQuestData>();
-        List<DailyQuestData> lstQuest5 = new List<DailyQuestData>();
+        List<DailyQuestData> lstQuestType1 = new List<DailyQuestData>();
+        List<DailyQuestData> lstQuestType2 = new List<DailyQuestData>();
+        List<DailyQuestData> lstQuestType3 = new List<DailyQuestData>();
+        List<DailyQuestData> lstQuestType4 = new List<DailyQuestData>();
         for (int i = 0; i < LstDailyQuestData.Count; i++)
         {
             if (LstDailyQuestData[i].TypeQuest == 1)
             {
-                lstQuest2.Add(LstDailyQuestData[i]);
+                lstQuestType1.Add(LstDailyQuestData[i]);
             }
             else if (LstDailyQuestData[i].TypeQuest == 2)
             {
-                lstQuest3.Add(LstDailyQuestData[i]);
+                lstQuestType2.Add(LstDailyQuestData[i]);
             }
             else if (LstDailyQuestData[i].TypeQuest == 3)
             {
-                lstQuest4.Add(LstDailyQuestData[i]);
+                lstQuestType3.Add(LstDailyQuestData[i]);
             }
             else if (LstDailyQuestData[i].TypeQuest == 4)
             {
-                lstQuest5.Add(LstDailyQuestData[i]);
+                lstQuestType4.Add(LstDailyQuestData[i]);
             }
         }
 
         List<DailyQuestData> lstQuestResult = new List<DailyQuestData>();
 
-        int index1 = UnityEngine.Random.Range(0, lstQuest2.Count);
-        lstQuestResult.Add(lstQuest2[index1]);
+        int index1 = UnityEngine.Random.Range(0, lstQuestType1.Count);
+        lstQuestResult.Add(lstQuestType1[index1]);
         // The second pick always differs from the first because integer Random.Range excludes its
         // maximum: if index1 is 0 it draws from 1..Count-1, else from 0..index1-1. Example with
         // four entries and index1 = 2: index2 is 0 or 1.
         int index2 = -1;
         if(index1 == 0)
         {
-            index2 = UnityEngine.Random.Range(1, lstQuest2.Count);
+            index2 = UnityEngine.Random.Range(1, lstQuestType1.Count);
         } else
         {
             index2 = UnityEngine.Random.Range(0, index1);
         }
         
-        lstQuestResult.Add(lstQuest2[index2]);
+        lstQuestResult.Add(lstQuestType1[index2]);
 
-        int index3 = UnityEngine.Random.Range(0, lstQuest3.Count);
-        lstQuestResult.Add(lstQuest3[index3]);
+        int index3 = UnityEngine.Random.Range(0, lstQuestType2.Count);
+        lstQuestResult.Add(lstQuestType2[index3]);
 
-        int index4 = UnityEngine.Random.Range(0, lstQuest4.Count);
-        lstQuestResult.Add(lstQuest4[index4]);
+        int index4 = UnityEngine.Random.Range(0, lstQuestType3.Count);
+        lstQuestResult.Add(lstQuestType3[index4]);
 
-        int index5 = UnityEngine.Random.Range(0, lstQuest5.Count);
-        lstQuestResult.Add(lstQuest5[index5]);
+        int index5 = UnityEngine.Random.Range(0, lstQuestType4.Count);
+        lstQuestResult.Add(lstQuestType4[index5]);
 
         // Copies table rows into fresh progress records with both flags cleared, in place of the
         // old list, then saves, so the draw survives a restart on the same day.
