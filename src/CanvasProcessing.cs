@@ -187,9 +187,9 @@ public class CanvasProcessing : MonoBehaviour
         int numMat1 = DataController.Ins.LstMaterialData[id].NumMat1;
         int numMat2 = DataController.Ins.LstMaterialData[id].NumMat2;
 
-        int numberGun = DataController.Ins.LstNumMat[IdSelect];
-        int Mat1 = DataController.Ins.LstNumMat[idMat1];
-        int Mat2 = DataController.Ins.LstNumMat[idMat2];
+        int haveMapGun = DataController.Ins.LstNumMat[IdSelect];
+        int haveMat1 = DataController.Ins.LstNumMat[idMat1];
+        int haveMat2 = DataController.Ins.LstNumMat[idMat2];
 
 
         ImgMapGun.gameObject.SetActive(true);
@@ -209,7 +209,7 @@ public class CanvasProcessing : MonoBehaviour
         TxtNumMat2.text = numMat2.ToString();
     
 
-        if (numberGun > 0 && numMat1 <= Mat1 && numMat2 <= Mat2)
+        if (haveMapGun > 0 && numMat1 <= haveMat1 && numMat2 <= haveMat2)
         {
             ImgMapGun.color = Color.white;
             ImgMat1.color = Color.white;
@@ -218,7 +218,7 @@ public class CanvasProcessing : MonoBehaviour
         }
         else
         {
-            if(numberGun > 0)
+            if(haveMapGun > 0)
             {
                 ImgMapGun.color = Color.white;
             }
@@ -227,7 +227,7 @@ public class CanvasProcessing : MonoBehaviour
                 ImgMapGun.color = Color.red;
             }
 
-            if (numMat1 > Mat1)
+            if (numMat1 > haveMat1)
             {
                 ImgMat1.color = Color.red;
             }
@@ -236,7 +236,7 @@ public class CanvasProcessing : MonoBehaviour
                 ImgMat1.color = Color.white;
             }
 
-            if (numMat2 > Mat2)
+            if (numMat2 > haveMat2)
             {
                 ImgMat2.color = Color.red;
             }

@@ -797,15 +797,15 @@ public class HomeCtrl : MonoBehaviour
                 int num1 = DataController.Ins.LstMaterialData[i].NumMat1;
                 int num2 = DataController.Ins.LstMaterialData[i].NumMat2;
 
-                int num11 = DataController.Ins.LstNumMat[id1];
-                int num22 = DataController.Ins.LstNumMat[id2];
+                int have1 = DataController.Ins.LstNumMat[id1];
+                int have2 = DataController.Ins.LstNumMat[id2];
 
                 // The recipe is tested only when the held count at this material's own position i
                 // is above zero. The first recipe whose two inputs are both held in the required
                 // amounts lights the badge and ends the loop.
                 if (DataController.Ins.LstNumMat[i] > 0)
                 {
-                    if (num1 <= num11 && num2 <= num22)
+                    if (num1 <= have1 && num2 <= have2)
                     {
                         isCheck = true;
                         break;

@@ -19,9 +19,9 @@ public class MaterialItem : MonoBehaviour
             int idm2 = DataController.Ins.LstMaterialData[id].IdMat2;
             int num1 = DataController.Ins.LstMaterialData[id].NumMat1;
             int num2 = DataController.Ins.LstMaterialData[id].NumMat2;
-            int num = DataController.Ins.LstNumMat[idm1];
-            int num4=DataController.Ins.LstNumMat[idm2];
-            if (num1 <= num && num2<=num4)
+            int have1 = DataController.Ins.LstNumMat[idm1];
+            int have2=DataController.Ins.LstNumMat[idm2];
+            if (num1 <= have1 && num2<=have2)
             {
                 check = true;
             }
