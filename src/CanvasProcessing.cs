@@ -249,7 +249,7 @@ public class CanvasProcessing : MonoBehaviour
 
         if (isBuild)
         {
-            BtnBuild.SetActive(true); ;
+            BtnBuild.SetActive(true);
         }
         else
         {
