@@ -155,8 +155,7 @@ public class DailyGift : MonoBehaviour
     [ContextMenu("SaveDailyGift")]
     public void SaveDailyGift() 
     {
-        string dataResult = JsonHelper.ToJson<DailyGiftCollect>(LstDailyGift);
-        PlayerPrefs.SetString("LstDailyGift", dataResult);
+        PlayerPrefs.SetString("LstDailyGift", JsonHelper.ToJson<DailyGiftCollect>(LstDailyGift));
     }
     
     

@@ -279,7 +279,6 @@ public class DailyQuest : MonoBehaviour
     [ContextMenu("SaveDailyQuest")]
     public void SaveDailyQuest()
     {
-        string dataResult = JsonHelper.ToJson<DailyQuestCollect>(LstDailyQuest);
-        PlayerPrefs.SetString("DailyQuest", dataResult);
+        PlayerPrefs.SetString("DailyQuest", JsonHelper.ToJson<DailyQuestCollect>(LstDailyQuest));
     }
 }
