@@ -49,7 +49,7 @@ public class AchievementCtrl : MonoBehaviour
     private void OnEnable()
     {
         string json = Resources.Load<TextAsset>("JsonData/Achievement").text;
-        LstAchievementData = JsonHelper.FromJson1<AchievementData>(json);
+        LstAchievementData = JsonHelper.FromJson<AchievementData>(json);
         CountAchievement = LstAchievementData.Count;
         LoadAchievementCollect();
     }

@@ -45,7 +45,7 @@ public class DailyGift : MonoBehaviour
         string path = "JsonData/DailyGift";
         
         string dataAsJson = Resources.Load<TextAsset>(path).text;
-        LstDailyGiftData = JsonHelper.FromJson1<DailyGiftData>(dataAsJson);
+        LstDailyGiftData = JsonHelper.FromJson<DailyGiftData>(dataAsJson);
 
         CheckDaily();
     }

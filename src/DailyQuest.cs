@@ -42,7 +42,7 @@ public class DailyQuest : MonoBehaviour
         string path = "JsonData/DailyQuest";
 
         string dataAsJson = Resources.Load<TextAsset>(path).text;
-        LstDailyQuestData = JsonHelper.FromJson1<DailyQuestData>(dataAsJson);
+        LstDailyQuestData = JsonHelper.FromJson<DailyQuestData>(dataAsJson);
 
         CheckDaily();
         CancelInvoke("CalculateTimeOnline");

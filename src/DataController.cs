@@ -186,7 +186,7 @@ public class DataController : MonoBehaviour
         // Only the bundled gift table is read here. Saved gift state is handled in
         // LoadDataOnlineGiftPrefs once the coroutine lets it run.
         string json = Resources.Load<TextAsset>("JsonData/OnlineGift").text;
-        LstOnlineGiftDatas = JsonHelper.FromJson1<OnlineGiftData>(json);
+        LstOnlineGiftDatas = JsonHelper.FromJson<OnlineGiftData>(json);
         StartCoroutine(WaitDataOnlineGift());
     }
     IEnumerator WaitDataOnlineGift()
@@ -274,7 +274,7 @@ public class DataController : MonoBehaviour
         string json = Resources.Load<TextAsset>("JsonData/MiniShop").text;
         // Read-only tables like this one are parsed again on every enable, replacing the previous
         // list.
-        LstMiniShopDatas = JsonHelper.FromJson1<MiniShopData>(json);
+        LstMiniShopDatas = JsonHelper.FromJson<MiniShopData>(json);
     }
     #endregion
     #region Load Json Mission
@@ -282,7 +282,7 @@ public class DataController : MonoBehaviour
     public void LoadDataMission()
     {
         string json = Resources.Load<TextAsset>("JsonData/Mission").text;
-        LstMisssionData = JsonHelper.FromJson1<MissionData>(json);
+        LstMisssionData = JsonHelper.FromJson<MissionData>(json);
     }
     #endregion
     #region Load Json StarChest
@@ -290,7 +290,7 @@ public class DataController : MonoBehaviour
     public void LoadDataStarChest()
     {
         string json = Resources.Load<TextAsset>("JsonData/StarChest").text;
-        LstStarChest = JsonHelper.FromJson1<StarChest>(json);
+        LstStarChest = JsonHelper.FromJson<StarChest>(json);
     }
     #endregion
     #region Load Json Item
@@ -298,7 +298,7 @@ public class DataController : MonoBehaviour
     public void LoadDataItem()
     {
         string json = Resources.Load<TextAsset>("JsonData/ItemInfo").text;
-        LstItemInfo = JsonHelper.FromJson1<ItemInfo>(json);
+        LstItemInfo = JsonHelper.FromJson<ItemInfo>(json);
     }
     #endregion
 
@@ -307,7 +307,7 @@ public class DataController : MonoBehaviour
     public void LoadDataMaterial()
     {
         string json = Resources.Load<TextAsset>("JsonData/Material").text;
-        LstMaterialData = JsonHelper.FromJson1<MaterialData>(json);
+        LstMaterialData = JsonHelper.FromJson<MaterialData>(json);
     }
 
     #endregion
@@ -319,102 +319,102 @@ public class DataController : MonoBehaviour
     public void LoadDatabaseEnemy()
     {
         string json = Resources.Load<TextAsset>("JsonData/E_1").text;
-        LstDataE1 = JsonHelper.FromJson1<EnemyDataNew>(json);
+        LstDataE1 = JsonHelper.FromJson<EnemyDataNew>(json);
 
         string json_2 = Resources.Load<TextAsset>("JsonData/E_2").text;
-        LstDataE2 = JsonHelper.FromJson1<EnemyDataNew>(json_2);
+        LstDataE2 = JsonHelper.FromJson<EnemyDataNew>(json_2);
 
         string json_3 = Resources.Load<TextAsset>("JsonData/E_3").text;
-        LstDataE3 = JsonHelper.FromJson1<EnemyDataNew>(json_3);
+        LstDataE3 = JsonHelper.FromJson<EnemyDataNew>(json_3);
 
         string json_4 = Resources.Load<TextAsset>("JsonData/E_4").text;
-        LstDataE4 = JsonHelper.FromJson1<EnemyDataNew>(json_4);
+        LstDataE4 = JsonHelper.FromJson<EnemyDataNew>(json_4);
 
         string json_5 = Resources.Load<TextAsset>("JsonData/E_5").text;
-        LstDataE5 = JsonHelper.FromJson1<EnemyDataNew>(json_5);
+        LstDataE5 = JsonHelper.FromJson<EnemyDataNew>(json_5);
 
         string json_6 = Resources.Load<TextAsset>("JsonData/E_6").text;
-        LstDataE6 = JsonHelper.FromJson1<EnemyDataNew>(json_6);
+        LstDataE6 = JsonHelper.FromJson<EnemyDataNew>(json_6);
 
         string json_7 = Resources.Load<TextAsset>("JsonData/E_7").text;
-        LstDataE7 = JsonHelper.FromJson1<EnemyDataNew>(json_7);
+        LstDataE7 = JsonHelper.FromJson<EnemyDataNew>(json_7);
 
         string json_8 = Resources.Load<TextAsset>("JsonData/E_8").text;
-        LstDataE8 = JsonHelper.FromJson1<EnemyDataNew>(json_8);
+        LstDataE8 = JsonHelper.FromJson<EnemyDataNew>(json_8);
 
         string json_9 = Resources.Load<TextAsset>("JsonData/E_9").text;
-        LstDataE9 = JsonHelper.FromJson1<EnemyDataNew>(json_9);
+        LstDataE9 = JsonHelper.FromJson<EnemyDataNew>(json_9);
 
         string json_10 = Resources.Load<TextAsset>("JsonData/E_10").text;
-        LstDataE10 = JsonHelper.FromJson1<EnemyDataNew>(json_10);
+        LstDataE10 = JsonHelper.FromJson<EnemyDataNew>(json_10);
 
         string json_11 = Resources.Load<TextAsset>("JsonData/E_11").text;
-        LstDataE11 = JsonHelper.FromJson1<EnemyDataNew>(json_11);
+        LstDataE11 = JsonHelper.FromJson<EnemyDataNew>(json_11);
 
         string json_12 = Resources.Load<TextAsset>("JsonData/E_12").text;
-        LstDataE12 = JsonHelper.FromJson1<EnemyDataNew>(json_12);
+        LstDataE12 = JsonHelper.FromJson<EnemyDataNew>(json_12);
         string json_13 = Resources.Load<TextAsset>("JsonData/E_13").text;
-        LstDataE13 = JsonHelper.FromJson1<EnemyDataNew>(json_13);
+        LstDataE13 = JsonHelper.FromJson<EnemyDataNew>(json_13);
         string json_14 = Resources.Load<TextAsset>("JsonData/E_14").text;
-        LstDataE14 = JsonHelper.FromJson1<EnemyDataNew>(json_14);
+        LstDataE14 = JsonHelper.FromJson<EnemyDataNew>(json_14);
         string json_15 = Resources.Load<TextAsset>("JsonData/E_15").text;
-        LstDataE15 = JsonHelper.FromJson1<EnemyDataNew>(json_15);
+        LstDataE15 = JsonHelper.FromJson<EnemyDataNew>(json_15);
         string json_16 = Resources.Load<TextAsset>("JsonData/E_16").text;
-        LstDataE16 = JsonHelper.FromJson1<EnemyDataNew>(json_16);
+        LstDataE16 = JsonHelper.FromJson<EnemyDataNew>(json_16);
         string json_17 = Resources.Load<TextAsset>("JsonData/E_17").text;
-        LstDataE17 = JsonHelper.FromJson1<EnemyDataNew>(json_17);
+        LstDataE17 = JsonHelper.FromJson<EnemyDataNew>(json_17);
         string json_18 = Resources.Load<TextAsset>("JsonData/E_18").text;
-        LstDataE18 = JsonHelper.FromJson1<EnemyDataNew>(json_18);
+        LstDataE18 = JsonHelper.FromJson<EnemyDataNew>(json_18);
 
         // Mini Boss 
         string jsonMb1 = Resources.Load<TextAsset>("JsonData/M_1").text;
-        LstDataM1 = JsonHelper.FromJson1<MBDataNew>(jsonMb1);
+        LstDataM1 = JsonHelper.FromJson<MBDataNew>(jsonMb1);
         string jsonMb2 = Resources.Load<TextAsset>("JsonData/M_2").text;
-        LstDataM2 = JsonHelper.FromJson1<MBDataNew>(jsonMb2);
+        LstDataM2 = JsonHelper.FromJson<MBDataNew>(jsonMb2);
 
         string jsonMb3 = Resources.Load<TextAsset>("JsonData/M_3").text;
-        LstDataM3 = JsonHelper.FromJson1<MBDataNew>(jsonMb3);
+        LstDataM3 = JsonHelper.FromJson<MBDataNew>(jsonMb3);
         string jsonMb4 = Resources.Load<TextAsset>("JsonData/M_4").text;
-        LstDataM4 = JsonHelper.FromJson1<MBDataNew>(jsonMb4);
+        LstDataM4 = JsonHelper.FromJson<MBDataNew>(jsonMb4);
 
         string jsonB1 = Resources.Load<TextAsset>("JsonData/B_1").text;
-        LstDataB1 = JsonHelper.FromJson1<MBDataNew>(jsonB1);
+        LstDataB1 = JsonHelper.FromJson<MBDataNew>(jsonB1);
         string jsonB2 = Resources.Load<TextAsset>("JsonData/B_2").text;
-        LstDataB2 = JsonHelper.FromJson1<MBDataNew>(jsonB2);
+        LstDataB2 = JsonHelper.FromJson<MBDataNew>(jsonB2);
 
         string jsonB1_2 = Resources.Load<TextAsset>("JsonData/B1_2").text;
-        LstDataB1_2 = JsonHelper.FromJson1<MBDataNew>(jsonB1_2);
+        LstDataB1_2 = JsonHelper.FromJson<MBDataNew>(jsonB1_2);
         string jsonB1_3 = Resources.Load<TextAsset>("JsonData/B1_3").text;
-        LstDataB1_3 = JsonHelper.FromJson1<MBDataNew>(jsonB1_3);
+        LstDataB1_3 = JsonHelper.FromJson<MBDataNew>(jsonB1_3);
 
         // Level info, weapons, heroes and stage-boss rewards are also read here, so they are
         // refreshed whenever the enemy tables are.
         string jsonInfo = Resources.Load<TextAsset>("JsonData/LevelInfo").text;
-        LstLevelInfo = JsonHelper.FromJson1<LevelInfo>(jsonInfo);
+        LstLevelInfo = JsonHelper.FromJson<LevelInfo>(jsonInfo);
 
         string jsonWeapon1 = Resources.Load<TextAsset>("JsonData/Weapon1").text;
-        LstWeapon1Info = JsonHelper.FromJson1<WeaponInfo>(jsonWeapon1);
+        LstWeapon1Info = JsonHelper.FromJson<WeaponInfo>(jsonWeapon1);
         string jsonWeapon2 = Resources.Load<TextAsset>("JsonData/Weapon2").text;
-        LstWeapon2Info = JsonHelper.FromJson1<WeaponInfo>(jsonWeapon2);
+        LstWeapon2Info = JsonHelper.FromJson<WeaponInfo>(jsonWeapon2);
         string jsonWeapon3 = Resources.Load<TextAsset>("JsonData/Weapon3").text;
-        LstWeapon3Info = JsonHelper.FromJson1<WeaponInfo>(jsonWeapon3);
+        LstWeapon3Info = JsonHelper.FromJson<WeaponInfo>(jsonWeapon3);
         string jsonWeapon4 = Resources.Load<TextAsset>("JsonData/Weapon4").text;
-        LstWeapon4Info = JsonHelper.FromJson1<WeaponInfo>(jsonWeapon4);
+        LstWeapon4Info = JsonHelper.FromJson<WeaponInfo>(jsonWeapon4);
         string jsonWeapon5 = Resources.Load<TextAsset>("JsonData/Weapon5").text;
-        LstWeapon5Info = JsonHelper.FromJson1<WeaponInfo>(jsonWeapon5);
+        LstWeapon5Info = JsonHelper.FromJson<WeaponInfo>(jsonWeapon5);
         string jsonWeapon6 = Resources.Load<TextAsset>("JsonData/Weapon6").text;
-        LstWeapon6Info = JsonHelper.FromJson1<WeaponInfo>(jsonWeapon6);
+        LstWeapon6Info = JsonHelper.FromJson<WeaponInfo>(jsonWeapon6);
 
 
         string jsonHero1 = Resources.Load<TextAsset>("JsonData/Hero1").text;
-        LstHero1Data = JsonHelper.FromJson1<PlayerData>(jsonHero1);
+        LstHero1Data = JsonHelper.FromJson<PlayerData>(jsonHero1);
 
         string jsonHero2 = Resources.Load<TextAsset>("JsonData/Hero2").text;
-        LstHero2Data = JsonHelper.FromJson1<PlayerData>(jsonHero2);
+        LstHero2Data = JsonHelper.FromJson<PlayerData>(jsonHero2);
 
 
         string JsonRwStageBoss = Resources.Load<TextAsset>("JsonData/RewardStageBoss").text;
-        LstRewardStageBoss = JsonHelper.FromJson1<RewardStageBoss>(JsonRwStageBoss);
+        LstRewardStageBoss = JsonHelper.FromJson<RewardStageBoss>(JsonRwStageBoss);
     }
     #endregion
 

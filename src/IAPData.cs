@@ -92,7 +92,7 @@ public class IAPData : MonoBehaviour
     public void LoadShopData()
     {
         string json = Resources.Load<TextAsset>("JsonData/Shop").text;
-        LstShopData = JsonHelper.FromJson1<ShopData>(json);
+        LstShopData = JsonHelper.FromJson<ShopData>(json);
     }
 
     public void LoadCountBuyPkg()

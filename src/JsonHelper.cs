@@ -29,30 +29,4 @@ public static class JsonHelper
     {
         public List<T> Items;
     }
-
-    public static List<T> FromJson1<T>(string json)
-    {
-        Wrapper1<T> wrapper = JsonUtility.FromJson<Wrapper1<T>>(json);
-        return wrapper.Items;
-    }
-
-    public static string ToJson1<T>(List<T> array)
-    {
-        Wrapper1<T> wrapper = new Wrapper1<T>();
-        wrapper.Items = array;
-        return JsonUtility.ToJson(wrapper);
-    }
-
-    public static string ToJson1<T>(List<T> array, bool prettyPrint)
-    {
-        Wrapper1<T> wrapper = new Wrapper1<T>();
-        wrapper.Items = array;
-        return JsonUtility.ToJson(wrapper, prettyPrint);
-    }
-
-    [Serializable]
-    private class Wrapper1<T>
-    {
-        public List<T> Items;
-    }
 }
