@@ -602,13 +602,13 @@ public class Boss1 : ParentEnemy
             int id = PlayerPrefs.GetInt("Idmap", 0);
             if(!DataController.Ins.LstLvBossPP[id].IsPass)
             {
-                PoolManager.Ins.CreatItemNew(7, Camera.main.transform.position);
+                PoolManager.Ins.CreatItemNew((int)ItemType.BossPass, Camera.main.transform.position);
             }
             else
             {
                 if(Random.Range(0,100) < 50)
                 {
-                    PoolManager.Ins.CreatItemNew(7, Camera.main.transform.position);
+                    PoolManager.Ins.CreatItemNew((int)ItemType.BossPass, Camera.main.transform.position);
                 }
                 else
                 {

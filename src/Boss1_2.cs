@@ -853,14 +853,14 @@ public class Boss1_2 : ParentEnemy
             // path.
             if (!DataController.Ins.LstLvBossPP[Idmap].IsPass)
             {
-                PoolManager.Ins.CreatItemNew(7, Camera.main.transform.position);
+                PoolManager.Ins.CreatItemNew((int)ItemType.BossPass, Camera.main.transform.position);
             }
             else
             {
                 int rd = Random.Range(0, 100);
                 if (rd < 50)
                 {
-                    PoolManager.Ins.CreatItemNew(7, Camera.main.transform.position);
+                    PoolManager.Ins.CreatItemNew((int)ItemType.BossPass, Camera.main.transform.position);
                 }
                 else
                 {

@@ -565,11 +565,11 @@ public class Boss1_3 : ParentEnemy
 			int @int = PlayerPrefs.GetInt("Idmap", 0);
 			if (!DataController.Ins.LstLvBossPP[@int].IsPass)
 			{
-				PoolManager.Ins.CreatItemNew(7, Camera.main.transform.position);
+				PoolManager.Ins.CreatItemNew((int)ItemType.BossPass, Camera.main.transform.position);
 			}
 			else if (UnityEngine.Random.Range(0, 100) < 50)
 			{
-				PoolManager.Ins.CreatItemNew(7, Camera.main.transform.position);
+				PoolManager.Ins.CreatItemNew((int)ItemType.BossPass, Camera.main.transform.position);
 			}
 			else
 			{

@@ -501,13 +501,13 @@ public class Boss2 : ParentEnemy
 			int idMap = PlayerPrefs.GetInt("Idmap", 0);
 			if (DataController.Ins.LstLvBossPP[idMap].IsPass == false)
 			{
-				PoolManager.Ins.CreatItemNew(7, Camera.main.transform.position);
+				PoolManager.Ins.CreatItemNew((int)ItemType.BossPass, Camera.main.transform.position);
 			}
 			else
 			{
 				if (Random.Range(0, 100) < 50)
 				{
-					PoolManager.Ins.CreatItemNew(7, Camera.main.transform.position);
+					PoolManager.Ins.CreatItemNew((int)ItemType.BossPass, Camera.main.transform.position);
 				}
 				else
 				{

@@ -425,14 +425,14 @@ public class MiniBoss1 : ParentEnemy
             int idmap = PlayerPrefs.GetInt("Idmap", 0);
             if (DataController.Ins.LstLvBossPP[idmap].IsPass == false)
             {
-                PoolManager.Ins.CreatItemNew(7, Camera.main.transform.position);
+                PoolManager.Ins.CreatItemNew((int)ItemType.BossPass, Camera.main.transform.position);
             }
             else
             {
                 int random = UnityEngine.Random.Range(0, 100);
                 if (random < 50)
                 {
-                    PoolManager.Ins.CreatItemNew(7, Camera.main.transform.position);
+                    PoolManager.Ins.CreatItemNew((int)ItemType.BossPass, Camera.main.transform.position);
                 }
                 else
                 {

@@ -401,13 +401,13 @@ public class MiniBoss2 : ParentEnemy
             int CurrentLevld = PlayerPrefs.GetInt("Idmap", 0);
             if (!DataController.Ins.LstLvBossPP[CurrentLevld].IsPass)
             {
-                PoolManager.Ins.CreatItemNew(7, Camera.main.transform.position);
+                PoolManager.Ins.CreatItemNew((int)ItemType.BossPass, Camera.main.transform.position);
             }
             else
             {
                 if (Random.Range(0, 100) < 50)
                 {
-                    PoolManager.Ins.CreatItemNew(7, Camera.main.transform.position);
+                    PoolManager.Ins.CreatItemNew((int)ItemType.BossPass, Camera.main.transform.position);
                 }
                 else
                 {

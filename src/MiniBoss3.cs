@@ -567,14 +567,14 @@ public class MiniBoss3 : ParentEnemy
             int idM = PlayerPrefs.GetInt("Idmap", 0);
             if (!DataController.Ins.LstLvBossPP[idM].IsPass)
             {
-                PoolManager.Ins.CreatItemNew(7, Camera.main.transform.position);
+                PoolManager.Ins.CreatItemNew((int)ItemType.BossPass, Camera.main.transform.position);
             }
             else
             {
                 float rand = Random.Range(0, 100);
                 if (rand < 50)
                 {
-                    PoolManager.Ins.CreatItemNew(7, Camera.main.transform.position);
+                    PoolManager.Ins.CreatItemNew((int)ItemType.BossPass, Camera.main.transform.position);
                 }
                 else
                 {
