@@ -7,10 +7,8 @@ using Spine;
 using Spine.Unity;
 using UnityEngine;
 
-// Token: 0x02000182 RID: 386
 public class Boss1_3 : ParentEnemy
 {
-	// Token: 0x0600121A RID: 4634 RVA: 0x00009CDE File Offset: 0x00007EDE
 	public override void OnEnable()
 	{
 		this.IsSkill3 = false;
@@ -18,7 +16,6 @@ public class Boss1_3 : ParentEnemy
 		this.EffSkill3.Stop();
 	}
 
-	// Token: 0x0600121C RID: 4636 RVA: 0x000954F0 File Offset: 0x000936F0
 	public override void Init()
 	{
 		base.CancelInvoke();
@@ -85,7 +82,6 @@ public class Boss1_3 : ParentEnemy
 		base.StartCoroutine(this.WaitSke());
 	}
 
-	// Token: 0x0600121D RID: 4637 RVA: 0x00009CF8 File Offset: 0x00007EF8
 	public override void InitBoss()
 	{
 		base.CancelInvoke();
@@ -104,7 +100,6 @@ public class Boss1_3 : ParentEnemy
 		this.Ani.ClearState();
 	}
 
-	// Token: 0x0600121E RID: 4638 RVA: 0x00009D83 File Offset: 0x00007F83
 	private IEnumerator WaitSke()
 	{
 		yield return new WaitUntil(() => this.Ani);
@@ -115,7 +110,6 @@ public class Boss1_3 : ParentEnemy
 		yield break;
 	}
 
-	// Token: 0x0600121F RID: 4639 RVA: 0x000095A4 File Offset: 0x000077A4
 	private void EventSkill(TrackEntry trackEntry, Spine.Event e)
 	{
 		string name = e.Data.Name;
@@ -197,7 +191,6 @@ public class Boss1_3 : ParentEnemy
 		}
 	}
 
-	// Token: 0x06001220 RID: 4640 RVA: 0x000957CC File Offset: 0x000939CC
 	public override void Update()
 	{
 		if (this.IsDie)
@@ -265,7 +258,6 @@ public class Boss1_3 : ParentEnemy
 		}
 	}
 
-	// Token: 0x06001221 RID: 4641 RVA: 0x00095A70 File Offset: 0x00093C70
 	public float GetDeltaDmg()
 	{
 		float result;
@@ -284,7 +276,6 @@ public class Boss1_3 : ParentEnemy
 		return result;
 	}
 
-	// Token: 0x06001222 RID: 4642 RVA: 0x00095B0C File Offset: 0x00093D0C
 	public float GetDeltaTimeAtk()
 	{
 		float result;
@@ -303,7 +294,6 @@ public class Boss1_3 : ParentEnemy
 		return result;
 	}
 
-	// Token: 0x06001223 RID: 4643 RVA: 0x000095EE File Offset: 0x000077EE
 	private IEnumerator Skill1()
 	{
 		this.CountStep1++;
@@ -341,7 +331,6 @@ public class Boss1_3 : ParentEnemy
 		yield break;
 	}
 
-	// Token: 0x06001224 RID: 4644 RVA: 0x00095B90 File Offset: 0x00093D90
 	public void PunchLeftSkill1(int id)
 	{
 		if (id == 0)
@@ -374,7 +363,6 @@ public class Boss1_3 : ParentEnemy
 		}
 	}
 
-	// Token: 0x06001225 RID: 4645 RVA: 0x00095D24 File Offset: 0x00093F24
 	public void PunchRightSkill1(int id)
 	{
 		if (id == 0)
@@ -407,7 +395,6 @@ public class Boss1_3 : ParentEnemy
 		}
 	}
 
-	// Token: 0x06001226 RID: 4646 RVA: 0x00009601 File Offset: 0x00007801
 	public IEnumerator Skill2()
 	{
 		this.IsMove = false;
@@ -431,13 +418,11 @@ public class Boss1_3 : ParentEnemy
 		yield break;
 	}
 
-	// Token: 0x06001227 RID: 4647 RVA: 0x00095EBC File Offset: 0x000940BC
 	public void SpawnBullSkill2(int id)
 	{
 		PoolManager.Ins.CreatBullE(25, this.LstPosBullSkill2[id].position, BasicMethod.GetAngle(this.LstPosBullSkill2[id].gameObject, PlayerCrl.Ins.gameObject, 0f), this.Dmg2, 0, 0f, default(Vector3));
 	}
 
-	// Token: 0x06001228 RID: 4648 RVA: 0x00009610 File Offset: 0x00007810
 	public IEnumerator Skill3()
 	{
 		this.CountStep3++;
@@ -484,13 +469,11 @@ public class Boss1_3 : ParentEnemy
 		yield break;
 	}
 
-	// Token: 0x06001229 RID: 4649 RVA: 0x00095F14 File Offset: 0x00094114
 	public void SpawnBullSkill3()
 	{
 		PoolManager.Ins.CreatBullE(26, this.transform.position, Quaternion.Euler(0f, 0f, 90f), this.Dmg3, 0, 0f, default(Vector3));
 	}
 
-	// Token: 0x0600122A RID: 4650 RVA: 0x0000961F File Offset: 0x0000781F
 	public IEnumerator Skill4()
 	{
 		this.CountStep1++;
@@ -534,7 +517,6 @@ public class Boss1_3 : ParentEnemy
 		yield break;
 	}
 
-	// Token: 0x0600122B RID: 4651 RVA: 0x00009637 File Offset: 0x00007837
 	public override IEnumerator StartNoHit()
 	{
 		if (!this.NoHit)
@@ -547,7 +529,6 @@ public class Boss1_3 : ParentEnemy
 		yield break;
 	}
 
-	// Token: 0x0600122C RID: 4652 RVA: 0x00095FB4 File Offset: 0x000941B4
 	public override void Die()
 	{
 		UnityEngine.Object.Instantiate<GameObject>(PoolManager.Ins.TxtExp, this.transform.position + new Vector3(0f, 1f), this.transform.rotation).GetComponent<TextMesh>().text = this.Exp.ToString();
@@ -583,13 +564,11 @@ public class Boss1_3 : ParentEnemy
 		SoundController.Ins.PlaySound(SoundController.Ins.b1die, 1f);
 	}
 
-	// Token: 0x0600122D RID: 4653 RVA: 0x00009646 File Offset: 0x00007846
 	public void ShowWin()
 	{
 		CanvasController.Ins.ShowWin();
 	}
 
-	// Token: 0x0600122E RID: 4654 RVA: 0x00009652 File Offset: 0x00007852
 	public void CamOn()
 	{
 		Camera.main.GetComponent<ProCamera2D>().ResetMovement();
@@ -597,7 +576,6 @@ public class Boss1_3 : ParentEnemy
 		this.isCamOn = true;
 	}
 
-	// Token: 0x0600122F RID: 4655 RVA: 0x00096128 File Offset: 0x00094328
 	public override void OnDrawGizmosSelected()
 	{
 		if (!this.ShowGiz)
@@ -610,124 +588,85 @@ public class Boss1_3 : ParentEnemy
 		Gizmos.DrawSphere(this.PosRay.position, this.Rad);
 	}
 
-	// Token: 0x06001230 RID: 4656 RVA: 0x00009CDE File Offset: 0x00007EDE
 	private void OnDisable()
 	{
 		this.Ani.skeleton.SetToSetupPose();
 		this.Ani.ClearState();
 	}
 
-	// Token: 0x04000F23 RID: 3875
 	public bool IsMove;
 
-	// Token: 0x04000F24 RID: 3876
 	public bool IsLeft;
 
-	// Token: 0x04000F25 RID: 3877
 	public bool IsFast;
 
-	// Token: 0x04000F26 RID: 3878
 	public LayerMask LayerStopCam;
 
-	// Token: 0x04000F27 RID: 3879
 	public LayerMask LayerBullE;
 
-	// Token: 0x04000F28 RID: 3880
 	public bool IsStopCam;
 
-	// Token: 0x04000F29 RID: 3881
 	public bool IsSound;
 
-	// Token: 0x04000F2A RID: 3882
 	public bool IsTarget;
 
-	// Token: 0x04000F2B RID: 3883
 	public float HpPlayerCache;
 
-	// Token: 0x04000F2C RID: 3884
 	public Vector3 OldPos;
 
-	// Token: 0x04000F2D RID: 3885
 	public float TimeAtk;
 
-	// Token: 0x04000F2E RID: 3886
 	public float Dmg1;
 
-	// Token: 0x04000F2F RID: 3887
 	public float Dmg2;
 
-	// Token: 0x04000F30 RID: 3888
 	public float Dmg3;
 
-	// Token: 0x04000F31 RID: 3889
 	public float Dmg4;
 
-	// Token: 0x04000F32 RID: 3890
 	public Transform PosSkill2;
 
-	// Token: 0x04000F33 RID: 3891
 	public Transform PosSkill3;
 
-	// Token: 0x04000F34 RID: 3892
 	public bool IsMoveFast;
 
-	// Token: 0x04000F35 RID: 3893
 	public bool IsJoinLeft;
 
-	// Token: 0x04000F36 RID: 3894
 	public bool IsSkill;
 
-	// Token: 0x04000F37 RID: 3895
 	public bool IsSkill3;
 
-	// Token: 0x04000F38 RID: 3896
 	public bool IsBurn;
 
-	// Token: 0x04000F39 RID: 3897
 	public float TimeBurn;
 
-	// Token: 0x04000F3A RID: 3898
 	public int CountStep1;
 
-	// Token: 0x04000F3B RID: 3899
 	public SkeletonUtilityBone RightHand;
 
-	// Token: 0x04000F3C RID: 3900
 	public SkeletonUtilityBone LeftHand;
 
-	// Token: 0x04000F3D RID: 3901
 	public Vector3 PlayerPos;
 
-	// Token: 0x04000F3E RID: 3902
 	public Vector3 OldPosLeftHand;
 
-	// Token: 0x04000F3F RID: 3903
 	public Vector3 OldPosRightHand;
 
-	// Token: 0x04000F40 RID: 3904
 	public Transform PosCheckRightHand;
 
-	// Token: 0x04000F41 RID: 3905
 	public Transform PosCheckLeftHand;
 
-	// Token: 0x04000F42 RID: 3906
 	public List<Transform> LstPosBullSkill2;
 
-	// Token: 0x04000F43 RID: 3907
 	public int CountStep3;
 
-	// Token: 0x04000F44 RID: 3908
 	public Transform PosCheckSkill3;
 
-	// Token: 0x04000F45 RID: 3909
 	public ParticleSystem EffSkill3;
 
-	// Token: 0x04000F46 RID: 3910
 	public Transform PosCheckSkill4;
 
-	// Token: 0x04000F47 RID: 3911
 	public List<ParticleSystem> LstEffSkill4;
 
-	// Token: 0x04000F48 RID: 3912
 	private bool isCamOn;
 }
