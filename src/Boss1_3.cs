@@ -25,32 +25,32 @@ public class Boss1_3 : ParentEnemy
 		this.IsDie = false;
 		this.Rigd = base.GetComponent<Rigidbody2D>();
 		BGController.Instance.Check.Add(base.transform);
-		int num = PlayerPrefs.GetInt("Mode", 1);
-		if (num == 1)
+		int mode = PlayerPrefs.GetInt("Mode", 1);
+		if (mode == 1)
 		{
-			int num2 = PlayerPrefs.GetInt("Idmap", 0);
-			if (num2 == 0)
+			int idMap = PlayerPrefs.GetInt("Idmap", 0);
+			if (idMap == 0)
 			{
 				this.LvMin = DataController.Ins.LstLevelInfo[0].LvEMin;
 				this.LvMax = DataController.Ins.LstLevelInfo[0].LvEMax;
 			}
 			else
 			{
-				this.LvMin = DataController.Ins.LstLevelInfo[num2].LvEMin;
-				this.LvMax = DataController.Ins.LstLevelInfo[num2].LvEMax;
+				this.LvMin = DataController.Ins.LstLevelInfo[idMap].LvEMin;
+				this.LvMax = DataController.Ins.LstLevelInfo[idMap].LvEMax;
 			}
 			this.lve = UnityEngine.Random.Range(this.LvMin, this.LvMax + 1) - 1;
-			int @int = PlayerPrefs.GetInt("Difficult", 0);
-			if (@int == 1)
+			int difficult = PlayerPrefs.GetInt("Difficult", 0);
+			if (difficult == 1)
 			{
 				this.lve += 3;
 			}
-			else if (@int == 2)
+			else if (difficult == 2)
 			{
 				this.lve += 6;
 			}
 		}
-		else if (num == 2)
+		else if (mode == 2)
 		{
 			this.lve = UnityEngine.Random.Range(7, 10);
 		}
@@ -231,12 +231,12 @@ public class Boss1_3 : ParentEnemy
 		{
 			if (!this.IsBurn)
 			{
-				RaycastHit2D raycastHit2D2 = Physics2D.BoxCast(this.PosCheckSkill3.position, new Vector2(20f, 2.15f), 0f, Vector2.zero, 0f, this.LayerBullE);
-				if (raycastHit2D2.collider != null && raycastHit2D2.collider.GetComponent<BullB1_3Skill3>())
+				RaycastHit2D hitBull = Physics2D.BoxCast(this.PosCheckSkill3.position, new Vector2(20f, 2.15f), 0f, Vector2.zero, 0f, this.LayerBullE);
+				if (hitBull.collider != null && hitBull.collider.GetComponent<BullB1_3Skill3>())
 				{
 					this.IsBurn = true;
 					this.EffSkill3.Play();
-					raycastHit2D2.collider.gameObject.SetActive(false);
+					hitBull.collider.gameObject.SetActive(false);
 				}
 			}
 			else
@@ -261,11 +261,11 @@ public class Boss1_3 : ParentEnemy
 	public float GetDeltaDmg()
 	{
 		float result;
-		if ((float)this.Hp > (float)this.MaxHp * 75f / 100f)
+		if (this.Hp > this.MaxHp * 75f / 100f)
 		{
 			result = 1f;
 		}
-		else if ((float)this.Hp <= (float)this.MaxHp * 75f / 100f && (float)this.Hp > (float)this.MaxHp * 50f / 100f)
+		else if (this.Hp <= this.MaxHp * 75f / 100f && this.Hp > this.MaxHp * 50f / 100f)
 		{
 			result = 1.2f;
 		}
@@ -279,11 +279,11 @@ public class Boss1_3 : ParentEnemy
 	public float GetDeltaTimeAtk()
 	{
 		float result;
-		if ((float)this.Hp > (float)this.MaxHp * 75f / 100f)
+		if (this.Hp > this.MaxHp * 75f / 100f)
 		{
 			result = 1f;
 		}
-		else if ((float)this.Hp <= (float)this.MaxHp * 75f / 100f && (float)this.Hp > (float)this.MaxHp * 50f / 100f)
+		else if (this.Hp <= this.MaxHp * 75f / 100f && this.Hp > this.MaxHp * 50f / 100f)
 		{
 			result = 1.2f;
 		}
@@ -342,7 +342,7 @@ public class Boss1_3 : ParentEnemy
 		if (id == 1)
 		{
 			this.LeftHand.mode = SkeletonUtilityBone.Mode.Override;
-			float angle = Mathf.Atan2(this.PlayerPos.y - this.LeftHand.transform.position.y, this.PlayerPos.x - this.LeftHand.transform.position.x) * 180f / 3.1415927f + 120f;
+			float angle = Mathf.Atan2(this.PlayerPos.y - this.LeftHand.transform.position.y, this.PlayerPos.x - this.LeftHand.transform.position.x) * 180f / Mathf.PI + 120f;
 			this.LeftHand.transform.rotation = Quaternion.Euler(0f, 0f, angle);
 			this.LeftHand.transform.DOMove(this.PlayerPos, 0.3f, false).SetEase(Ease.Linear).OnComplete(delegate
 			{
@@ -374,7 +374,7 @@ public class Boss1_3 : ParentEnemy
 		if (id == 1)
 		{
 			this.RightHand.mode = SkeletonUtilityBone.Mode.Override;
-			float angle = Mathf.Atan2(this.PlayerPos.y - this.RightHand.transform.position.y, this.PlayerPos.x - this.RightHand.transform.position.x) * 180f / 3.1415927f + 60f;
+			float angle = Mathf.Atan2(this.PlayerPos.y - this.RightHand.transform.position.y, this.PlayerPos.x - this.RightHand.transform.position.x) * 180f / Mathf.PI + 60f;
 			this.RightHand.transform.rotation = Quaternion.Euler(0f, 0f, angle);
 			this.RightHand.transform.DOMove(this.PlayerPos, 0.3f, false).SetEase(Ease.Linear).OnComplete(delegate
 			{
@@ -535,16 +535,16 @@ public class Boss1_3 : ParentEnemy
 		MapManager.Ins.Boss = null;
 		this.IsDie = true;
 		base.CancelInvoke();
-		int num = PlayerPrefs.GetInt("Mode", 1);
-		if (num == 1)
+		int mode = PlayerPrefs.GetInt("Mode", 1);
+		if (mode == 1)
 		{
 			this.DropItem();
 			this.DropMaterial();
 		}
-		else if (num == 2)
+		else if (mode == 2)
 		{
-			int @int = PlayerPrefs.GetInt("Idmap", 0);
-			if (!DataController.Ins.LstLvBossPP[@int].IsPass)
+			int idMap = PlayerPrefs.GetInt("Idmap", 0);
+			if (!DataController.Ins.LstLvBossPP[idMap].IsPass)
 			{
 				PoolManager.Ins.CreatItemNew((int)ItemType.BossPass, Camera.main.transform.position);
 			}
