@@ -46,33 +46,33 @@ public class MiniBoss2 : ParentEnemy
         IsDie = false;
         Rigd = GetComponent<Rigidbody2D>();
         BGController.Instance.Check.Add(transform);
-        int Level = PlayerPrefs.GetInt("Mode", 1);
-        if (Level == 1) // Endless mode
+        int mode = PlayerPrefs.GetInt("Mode", 1);
+        if (mode == 1) // Endless mode
         {
-            int CurrentLevld = PlayerPrefs.GetInt("Idmap", 0);
-            if (CurrentLevld == 0)
+            int idMap = PlayerPrefs.GetInt("Idmap", 0);
+            if (idMap == 0)
             {
                 LvMin = DataController.Ins.LstLevelInfo[0].LvEMin;
                 LvMax = DataController.Ins.LstLevelInfo[0].LvEMax;
             }
             else
             {
-                LvMin = DataController.Ins.LstLevelInfo[CurrentLevld].LvEMin;
-                LvMax = DataController.Ins.LstLevelInfo[CurrentLevld].LvEMax;
+                LvMin = DataController.Ins.LstLevelInfo[idMap].LvEMin;
+                LvMax = DataController.Ins.LstLevelInfo[idMap].LvEMax;
             }
 
             lve = Random.Range(LvMin, LvMax + 1) - 1;
-            int Mode = PlayerPrefs.GetInt("Difficult", 0);
-            if (Mode == 1)
+            int difficult = PlayerPrefs.GetInt("Difficult", 0);
+            if (difficult == 1)
             {
                 lve = lve + 3;
             }
-            else if (Mode == 2)
+            else if (difficult == 2)
             {
                 lve = lve + 6;
             }
         }
-        else if (Level == 2)  // LevelMode
+        else if (mode == 2)  // LevelMode
         {
             lve = Random.Range(7, 10);
         }
@@ -390,16 +390,16 @@ public class MiniBoss2 : ParentEnemy
         Instantiate(PoolManager.Ins.TxtExp, transform.position + new Vector3(0, 1), transform.rotation).GetComponent<TextMesh>().text = Exp.ToString();
         MapManager.Ins.Boss = null;
         IsDie = true;
-        int Level = PlayerPrefs.GetInt("Mode", 1);
-        if (Level == 1) // Endless mode
+        int mode = PlayerPrefs.GetInt("Mode", 1);
+        if (mode == 1) // Endless mode
         {
             DropItem();
             DropMaterial();
         }
-        else if (Level == 2)  // BossPP
+        else if (mode == 2)  // BossPP
         {
-            int CurrentLevld = PlayerPrefs.GetInt("Idmap", 0);
-            if (!DataController.Ins.LstLvBossPP[CurrentLevld].IsPass)
+            int idMap = PlayerPrefs.GetInt("Idmap", 0);
+            if (!DataController.Ins.LstLvBossPP[idMap].IsPass)
             {
                 PoolManager.Ins.CreatItemNew((int)ItemType.BossPass, Camera.main.transform.position);
             }
