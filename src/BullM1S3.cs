@@ -22,8 +22,8 @@ public class BullM1S3 : BulletE
     public override void Update()
     {
         if (IsHit) return;
-        RaycastHit2D a = Physics2D.BoxCast(transform.position + new Vector3(0, 1.2f), new Vector2(1.5f, 2.5f), 1, Vector2.zero, 1, LayerPlayer);
-        if (a.collider != null)
+        RaycastHit2D hit = Physics2D.BoxCast(transform.position + new Vector3(0, 1.2f), new Vector2(1.5f, 2.5f), 1, Vector2.zero, 1, LayerPlayer);
+        if (hit.collider != null)
         {
             IsHit = true;
             PlayerCrl.Ins.LaserHited(Dmg);

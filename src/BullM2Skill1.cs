@@ -17,10 +17,10 @@ public class BullM2Skill1 : BulletE
 
     public void CheckHindrance()
     {
-        RaycastHit2D a = Physics2D.BoxCast(transform.position, new Vector2(.5f, .05f), 1, Vector2.zero, 1, LayerHindrance);
-        if (a.collider != null)
+        RaycastHit2D hit = Physics2D.BoxCast(transform.position, new Vector2(.5f, .05f), 1, Vector2.zero, 1, LayerHindrance);
+        if (hit.collider != null)
         {
-            if (a.collider.name != "xuyen")
+            if (hit.collider.name != "xuyen")
                 Off();
         }
     }

@@ -11,18 +11,18 @@ public class BulletSkyDown : MonoBehaviour
     void Update()
     {
         // Only one hit is handled per frame, and other bullet types on LayerBullE are left alone.
-        RaycastHit2D a = Physics2D.BoxCast(transform.position, new Vector2(20, 1.5f), 1, Vector2.zero, 1, LayerBullE);
-        if (a.collider != null)
+        RaycastHit2D hit = Physics2D.BoxCast(transform.position, new Vector2(20, 1.5f), 1, Vector2.zero, 1, LayerBullE);
+        if (hit.collider != null)
         {
-            if (a.collider.GetComponent<BullM2Skill3>())
+            if (hit.collider.GetComponent<BullM2Skill3>())
             {
-                SpawnBull(a.collider.GetComponent<BullM2Skill3>().Dmg);
-                a.collider.gameObject.SetActive(false);
+                SpawnBull(hit.collider.GetComponent<BullM2Skill3>().Dmg);
+                hit.collider.gameObject.SetActive(false);
             }
-            else if(a.collider.GetComponent<BullB1_2Skill1>())
+            else if(hit.collider.GetComponent<BullB1_2Skill1>())
             {
-                Skill1B1_2(a.collider.GetComponent<BullB1_2Skill1>().Dmg);
-                a.collider.gameObject.SetActive(false);
+                Skill1B1_2(hit.collider.GetComponent<BullB1_2Skill1>().Dmg);
+                hit.collider.gameObject.SetActive(false);
             }
         }
     }
