@@ -460,9 +460,7 @@ public class Boss1_2 : ParentEnemy
         yield return new WaitForSeconds(TimeAtk);
         InvokeRepeating("RandomMove", 0, 3);
 
-        int rd = Random.Range(0, 3);
-
-        yield return new WaitForSeconds(rd);
+        yield return new WaitForSeconds(Random.Range(0, 3));
 
         // Checks whether the player lost less HP than Dmg1 after Defend since the snapshot.
         // Example: cache 100, Hp 95, Dmg1 20, Defend 5 gives 5 < 15, so a weak round.
@@ -537,9 +535,7 @@ public class Boss1_2 : ParentEnemy
         yield return new WaitForSeconds(TimeAtk);
         InvokeRepeating("RandomMove", 0, 4);
 
-        int rd = Random.Range(2, 5);
-
-        yield return new WaitForSeconds(rd);
+        yield return new WaitForSeconds(Random.Range(2, 5));
 
         // A weak dash falls back to Skill1; a successful one escalates to Skill3. The snapshot is
         // not reset here, so Skill3 measures damage since the earlier reset.
@@ -580,9 +576,7 @@ public class Boss1_2 : ParentEnemy
         yield return new WaitForSeconds(TimeAtk);
         InvokeRepeating("RandomMove", 0, 4);
 
-        int rd = Random.Range(0, 3);
-
-        yield return new WaitForSeconds(rd);
+        yield return new WaitForSeconds(Random.Range(0, 3));
 
         // A weak round repeats skill4 through Skill4_2 while CountStep3 is under 2; otherwise the
         // snapshot resets and a coin flip picks Skill1 or Skill2.
@@ -596,8 +590,7 @@ public class Boss1_2 : ParentEnemy
             {
                 HpPlayerCache = PlayerCrl.Ins.Hp;
 
-                int _rd = Random.Range(0, 2);
-                if (_rd == 0)
+                if (Random.Range(0, 2) == 0)
                 {
                     StartCoroutine(Skill1());
                 }
@@ -610,8 +603,7 @@ public class Boss1_2 : ParentEnemy
         else
         {
             HpPlayerCache = PlayerCrl.Ins.Hp;
-            int _rd = Random.Range(0, 2);
-            if (_rd == 0)
+            if (Random.Range(0, 2) == 0)
             {
                 StartCoroutine(Skill1());
             }
@@ -663,9 +655,7 @@ public class Boss1_2 : ParentEnemy
         yield return new WaitForSeconds(TimeAtk);
         InvokeRepeating("RandomMove", 0, 4);
 
-        int rd = Random.Range(0, 3);
-
-        yield return new WaitForSeconds(rd);
+        yield return new WaitForSeconds(Random.Range(0, 3));
 
 
         if ((HpPlayerCache - PlayerCrl.Ins.Hp) < (Dmg4 - PlayerCrl.Ins.Defend))
@@ -706,9 +696,7 @@ public class Boss1_2 : ParentEnemy
         yield return new WaitForSeconds(TimeAtk);
         InvokeRepeating("RandomMove", 0, 4);
 
-        int rd = Random.Range(0, 3);
-
-        yield return new WaitForSeconds(rd);
+        yield return new WaitForSeconds(Random.Range(0, 3));
 
         if ((HpPlayerCache - PlayerCrl.Ins.Hp) < (Dmg4 - PlayerCrl.Ins.Defend))
         {
@@ -720,8 +708,7 @@ public class Boss1_2 : ParentEnemy
             {
                 HpPlayerCache = PlayerCrl.Ins.Hp;
 
-                int _rd = Random.Range(0, 2);
-                if (_rd == 0)
+                if (Random.Range(0, 2) == 0)
                 {
                     StartCoroutine(Skill1());
                 }
@@ -734,8 +721,7 @@ public class Boss1_2 : ParentEnemy
         else
         {
             HpPlayerCache = PlayerCrl.Ins.Hp;
-            int _rd = Random.Range(0, 2);
-            if (_rd == 0)
+            if (Random.Range(0, 2) == 0)
             {
                 StartCoroutine(Skill1());
             }
@@ -777,9 +763,7 @@ public class Boss1_2 : ParentEnemy
     public void RandomMove()
     {
         // One roll in three stands the boss idle; otherwise it walks.
-        int random = Random.Range(0, 3);
-
-        if (random == 0)
+        if (Random.Range(0, 3) == 0)
         {
             IsMove = false;
         }
@@ -857,8 +841,7 @@ public class Boss1_2 : ParentEnemy
             }
             else
             {
-                int rd = Random.Range(0, 100);
-                if (rd < 50)
+                if (Random.Range(0, 100) < 50)
                 {
                     PoolManager.Ins.CreatItemNew((int)ItemType.BossPass, Camera.main.transform.position);
                 }

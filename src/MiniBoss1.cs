@@ -410,8 +410,7 @@ public class MiniBoss1 : ParentEnemy
     {
         transform.DOKill();
         CancelInvoke();
-        GameObject g = Instantiate(PoolManager.Ins.TxtExp, transform.position+new Vector3(0,1),transform.rotation);
-        g.GetComponent<TextMesh>().text = Exp.ToString();
+        Instantiate(PoolManager.Ins.TxtExp, transform.position+new Vector3(0,1),transform.rotation).GetComponent<TextMesh>().text = Exp.ToString();
         MapManager.Ins.Boss = null;
         IsDie = true;
         int mod = PlayerPrefs.GetInt("Mode", 1);
@@ -429,8 +428,7 @@ public class MiniBoss1 : ParentEnemy
             }
             else
             {
-                int random = UnityEngine.Random.Range(0, 100);
-                if (random < 50)
+                if (UnityEngine.Random.Range(0, 100) < 50)
                 {
                     PoolManager.Ins.CreatItemNew((int)ItemType.BossPass, Camera.main.transform.position);
                 }

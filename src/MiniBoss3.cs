@@ -317,8 +317,7 @@ public class MiniBoss3 : ParentEnemy
         PlayAnimation("idle", true);
         yield return new WaitForSeconds(TimeAtk);
         InvokeRepeating("RandomMove", 0, 3);
-        int rand = Random.Range(0, 3);
-        yield return new WaitForSeconds(rand);
+        yield return new WaitForSeconds(Random.Range(0, 3));
         if (Hp > MaxHp / 2)
         {
             if ((HpPlayerCache - PlayerCrl.Ins.Hp) < (Dmg1 - PlayerCrl.Ins.Defend))
@@ -419,8 +418,7 @@ public class MiniBoss3 : ParentEnemy
         PlayAnimation("idle", true);
         yield return new WaitForSeconds(TimeAtk);
         InvokeRepeating("RandomMove", 0, 4);
-        int rand = Random.Range(0, 3);
-        yield return new WaitForSeconds(rand);
+        yield return new WaitForSeconds(Random.Range(0, 3));
         if (Hp > MaxHp / 2)
         {
             if ((HpPlayerCache - PlayerCrl.Ins.Hp) < (Dmg2 - PlayerCrl.Ins.Defend))
@@ -460,8 +458,7 @@ public class MiniBoss3 : ParentEnemy
         PlayAnimation("idle", true);
         yield return new WaitForSeconds(TimeAtk);
         InvokeRepeating("RandomMove", 0, 4);
-        int rand = Random.Range(0, 3);
-        yield return new WaitForSeconds(rand);
+        yield return new WaitForSeconds(Random.Range(0, 3));
         StartCoroutine(Skill1());
     }
 
@@ -504,8 +501,7 @@ public class MiniBoss3 : ParentEnemy
 
     public void RandomMove()
     {
-        int rand = Random.Range(0, 3);
-        if (rand == 0)
+        if (Random.Range(0, 3) == 0)
         {
             IsMove = false;
         }
@@ -551,8 +547,7 @@ public class MiniBoss3 : ParentEnemy
 
     public override void Die()
     {
-        GameObject gameObject = Instantiate(PoolManager.Ins.TxtExp, transform.position + new Vector3(0, 1), transform.rotation);
-        gameObject.GetComponent<TextMesh>().text = Exp.ToString();
+        Instantiate(PoolManager.Ins.TxtExp, transform.position + new Vector3(0, 1), transform.rotation).GetComponent<TextMesh>().text = Exp.ToString();
         MapManager.Ins.Boss = null;
         IsDie = true;
         CancelInvoke();
@@ -571,8 +566,7 @@ public class MiniBoss3 : ParentEnemy
             }
             else
             {
-                float rand = Random.Range(0, 100);
-                if (rand < 50)
+                if (Random.Range(0, 100) < 50)
                 {
                     PoolManager.Ins.CreatItemNew((int)ItemType.BossPass, Camera.main.transform.position);
                 }

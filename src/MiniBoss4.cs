@@ -365,8 +365,7 @@ public class MiniBoss4 : ParentEnemy
             }
             else
             {
-                int rndbpass = UnityEngine.Random.Range(0, 100);
-                if (rndbpass < 50)
+                if (UnityEngine.Random.Range(0, 100) < 50)
                 {
                     PoolManager.Ins.CreatItemNew((int)ItemType.BossPass, Camera.main.transform.position);
                 }
