@@ -486,10 +486,10 @@ public class Boss1_2 : ParentEnemy
     }
     public void SpawnBullSkill1()
     {
-        float d = GetDeltaDmg();
+        float deltaDmg = GetDeltaDmg();
         // Fires pool entry 22 from 1 unit above the boss, rotated -90 degrees, with damage scaled
         // by GetDeltaDmg.
-        BullB1_2Skill1 bull = PoolManager.Ins.BullE(22, transform.position + new Vector3(0, 1), Quaternion.Euler(0, 0, -90), Dmg1 * d).GetComponent<BullB1_2Skill1>();
+        BullB1_2Skill1 bull = PoolManager.Ins.BullE(22, transform.position + new Vector3(0, 1), Quaternion.Euler(0, 0, -90), Dmg1 * deltaDmg).GetComponent<BullB1_2Skill1>();
         bull.Type = 1;
     }
 
@@ -511,15 +511,15 @@ public class Boss1_2 : ParentEnemy
 
         // The dash target keeps the boss's own y, so the dash only covers horizontal distance
         // toward the player's current x.
-        Vector3 vt = new Vector3(PlayerCrl.Ins.transform.position.x, transform.position.y);
+        Vector3 dashTarget = new Vector3(PlayerCrl.Ins.transform.position.x, transform.position.y);
 
-        float magnitude = (vt - transform.position).magnitude;
+        float magnitude = (dashTarget - transform.position).magnitude;
 
         // Dash speed is fixed at 3 units per second. Example: a player 6 units away gives a 2 s
         // tween.
         float t = magnitude / 3;
 
-        transform.DOMove(vt, t).SetEase(Ease.Linear).OnComplete(() =>
+        transform.DOMove(dashTarget, t).SetEase(Ease.Linear).OnComplete(() =>
         {
             IsSkill2 = false;
 
@@ -615,8 +615,8 @@ public class Boss1_2 : ParentEnemy
     }
     public void SpawnBullSkill3()
     {
-        float d = GetDeltaDmg();
-        GameObject bull = PoolManager.Ins.BullE(23, PosSkill3.position, Quaternion.Euler(0, 0, 0), Dmg3 * d);
+        float deltaDmg = GetDeltaDmg();
+        GameObject bull = PoolManager.Ins.BullE(23, PosSkill3.position, Quaternion.Euler(0, 0, 0), Dmg3 * deltaDmg);
         // Velocity is cleared before AddForce so each projectile gets the same arc, whatever its
         // earlier motion.
         bull.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
@@ -733,17 +733,17 @@ public class Boss1_2 : ParentEnemy
     }
     public void SpawnBullSkill4()
     {
-        float d = GetDeltaDmg();
+        float deltaDmg = GetDeltaDmg();
 
         // Spawns pool entry 24 one unit to the side the boss faces, rotated 180 degrees when
         // facing right. A scale other than exactly ±1 spawns nothing.
         if (transform.localScale.x == 1)
         {
-            PoolManager.Ins.CreatBullE(24, PosRay.position + new Vector3(-1, 0), Quaternion.Euler(0, 0, 0), Dmg4 * d);
+            PoolManager.Ins.CreatBullE(24, PosRay.position + new Vector3(-1, 0), Quaternion.Euler(0, 0, 0), Dmg4 * deltaDmg);
         }
         else if (transform.localScale.x == -1)
         {
-            PoolManager.Ins.CreatBullE(24, PosRay.position + new Vector3(1, 0), Quaternion.Euler(0, 0, 180), Dmg4 * d);
+            PoolManager.Ins.CreatBullE(24, PosRay.position + new Vector3(1, 0), Quaternion.Euler(0, 0, 180), Dmg4 * deltaDmg);
         }
     }
     #endregion
@@ -853,7 +853,7 @@ public class Boss1_2 : ParentEnemy
         }
 
         // Stops the attack coroutine chain and a Skill2 dash still moving. The RandomMove repeat
-        // was cancelled before the mode check, so the ShowWin and CamOn scheduled since then still run.
+        // was cancelled above, before ShowWin and CamOn are scheduled, so both still run.
         StopAllCoroutines();
         transform.DOKill();
 

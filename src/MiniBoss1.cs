@@ -325,15 +325,15 @@ public class MiniBoss1 : ParentEnemy
         WarningSkill2.SetActive(false);
         for (int i = 0; i < 4; i++)
         {
-            GameObject g = PoolManager.Ins.BullE(11, EyePos.position, Quaternion.Euler(0, 0, 0), DataController.Ins.LstDataM1[lve].Damage2);
-            g.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
+            GameObject bull = PoolManager.Ins.BullE(11, EyePos.position, Quaternion.Euler(0, 0, 0), DataController.Ins.LstDataM1[lve].Damage2);
+            bull.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
             if (PlayerCrl.Ins.transform.position.x > transform.position.x)
             {
-                g.GetComponent<Rigidbody2D>().AddForce(new Vector2(280, 100));
+                bull.GetComponent<Rigidbody2D>().AddForce(new Vector2(280, 100));
             }
             else
             {
-                g.GetComponent<Rigidbody2D>().AddForce(new Vector2(-280, 100));
+                bull.GetComponent<Rigidbody2D>().AddForce(new Vector2(-280, 100));
             }
                 yield return new WaitForSeconds(1.5f);
         }
