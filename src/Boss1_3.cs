@@ -112,8 +112,8 @@ public class Boss1_3 : ParentEnemy
 
 	private void EventSkill(TrackEntry trackEntry, Spine.Event e)
 	{
-		string name = e.Data.Name;
-		if (name == "atk")
+		string eventName = e.Data.Name;
+		if (eventName == "atk")
 		{
 			if (trackEntry.Animation.name == "crosshare1-atk-mix")
 			{
@@ -156,7 +156,7 @@ public class Boss1_3 : ParentEnemy
 				}
 			}
 		}
-		else if (name == "start")
+		else if (eventName == "start")
 		{
 			if (trackEntry.Animation.name == "skill1-left-dev")
 			{
@@ -167,7 +167,7 @@ public class Boss1_3 : ParentEnemy
 				this.PunchLeftSkill1(0);
 			}
 		}
-		else if (name == "drop")
+		else if (eventName == "drop")
 		{
 			if (trackEntry.Animation.name == "skill1-left-dev")
 			{
@@ -178,7 +178,7 @@ public class Boss1_3 : ParentEnemy
 				this.PunchLeftSkill1(1);
 			}
 		}
-		else if (name == "end")
+		else if (eventName == "end")
 		{
 			if (trackEntry.Animation.name == "skill1-left-dev")
 			{
