@@ -832,9 +832,9 @@ public class Boss1_2 : ParentEnemy
         else if (gameMode == 2)
         {
             int Idmap = PlayerPrefs.GetInt("Idmap", 0);
-            // In mode 2, the first clear of this map's boss level always drops item 7 at the
-            // camera centre. After that, a 50-50 roll decides between the item and the ShowWin
-            // path.
+            // In mode 2, the first clear of this map's boss level always drops the BossPass item
+            // at the camera centre. After that, a 50-50 roll decides between the item and the
+            // ShowWin path.
             if (!DataController.Ins.LstLvBossPP[Idmap].IsPass)
             {
                 PoolManager.Ins.CreatItemNew((int)ItemType.BossPass, Camera.main.transform.position);

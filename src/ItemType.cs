@@ -4,8 +4,7 @@
 public enum ItemType
 {
     /// <summary>
-    /// The reward item a boss drops when it dies in boss mode; the other bosses create index 7
-    /// directly.
+    /// The reward item a boss drops when it dies in boss mode.
     /// </summary>
     BossPass = 7
 }
